@@ -1,0 +1,11 @@
+namespace EvteTo.VimServices.Query
+{
+   /// <summary>
+   /// A field a query returns, named per provider.
+   /// </summary>
+   public interface ReturnSpec
+   {
+      string ProviderId { get; }
+      string Name { get; }
+   }
+}

@@ -1,0 +1,15 @@
+using Vmomi = VmomiSupport.MetaTypes.Vmomi;
+using Vim = VmomiSupport.MetaTypes.VimVSphere501;
+using Xhm = VmomiSupport.MetaTypes.Dorsalix;
+
+namespace pellaZa.HostConfig.EthernetVSwitches
+{
+    /// <summary>
+    /// A network name with the list of machines on the selected host attached to it.
+    /// </summary>
+    public class NameVMsPair
+    {
+        public string Name;
+        public Xhm.VirtualMachineArray VMs;
+    }
+}

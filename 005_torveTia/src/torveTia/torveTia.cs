@@ -1,0 +1,10 @@
+namespace torveTia {
+   using VirtualInfrastructure;
+   using VirtualInfrastructure.Soap.Interfaces;
+   using Vmomi;
+   using Vmomi.Core.PropertyCollector;
+   using VirtualInfrastructure.Utils;
+
+   using xsd = System.Xml.Serialization;
+   using Vmomi.Core;
+}
