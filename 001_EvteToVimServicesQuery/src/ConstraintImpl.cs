@@ -2,7 +2,7 @@ namespace EvteTo.VimServices.Query  {
    using System;
    using System.Xml;
    using System.Collections.Generic;
-   using EvteTo.VirtualInfrastructure.Utils;
+   using VirtualInfrastructure.Utils;
 
 /// <summary>
 /// Wraps one constraint element; the lists are built once at construction, scalar values are read

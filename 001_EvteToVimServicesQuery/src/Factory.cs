@@ -1,7 +1,5 @@
 namespace EvteTo.VimServices.Query {
-   using EvteTo.VirtualInfrastructure;
-   using EvteTo.VirtualInfrastructure.Query;
-   using EvteTo.VirtualInfrastructure.Security.Credentials;
+   using VirtualInfrastructure;
    
 public class Factory
 {

@@ -7,9 +7,7 @@ using System.Collections.Generic;
 
 namespace EvteTo.VimServices.Query
 {
-   using EvteTo.VirtualInfrastructure;
-   using EvteTo.VirtualInfrastructure.Query;
-   using EvteTo.VirtualInfrastructure.Query.Providers;   
+   using VirtualInfrastructure;
 
    /// <summary>
    /// Answers from XML built into the assembly; no server is contacted.

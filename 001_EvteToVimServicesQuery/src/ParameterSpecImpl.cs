@@ -3,9 +3,8 @@ namespace EvteTo.VimServices.Query  {
  using System;
  using System.Xml;
  using System.Collections.Generic;
- using EvteTo.VirtualInfrastructure;
- using EvteTo.VirtualInfrastructure.Query;
- using EvteTo.VirtualInfrastructure.Utils;
+ using VirtualInfrastructure;
+ using VirtualInfrastructure.Utils;
 
  /// <summary>
  ///ParameterSpec Interface Impl

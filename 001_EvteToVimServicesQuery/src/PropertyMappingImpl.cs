@@ -1,7 +1,7 @@
 namespace EvteTo.VimServices.Query {
    using System;
    using System.Xml;
-   using EvteTo.VirtualInfrastructure.Utils;
+   using VirtualInfrastructure.Utils;
 
    /// <summary>
    /// Properties Query Mappings

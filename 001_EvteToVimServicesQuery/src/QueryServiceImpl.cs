@@ -117,7 +117,7 @@ namespace EvteTo.VimServices.Query
          HttpWebRequest wq = CreateQueryRequest("xyz?test=true", "GET");
 
          WebRequestResult result = Process(wq);
-
+         if (result.Response != null) result.Response.Close();
 
          return result.Error == null;
       }
@@ -195,6 +195,7 @@ namespace EvteTo.VimServices.Query
          if (result.RedirectedUrl != null)
          {
             // redirect case, set the new url and retry one more time.
+            result.Response.Close();
             _url = result.RedirectedUrl;
             return Query(query, maxNumResults, method);
          }
@@ -219,6 +220,7 @@ namespace EvteTo.VimServices.Query
          if (Utils.IsSessionUnauthorizedResponse(wr))
          {
             // re-login and retry it again.
+            wr.Close();
             _loggedIn = false;
             return Query(query, maxNumResults, method);
          }
@@ -262,9 +264,7 @@ namespace EvteTo.VimServices.Query
          // refills it.
          _cookies = null;
 
-         // Reads the _loginSpec field, not the lazy property, so LoginSpec must have been read
-         // once before the first login or this dereferences null.
-         if (_loginSpec.AuthenticationTicketSource != null)
+         if (LoginSpec.AuthenticationTicketSource != null)
          {
             LoginByTicketing();
          }
@@ -325,6 +325,7 @@ namespace EvteTo.VimServices.Query
             if (Utils.IsOkResponse(wr))
             {
                _logger.Trace("LoginSSPIRequest is completed successfully.");
+               wr.Close();
                return;
             }
             if (Utils.IsSessionUnauthorizedResponse(wr))
@@ -343,6 +344,7 @@ namespace EvteTo.VimServices.Query
 
                if (clientContext.Token != null)
                {
+                  wr.Close();
                   continue;
                }
             }
@@ -382,6 +384,7 @@ namespace EvteTo.VimServices.Query
          // itself is not updated.
          if (result.RedirectedUrl != null)
          {
+            result.Response.Close();
             url = String.Format(validationStr, result.RedirectedUrl, ticket);
             result = ProcessLoginUrl(url);
          }
@@ -392,6 +395,7 @@ namespace EvteTo.VimServices.Query
          {
             ThrowAuthenticationError(result.Error);
          }
+         result.Response.Close();
       }
 
       private WebRequestResult ProcessLoginUrl(string url)
@@ -473,8 +477,7 @@ namespace EvteTo.VimServices.Query
       }
 
       /// <summary>
-      /// Best effort: the result is only logged, and cookies are dropped either way. _loggedIn
-      /// stays true.
+      /// Best effort: the result is only logged, and cookies are dropped either way.
       /// </summary>
       private void Logout()
       {
@@ -497,8 +500,10 @@ namespace EvteTo.VimServices.Query
          {
             _logger.Trace("LogoutRequest is completed successfully.");
          }
+         if (result.Response != null) result.Response.Close();
 
          _cookies = null;
+         _loggedIn = false;
       }
 
       /// <summary>

@@ -1,7 +1,7 @@
 namespace EvteTo.VimServices.Query {
  using System.Reflection;
  using System.Resources;
- using EvteTo.VirtualInfrastructure.Utils;
+ using VirtualInfrastructure.Utils;
 
  /// <summary>
  /// Display strings are looked up by key in the resource set named below.

@@ -2,7 +2,7 @@ namespace EvteTo.VimServices.Query {
 
    using System;
    using System.Xml;
-   using EvteTo.VirtualInfrastructure.Utils;
+   using VirtualInfrastructure.Utils;
 
    /// <summary>
    /// Type Relationship Query Mapping

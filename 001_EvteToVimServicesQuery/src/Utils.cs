@@ -3,8 +3,6 @@ namespace EvteTo.VimServices.Query {
    using System.Net;
    using System.Xml;
    using System.Collections.Generic;
-   using EvteTo.VirtualInfrastructure.Query;
-   using EvteTo.VirtualInfrastructure.Security.Credentials;
 
  internal class Utils {
 
