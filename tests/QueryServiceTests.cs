@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using EvteTo.VimServices;
+using QueryService = EvteTo.VimServices.QueryService;
 using EvteTo.VimServices.Query;
 using QueryServiceStub;
 using VirtualInfrastructure;

@@ -172,7 +172,9 @@ namespace EvteTo.VimServices.Query
          Byte[] requestBytes = CreateQueryPostBody(xquery, maxNumResults);
 
          wq.ContentLength = requestBytes.Length;
-         Stream reqStream = wq.GetRequestStream();
+         Stream reqStream;
+         try { reqStream = wq.GetRequestStream(); }
+         catch (WebException) { NotifyConnectionState(false); throw; }
          reqStream.Write(requestBytes, 0, requestBytes.Length);
          reqStream.Close();
 
@@ -287,6 +289,19 @@ namespace EvteTo.VimServices.Query
          args.EventType = eventType;
          args.Sender = this;
          _eventListeners.Notify(args);
+      }
+
+      /// <summary>
+      /// Raises ConnectionFailure when a request got no reply after the last one did, and
+      /// ConnectionRestored on the first reply after that.
+      /// </summary>
+      private void NotifyConnectionState(bool replied)
+      {
+         if (replied == _connectionFailed)
+         {
+            _connectionFailed = !replied;
+            NotifyEvent(replied ? ServiceEventType.ConnectionRestored : ServiceEventType.ConnectionFailure);
+         }
       }
 
       /// <summary>
@@ -519,9 +534,11 @@ namespace EvteTo.VimServices.Query
          {
             wr = (HttpWebResponse)wq.GetResponse();
             result.Response = wr;
+            NotifyConnectionState(true);
          }
          catch (Exception e)
          {
+            NotifyConnectionState(e is WebException && ((WebException)e).Response != null);
             LogError(wq, wr, e);
             result.Error = e;
             return result;
@@ -622,6 +639,7 @@ namespace EvteTo.VimServices.Query
       private LoginSpec _loginSpec;
       private CookieCollection _cookies;
       private bool _loggedIn;
+      private bool _connectionFailed;
       private Logger _logger = DEFAULT_LOGGER;
       private Diagnostics _diagnostics = DEFAULT_DEBUG;
 

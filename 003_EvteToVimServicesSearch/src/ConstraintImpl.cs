@@ -72,7 +72,7 @@ namespace EvteTo.VimServices.Search {
             // Parameter values are appended only when present, giving for example "help text --
             // values".
             if (paramValues_ != null && paramValues_.Count > 0)
-                descr = string.Format("{0}{1}{2}", descr, " -- ", Utils.ToString(paramValues_));
+                descr = string.Format("{0}{1}{2}", descr, " -- ", Impl.Utils.ToString(paramValues_));
             return descr;
         }
 

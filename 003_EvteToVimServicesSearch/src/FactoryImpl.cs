@@ -17,7 +17,7 @@ namespace EvteTo.VimServices.Search {
             search.ResultsSpec = resultsSpec;
             // The source must be set before result properties are computed from the search.
             search.Source = owner_;
-            search.ResultPropertyDescriptors = Utils.ResultPropertyDescriptorsFor(search);
+            search.ResultPropertyDescriptors = Impl.Utils.ResultPropertyDescriptorsFor(search);
             // The query's constraint must be set beforehand, otherwise this throws.
             search.QuerySpec.Constraint.SearchInstance = search;
             return search;
@@ -48,9 +48,9 @@ namespace EvteTo.VimServices.Search {
             SimplePropertyConstraintInternal constraint = (SimplePropertyConstraintInternal)new SimplePropertyConstraintImpl();
             // Keyword search: the descriptor comes from the target type and the text is the single
             // comparative value.
-            constraint.Spec = Utils.KeywordSearchConstraintDescriptorFor(searchTarget, owner_);
+            constraint.Spec = Impl.Utils.KeywordSearchConstraintDescriptorFor(searchTarget, owner_);
             constraint.ComparativeValues = new object[] { searchText };
-            constraint.ComparisonOperator = ComparisonOperator.Keyword;
+            constraint.ComparisonOperator = ComparisonOperator.Match;
             // The path is cleared before the target is set, because the target setter is ignored
             // while a path is present.
             constraint.ObjectProperty = null;

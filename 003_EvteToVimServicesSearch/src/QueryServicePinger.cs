@@ -1,10 +1,10 @@
 using System;
 using System.Threading;
 using VirtualInfrastructure;
-using EvteTo.VimServices.Query;
 
 
 namespace EvteTo.VimServices.Search {
+   using EvteTo.VimServices.Query;
    /// <summary> This is a utility class to ping the query server peridically, thus helping
    /// Keep the session alive.  
    /// Summary:
@@ -57,7 +57,7 @@ namespace EvteTo.VimServices.Search {
 
       //Event handling
       void OnQueryServiceEvent(ServiceEventArgs args) {
-         if (args.EventType == ServiceEventType.ResponseReceived) {
+         if (args.EventType == ServiceEventType.ServerPinged) {
             // Any response proves the session is alive, so the countdown starts over; while
             // disabled this is a no-op only if the timer was never created.
             RestartTimer();

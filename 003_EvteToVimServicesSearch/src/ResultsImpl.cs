@@ -23,7 +23,7 @@ namespace EvteTo.VimServices.Search {
                 // again.
                 if (!pageNumLastReturned_.HasValue) {
                     try {
-                        cachedPages_ = Utils.NewResults(this);
+                        cachedPages_ = Impl.Utils.NewResults(this);
                     } catch (Exception ex) {
                         request.Error = ex;
                         cachedPages_ = new Dictionary<int, ResultsPage>(0);
@@ -39,7 +39,7 @@ namespace EvteTo.VimServices.Search {
                 ResultsPage r;
                 // Page numbers beyond the cache return an empty page and do not move the
                 // last-returned position.
-                if (pageNumber >= availablePageCount_) r = Utils.NewEmptyResultsPage(this, pageNumber.Value);
+                if (pageNumber >= availablePageCount_) r = Impl.Utils.NewEmptyResultsPage(this, pageNumber.Value);
                 else {
                     pageNumLastReturned_ = pageNumber;
                     r = cachedPages_[pageNumber.Value];

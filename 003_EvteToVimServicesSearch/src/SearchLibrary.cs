@@ -87,7 +87,7 @@ namespace EvteTo.VimServices.Search {
 
          // Constraint on power state of the VM
          var powerOnConstraint = factory.NewSimplePropertyConstraint();
-         powerOnConstraint.ComparisonOperator = ComparisonOperator.IsEqualTo;
+         powerOnConstraint.ComparisonOperator = ComparisonOperator.Equals;
          powerOnConstraint.ObjectProperty = VmomiSupport.MetaTypes.Vmomi.VirtualMachine.PropertyPath.Runtime.PowerState;
          powerOnConstraint.ComparativeValues = new Object[] { Vmomi.VirtualMachine.PowerState.poweredOn };
 
@@ -379,9 +379,9 @@ namespace EvteTo.VimServices.Search {
       static QSvc.LoginMethod ToQueryServiceLoginMethod(LoginMethod loginMethod) {
          switch (loginMethod) {
             case LoginMethod.SolutionUser:
-               return QSvc.LoginMethod.SolutionUser;
+               return QSvc.LoginMethod.Ticketing;
             default:
-               return QSvc.LoginMethod.BasicAuthentication;
+               return QSvc.LoginMethod.SspiNegotiate;
          }
       }
 

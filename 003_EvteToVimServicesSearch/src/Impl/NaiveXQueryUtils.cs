@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using VirtualInfrastructure;
-using VirtualInfrastructure.JoinQueries;
 using VirtualInfrastructure.Utils;
 
 using EvteTo.VimServices.Query;
@@ -41,7 +40,7 @@ namespace EvteTo.VimServices.Search.Impl {
          // constraints produces a single "for" line.
          string query = string.Join("  ", clauses.ToArray());
          query = Utils.ResolveParamTokens(
-            query, constraint, LanguageId.XPath2, new Transformation<string>(CommonXQueryUtils.TokenTransform));
+            query, constraint, LanguageId.NaiveXQuery, new Transformation<string>(CommonXQueryUtils.TokenTransform));
          return query;
       }
       
@@ -76,7 +75,7 @@ namespace EvteTo.VimServices.Search.Impl {
          var lastDocId = Utils.DefaultTargetId;
          foreach (var trel in constraint.TypeRelationSpec) {
             var thisAlias = csDef.DescriptorFor(trel.RelationshipTarget).Alias;
-            var constraintStr = queryExprDict[trel, LanguageId.XPath2];
+            var constraintStr = queryExprDict[trel, LanguageId.NaiveXQuery];
             // Each relation step is rebased onto the alias bound by the previous step, chaining
             // the joins so that the second relation iterates from the first target's alias.
             constraintStr = constraintStr.Replace("$" + Utils.DefaultTargetId, "$" + lastDocId);
@@ -148,7 +147,7 @@ return ih;
          ConstraintDescriptorInternal constraintDescriptor = queryJoin.ConstraintDescriptor;
          var queryExprDict = constraintDescriptor.Owner.QueryExpressionDictionary;
          TypeRelationDescriptorInternal cspJoin = queryJoin.Relationship;
-         var relStr = queryExprDict[cspJoin, LanguageId.XPath2];
+         var relStr = queryExprDict[cspJoin, LanguageId.NaiveXQuery];
          // An empty relation expression falls back to iterating all documents of the join's entity
          // type.
          if (!string.IsNullOrEmpty(relStr)) {
@@ -242,8 +241,8 @@ return ih;
          ConstraintDescriptorInternal csDescriptor = constraint.Spec;
          QueryExpressionDictionary queryExprDict = csDescriptor.Owner.QueryExpressionDictionary;
          var paramValues = constraint.ParamValues;
-         paramValues = Utils.ResolveQueryExpressions(paramValues, queryExprDict, LanguageId.XPath2);
-         string xpath2stepsStr = queryExprDict[csDescriptor, LanguageId.XPath2];
+         paramValues = Utils.ResolveQueryExpressions(paramValues, queryExprDict, LanguageId.NaiveXQuery);
+         string xpath2stepsStr = queryExprDict[csDescriptor, LanguageId.NaiveXQuery];
          string resolvedXPathSteps = Utils.Format(xpath2stepsStr, paramValues,
                                                   new Transformation<string>(CommonXQueryUtils.TokenTransform));
          return resolvedXPathSteps;
@@ -262,7 +261,7 @@ return ih;
          var mo = (ManagedObject)constraint.Target;
          string target = Utils.DefaultTargetId;
          QueryExpressionDictionary queryExprDict = constraint.Spec.Owner.QueryExpressionDictionary;
-         var type = queryExprDict[mo.GetType(), LanguageId.XPath2];
+         var type = queryExprDict[mo.GetType(), LanguageId.NaiveXQuery];
          // Identity needs id, sourceId and type together, since an id alone is only unique within
          // one source server.
          var iofstr = string.Format("${0}/@id=\"{1}\" and ${0}/@sourceId=\"{2}\" and ${0}/@type=\"{3}\"",
@@ -271,7 +270,7 @@ return ih;
       }
 
       static string ToQueryConditional(SimplePropertyConstraintInternal constraint) {
-         if (constraint.ComparisonOperator == ComparisonOperator.HasWordsAny) {
+         if (constraint.ComparisonOperator == ComparisonOperator.Match) {
             return ToQueryConditionalForTextualConstraint(constraint);
          }
          #region Not handling TEXTUAL constraints
@@ -310,7 +309,7 @@ return ih;
             // condition.
             return null;
          }
-         var prop = queryExprDict[descriptor, LanguageId.XPath2];
+         var prop = queryExprDict[descriptor, LanguageId.NaiveXQuery];
          var prop_op_val = string.Format("${0}/{1}{2}\"{3}\"", target, prop, binaryOp,
                                          EscapeXQueryStringLiteral(value));
          return prop_op_val;
@@ -329,7 +328,7 @@ return ih;
          switch (comparisonOperator) {
          case ComparisonOperator.Equals:
             return "=";
-         case ComparisonOperator.Unequal:
+         case ComparisonOperator.NotEquals:
             return "!=";
          }
          // Null signals an operator with no binary form; the caller then throws.
@@ -354,7 +353,7 @@ return ih;
          var conds = new List<string>(tsProps.Count);
          var propsSoFar = new Set<string>(tsProps.Count);
          foreach (PropertyDescriptorInternal descriptor in tsProps) {
-            string propExpr = queryExprDict[descriptor, LanguageId.XPath2];
+            string propExpr = queryExprDict[descriptor, LanguageId.NaiveXQuery];
             string xpath = string.Format("${0}/{1}", target, propExpr);
             // Distinct descriptors can map to the same XPath; each path is tested once.
             if (propsSoFar.Contains(xpath)) continue;
@@ -370,9 +369,9 @@ return ih;
 
       static string ToXQuery(ConstraintConjoiner conjoiner) {
          switch (conjoiner) {
-         case ConstraintConjoiner.AND:
+         case ConstraintConjoiner.And:
             return "and";
-         case ConstraintConjoiner.OR:
+         case ConstraintConjoiner.Or:
             return "or";
          }
          // Null for an unmapped conjoiner leaves the composite join text without an operator.
@@ -479,7 +478,7 @@ return ih;
             }
             updatedQuery += CommonXQueryUtils.PropertyGroupTagFor(propertyGroupTagName, idExpr, typeExpr);
             foreach (PropertyDescriptor pd in propDescriptors) {
-               string propQualifier = queryExprDict[pd, LanguageId.XPath2];
+               string propQualifier = queryExprDict[pd, LanguageId.NaiveXQuery];
                propQualifier = CommonXQueryUtils.ToQualifiedXPath(k.Id, propQualifier);
                // A property requested both by default and expressly is emitted once, first group
                // wins.

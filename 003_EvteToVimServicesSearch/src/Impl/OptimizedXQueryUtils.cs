@@ -216,9 +216,9 @@ namespace EvteTo.VimServices.Search.Impl
 
 			IDictionary<ConstraintTokenDescriptor, object> paramVals = constraint.ParamValues;
 			// validate that all tokens will have a value
-			paramVals = Utils.ResolveQueryExpressions(paramVals, qeDictionary, QLang.XQuery);
+			paramVals = Utils.ResolveQueryExpressions(paramVals, qeDictionary, QLang.OptimizedXQuery);
 			
-			string constraintQueryStr = qeDictionary[constraintDescriptor, QLang.XQuery];
+			string constraintQueryStr = qeDictionary[constraintDescriptor, QLang.OptimizedXQuery];
 			constraintXQueryStr = Utils.Format(constraintQueryStr, paramVals, CommonXQueryUtils.TokenTransform);
 
 			// We don't want to add an empty condition.
@@ -307,7 +307,7 @@ namespace EvteTo.VimServices.Search.Impl
 			// The final set is typed by the relationship source. When the search target is a
 			// narrower subtype, an @type test keeps only items of that subtype.
 			if (constraint.SearchTarget.IsSubclassOf(targetEntitySet.EntityType)) {
-				string entityTypeExpr = qeDictionary[constraint.SearchTarget, QLang.XQuery];
+				string entityTypeExpr = qeDictionary[constraint.SearchTarget, QLang.OptimizedXQuery];
 				string constrainingExpr = string.Format("@type=\"{0}\"", entityTypeExpr);
 				AddConditionalExprTo(targetEntitySet, constrainingExpr);
 			}
@@ -382,7 +382,7 @@ namespace EvteTo.VimServices.Search.Impl
 				// need to constrain the entity set we set to evaluate the relative in..
 				entityExpr.Conditional = null;
 			}
-			string queryTokenExpansion = qeDictionary[relationship, QLang.XQuery];
+			string queryTokenExpansion = qeDictionary[relationship, QLang.OptimizedXQuery];
 			queryTokenExpansion = CommonXQueryUtils.ReplaceTargetIdWith(queryTokenExpansion, prevEntityDefId);
 			entityExpr.Expr = queryTokenExpansion;
 			return entityExpr;
@@ -412,7 +412,7 @@ namespace EvteTo.VimServices.Search.Impl
 			// The source set is defined by following the inverse relationship from every member of
 			// the previous set. For previous id "host", the target id in the expression becomes
 			// "hostSet".
-			string queryExpr = qeDictionary[relationInverseTypeRelation, QLang.XQuery];
+			string queryExpr = qeDictionary[relationInverseTypeRelation, QLang.OptimizedXQuery];
 			string inverseSourceEntitySetId = string.Format("{0}Set", prevEntitySetId);
 			queryExpr = CommonXQueryUtils.ReplaceTargetIdWith(queryExpr, inverseSourceEntitySetId);
 			EntitySetDescriptor relationConstrainedSet = EntitySetFor(entitySetId, relationshipSource, queryExpr, context);
@@ -561,7 +561,7 @@ namespace EvteTo.VimServices.Search.Impl
 		private static void AddQueryConditional(SimplePropertyConstraintInternal constraint, ConditionalExpr context)
 		{
 			// handle text-search as a special case
-			if (constraint.ComparisonOperator == ComparisonOperator.Contains)
+			if (constraint.ComparisonOperator == ComparisonOperator.Match)
 			{
 				AddQueryConditionalForTextualConstraint(constraint, context);
 				return;
@@ -615,7 +615,7 @@ namespace EvteTo.VimServices.Search.Impl
 			if (propertyDescriptor == null) {
 				return null;
 			}
-			string propertyExpr = qeDictionary[propertyDescriptor, QLang.XQuery];
+			string propertyExpr = qeDictionary[propertyDescriptor, QLang.OptimizedXQuery];
 			string value_1 = string.Format("{0}{1}\"{2}\"", propertyExpr, binaryOp, propValue);
 			return value_1;
 		}
@@ -652,7 +652,7 @@ namespace EvteTo.VimServices.Search.Impl
 			context.Conjoiner = ConstraintConjoiner.Or;
 			Set<string> propertiesSearched = new Set<string>(propertiesToSearch.Count);
 			foreach (PropertyDescriptorInternal propertyDescriptor in propertiesToSearch) {
-				string propertyExpr = qeDictionary[propertyDescriptor, QLang.XQuery];
+				string propertyExpr = qeDictionary[propertyDescriptor, QLang.OptimizedXQuery];
 				// De-duping the exprs we construct queries for
 				if (!propertiesSearched.Contains(propertyExpr))
 				{
@@ -763,7 +763,7 @@ namespace EvteTo.VimServices.Search.Impl
 				}
 				xqfrag += CommonXQueryUtils.PropertyGroupTagFor(entityAsGroupNode, providerIdAttr, providerTypeAttr);
 				foreach (PropertyDescriptor prop in propertyList) {
-					string propExpr = qeDictionary[prop, QLang.XQuery];
+					string propExpr = qeDictionary[prop, QLang.OptimizedXQuery];
 					propExpr = CommonXQueryUtils.ToQualifiedXPath(providerInfo.Id, propExpr);
 					// A property whose qualified path was already emitted under another provider
 					// is not repeated. Its group tag is still written, even if empty.

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 
 using VirtualInfrastructure;
-using VirtualInfrastructure.Mos;
 using VirtualInfrastructure.Utils;
 
 namespace EvteTo.VimServices.Search.Impl

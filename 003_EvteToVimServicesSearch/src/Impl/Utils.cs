@@ -7,16 +7,10 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
-using Vmomi = EvteTo.Vim;
-using VimSupport = EvteTo.VimServices.VimSupport;
-using VmomiSupport = EvteTo.VimServices.VimSupport;
 using VI = EvteTo.VimServices;
 using EvteTo.VimServices;
-using SOAPServices = EvteTo.VimServices.Soap;
-using EvteTo.VimServices.Version;
-using VirtualInfrastructure = EvteTo.VimServices.VirtualInfrastructure;
-using VirtualInfrastructureUtils = EvteTo.VimServices.VirtualInfrastructure.Utils;
-using VIU = EvteTo.VimServices.VirtualInfrastructure.Utils;
+using VirtualInfrastructureUtils = VirtualInfrastructure.Utils;
+using VIU = VirtualInfrastructure.Utils;
 using VQ = EvteTo.VimServices.Query;
 
 namespace EvteTo.VimServices.Search.Impl {
@@ -33,7 +27,7 @@ namespace EvteTo.VimServices.Search.Impl {
         static Utils() {
             sNextSearchSerialNumber = 1;
             DefaultTargetId = "target";
-            QueryMethod = VQ::LanguageId.XQuery;
+            QueryMethod = VQ::LanguageId.OptimizedXQuery;
             SelfRelationDescriptor = new TypeRelationDescriptorImpl();
             SelfRelationDescriptor.Id = "[self]";
         }
@@ -375,7 +369,7 @@ namespace EvteTo.VimServices.Search.Impl {
             // Precedence: a recognised "queryFormat" user option, otherwise the static default
             // (XQuery).
             VQ::LanguageId queryMethod = UserSpecifiedQueryMethod(service);
-            if (queryMethod == VQ::LanguageId.Unknown) {
+            if (queryMethod == VQ::LanguageId.Generic) {
                 queryMethod = QueryMethod;
             }
 
@@ -384,8 +378,8 @@ namespace EvteTo.VimServices.Search.Impl {
             // forced off the naming language onto XQuery.
             if (srchTarget == null || srchTarget == typeof(object)) {
                 // Naming service does not support everything searches
-                if (queryMethod == VQ::LanguageId.Ngli) {
-                    queryMethod = VQ::LanguageId.XQuery;
+                if (queryMethod == VQ::LanguageId.Url) {
+                    queryMethod = VQ::LanguageId.OptimizedXQuery;
                     service.VIDebug.Log.Trace("Everything searches are not supported by" +
                         " the naming service; switching to xquery.");
                 }
@@ -393,11 +387,11 @@ namespace EvteTo.VimServices.Search.Impl {
 
             int serialNum = sNextSearchSerialNumber++;
             string query;
-            // Any language other than Nxquery and XQuery, including Ngli, is built by the naming
+            // Any language other than NaiveXQuery and OptimizedXQuery, including Url, is built by the naming
             // query builder.
-            if (queryMethod == VQ::LanguageId.Nxquery) {
+            if (queryMethod == VQ::LanguageId.NaiveXQuery) {
                 query = NaiveXQueryUtils.ToQuery(search.QuerySpec, search.ResultsSpec);
-            } else if (queryMethod == VQ::LanguageId.XQuery) {
+            } else if (queryMethod == VQ::LanguageId.OptimizedXQuery) {
                 query = OptimizedXQueryUtils.ToQuery(search.QuerySpec, search.ResultsSpec);
             } else {
                 query = NamingQueryUtils.ToQuery(search.QuerySpec, search.ResultsSpec);
@@ -654,17 +648,17 @@ namespace EvteTo.VimServices.Search.Impl {
         /// </summary>
         private static VQ::LanguageId UserSpecifiedQueryMethod(VmomiSupport.Service service) {
             if (!service.UserOptions.IsSpecified("queryFormat")) {
-                return VQ::LanguageId.Unknown;
+                return VQ::LanguageId.Generic;
             }
             switch (service.UserOptions.GetValue("queryFormat")) {
                 case "naive":
-                    return VQ::LanguageId.Nxquery;
+                    return VQ::LanguageId.NaiveXQuery;
                 case "optimized":
-                    return VQ::LanguageId.XQuery;
+                    return VQ::LanguageId.OptimizedXQuery;
                 case "naming":
-                    return VQ::LanguageId.Ngli;
+                    return VQ::LanguageId.Url;
                 default:
-                    return VQ::LanguageId.Unknown;
+                    return VQ::LanguageId.Generic;
             }
         }
 
@@ -828,9 +822,9 @@ namespace EvteTo.VimServices.Search.Impl {
             }
             switch (comparisonOp) {
                 case ComparisonOperator.Equals:
-                    return (value == comparativeVals[0]);
+                    return Equals(value, comparativeVals[0]);
                 case ComparisonOperator.NotEquals:
-                    return (value != comparativeVals[0]);
+                    return !Equals(value, comparativeVals[0]);
                 case ComparisonOperator.Match:
                     // Match only applies to string values tested against a precompiled Regex.
                     // Anything else is reported as no match.

@@ -84,7 +84,7 @@ namespace EvteTo.VimServices.Search.Impl {
 			}
 			QueryExpressionDictionary exprDictionary = searchService
 				.QueryExpressionDictionary;
-			string typeExpr = exprDictionary[type, LanguageId.XQuery];
+			string typeExpr = exprDictionary[type, LanguageId.OptimizedXQuery];
 			if (string.IsNullOrEmpty(typeExpr)) {
 				return string.Empty;
 			}
@@ -117,7 +117,7 @@ namespace EvteTo.VimServices.Search.Impl {
 
 		private static string TreatDictExprForTypeAsDocsSetDefn(
 			string baseDocsExpr, Type type, QueryExpressionDictionary exprDictionary) {
-			LanguageId queryLanguageId = LanguageId.XQuery;
+			LanguageId queryLanguageId = LanguageId.OptimizedXQuery;
 			string result = exprDictionary[type, queryLanguageId];
 			// When the dictionary expression already starts with the base set, it is used as-is so
 			// the base is not intersected twice.

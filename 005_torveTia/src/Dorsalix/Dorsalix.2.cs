@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using VirtualInfrastructure;
-using VirtualInfrastructure.XmlSerializer;
 using VirtualInfrastructure.Soap;
-using VirtualInfrastructure.Serialization;
-using VirtualInfrastructure.RuntimeType;
 namespace Dorsalix{
    #pragma warning disable 1591
 

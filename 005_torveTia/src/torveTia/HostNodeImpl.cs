@@ -1,8 +1,8 @@
 using System;
-using Vmomi = VimVmomi;
-using Xhm = VimHack;
+using Xhm = Dorsalix;
 using VirtualInfrastructure;
 using VmomiSupport;
+using MetaTypes = VmomiSupport.MetaTypes;
 
 using VirtualInfrastructure.Utils;
 
@@ -57,7 +57,7 @@ namespace torveTia
             Vmomi.Core.PropertyCollector.ObjectSpec.NewInstance();
          objectSpec.Obj = ManagedObject;
          objectSpec.SelectSet.Append(PropertyCollectorOps.ToTraversalSpec(
-            MetaTypes.Xhm.HostSystem.PropertyPath.Vm
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.Vm
          ));
         
          filterSpec.ObjectSet.Append(objectSpec);
@@ -66,7 +66,7 @@ namespace torveTia
 
       protected override PropertyPath VirtualChildPath
       {
-         get { return (MetaTypes.Xhm.HostSystem.PropertyPath.Vm); }
+         get { return (MetaTypes.Dorsalix.HostSystem.PropertyPath.Vm); }
       }
 
       /// <summary>
@@ -76,37 +76,37 @@ namespace torveTia
       private static readonly InventoryFld[] FIELDS =
       {
          new InventoryObjFld<HostNodeImpl, Vmomi.HostSystem.ConnectionState>(
-            MetaTypes.Xhm.HostSystem.PropertyPath.Runtime.ConnectionState,
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState,
             node => node._connectionState,
             (node, val) => node._connectionState = val),
 
          new InventoryObjFld<HostNodeImpl, Vmomi.Host.Summary>(
-            MetaTypes.Xhm.HostSystem.PropertyPath.Summary,
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.Summary,
             node => node._summary,
             (node, val) => node._summary = val),
          
          new InventoryObjFld<HostNodeImpl, Vmomi.Datastore.SummaryArray>(
-            MetaTypes.Xhm.HostSystem.PropertyPath.DatastoreSummary,
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.DatastoreSummary,
             node => node._datastoreSummary,
             (node, val) => node._datastoreSummary = val),
          
          new InventoryObjFld<HostNodeImpl, Vmomi.Host.HardwareInfo>(
-            MetaTypes.Xhm.HostSystem.PropertyPath.Hardware,
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.Hardware,
             node => node._hardware,
             (node, val) => node._hardware = val),
          
          new InventoryObjFld<HostNodeImpl, Xhm.HostSystem.TermServiceState>(
-            MetaTypes.Xhm.HostSystem.PropertyPath.TsState,
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.TsState,
             node => node._tsState,
             (node, val) => node._tsState = val),
 
          new InventoryObjFld<HostNodeImpl, bool>(
-            MetaTypes.Xhm.HostSystem.PropertyPath.HasVmConnect,
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.HasVmConnect,
             node => node._isVmConnectInstalled,
             (node, val) => node._isVmConnectInstalled = val),
 
          new InventoryObjFld<HostNodeImpl, Vmomi.Host.NetworkSystem>(
-            MetaTypes.Xhm.HostSystem.PropertyPath.NetworkSystem,
+            MetaTypes.Dorsalix.HostSystem.PropertyPath.NetworkSystem,
             node => node._networkSystem,
             (node, val) => node._networkSystem = val)
       };

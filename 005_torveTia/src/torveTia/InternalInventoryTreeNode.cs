@@ -1,6 +1,6 @@
 namespace torveTia
 {
-   using Vmomi.Core.PropertyCollector;
+   using static Vmomi.Core.PropertyCollector;
 
    /// <summary>
    /// An inventory node that is driven by property-collector updates and reports changes to its

@@ -1,6 +1,6 @@
 namespace torveTia
 {
-   using Vmomi.Core.PropertyCollector;
+   using static Vmomi.Core.PropertyCollector;
 
    /// <summary>
    /// Records one change to an inventory node's membership, pairing the affected node with the kind

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 
 namespace torveTia
 {
@@ -206,7 +206,7 @@ namespace torveTia
                     XhmObjectUpdateArray allUpdates;
                     // A parent Modify with no own property changes sends only its related child
                     // updates, not an empty modify record.
-                    if (generatedUpdate.Kind_ == ObjectUpdate.Kind.Modify &&
+                    if (generatedUpdate.Kind_ == ObjectUpdate.Kind.modify &&
                         0 == generatedUpdate.ChangeSet.Count)
                     {
                         allUpdates = generatedUpdate.RelatedUpdates;
@@ -230,7 +230,7 @@ namespace torveTia
 
                     switch (generatedUpdate.Kind_)
                     {
-                        case ObjectUpdate.Kind.Leave:
+                        case ObjectUpdate.Kind.leave:
                             // Fire removal listener events...
                             NotifyChange notifier = ((InventoryNodeBase)generatedUpdate.Node).GetRemovalListeners();
                             if (notifier != null)
@@ -240,8 +240,8 @@ namespace torveTia
                             // ... and remove the node's update listeners
                             _updateHandlers.Remove(generatedUpdate.Node);
                             break;
-                        case ObjectUpdate.Kind.Modify:
-                        case ObjectUpdate.Kind.Enter:
+                        case ObjectUpdate.Kind.modify:
+                        case ObjectUpdate.Kind.enter:
                             UpdateListenerChain updateListeners;
                             if (_updateHandlers.TryGetValue(generatedUpdate.Node, out updateListeners))
                             {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
 using VmomiSupport;
-using Vmomi = VimVmomi;
-using Xhm = VimHack;
+using MetaTypes = VmomiSupport.MetaTypes;
+using Xhm = Dorsalix;
 
 namespace torveTia
 {
@@ -68,7 +68,7 @@ namespace torveTia
          Vmomi.Core.PropertyCollector.TraversalSpec traversal =
             Vmomi.Core.PropertyCollector.TraversalSpec.NewInstance();
          traversal.Type = typeof (Xhm.Folder);
-         traversal.Path = MetaTypes.Xhm.Folder.PropertyPath.ChildEntity;
+         traversal.Path = MetaTypes.Dorsalix.Folder.PropertyPath.ChildEntity;
          traversal.Name = "folder-node";
          
          Vmomi.Core.PropertyCollector.SelectionSpec spec =

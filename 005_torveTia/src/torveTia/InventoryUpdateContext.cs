@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using VirtualInfrastructure;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 
 namespace torveTia
 {
@@ -92,7 +92,7 @@ namespace torveTia
                 {
                     // Modify is the kind for an unseen node; an existing update keeps its kind, so
                     // an Enter update can also gather assignments.
-                    change = CreateUpdate(node, ObjectUpdate.Kind.Modify);
+                    change = CreateUpdate(node, ObjectUpdate.Kind.modify);
                 }
 
                 AddChange(change, prop);
@@ -114,7 +114,7 @@ namespace torveTia
                 // them even when the node has no update handlers.
                 if (HasSubscribers(node) || node.HasRemovalListener)
                 {
-                    CreateUpdate(node, ObjectUpdate.Kind.Leave);
+                    CreateUpdate(node, ObjectUpdate.Kind.leave);
                 }
             }
         }
@@ -128,12 +128,12 @@ namespace torveTia
                 XhmObjectUpdate pud = FindUpdate(parent);
                 if (pud == null)
                 {
-                    pud = CreateUpdate(parent, ObjectUpdate.Kind.Modify);
+                    pud = CreateUpdate(parent, ObjectUpdate.Kind.modify);
                 }
 
                 // The child update goes into both the flat diff and the parent's related list;
                 // DoNotNotify keeps ReplayUpdate from firing it twice.
-                XhmObjectUpdate chud = CreateUpdate(newChild, ObjectUpdate.Kind.Enter);
+                XhmObjectUpdate chud = CreateUpdate(newChild, ObjectUpdate.Kind.enter);
                 chud.DoNotNotify = true;
 
                 // If no related updates collection, create one. 
@@ -152,12 +152,12 @@ namespace torveTia
                 XhmObjectUpdate pud = FindUpdate(parent);
                 if (pud == null)
                 {
-                    pud = CreateUpdate(parent, ObjectUpdate.Kind.Modify);
+                    pud = CreateUpdate(parent, ObjectUpdate.Kind.modify);
                 }
 
                 // Same double placement as child creation: delivered only as part of the parent's
                 // batch.
-                XhmObjectUpdate chud = CreateUpdate(dropChild, ObjectUpdate.Kind.Leave);
+                XhmObjectUpdate chud = CreateUpdate(dropChild, ObjectUpdate.Kind.leave);
                 chud.DoNotNotify = true;
 
                 if (pud.RelatedUpdates == null)
@@ -243,7 +243,7 @@ namespace torveTia
             {
                 if (c.Name == prop.Name)
                 {
-                    c.Op_ = Change.Op.Assign;
+                    c.Op_ = Change.Op.assign;
                     c.Val = prop.Val;
                     return;
                 }
@@ -252,7 +252,7 @@ namespace torveTia
             Change ch = new Change();
             ch.Name = prop.Name;
             ch.Val = prop.Val;
-            ch.Op_ = Change.Op.Assign;
+            ch.Op_ = Change.Op.assign;
 
             update.ChangeSet.Append(ch);
         }

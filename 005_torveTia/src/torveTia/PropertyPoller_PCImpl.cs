@@ -3,7 +3,6 @@ using Vmomi.Core;
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
 using VmomiSupport;
-using VirtualInfrastructure.Data;
 
 namespace torveTia
 {

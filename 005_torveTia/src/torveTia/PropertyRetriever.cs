@@ -2,7 +2,7 @@ using System;
 using VirtualInfrastructure;
 using Vmomi;
 using Se = Vmomi.Core.PropertyCollector;
-using Xhm = Vmomi.Xhm;
+using Xhm = Dorsalix;
 
 namespace torveTia
 {
@@ -61,7 +61,7 @@ namespace torveTia
       _mo = mo;
     }
 
-    void CallPCAsync(Se.PropertyCollector pc, Se.FilterSpecArray filter) {
+    void CallPCAsync(Vmomi.Core.PropertyCollector pc, Se.FilterSpecArray filter) {
       try {
         pc.RetrieveContents(filter, RetrieveAsyncComplete);
       } catch (Exception x) {
@@ -81,7 +81,7 @@ namespace torveTia
       _callBack(this);
     }
     
-    void CallPCSync(Se.PropertyCollector pc, Se.FilterSpecArray filter, bool catchXcpt) {
+    void CallPCSync(Vmomi.Core.PropertyCollector pc, Se.FilterSpecArray filter, bool catchXcpt) {
       if (catchXcpt) {
         try {
           SetResult(pc.RetrieveContents(filter));
@@ -116,9 +116,9 @@ namespace torveTia
     #endregion
 
     #region Static Helpers
-    static Se.PropertyCollector GetPC(ManagedObject mo) { 
+    static Vmomi.Core.PropertyCollector GetPC(ManagedObject mo) { 
       ServiceDetails xhmService = XHMService.FromEntity(mo);
-      Se.PropertyCollector pc = xhmService.ExtensionSC.PropertyCollector;
+      Vmomi.Core.PropertyCollector pc = xhmService.ExtensionSC.PropertyCollector;
       return pc;
     }
 

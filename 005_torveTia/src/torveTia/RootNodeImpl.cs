@@ -1,6 +1,6 @@
 using VmomiSupport;
-using Vmomi = VimVmomi;
-using Xhm = VimHack;
+using MetaTypes = VmomiSupport.MetaTypes;
+using Xhm = Dorsalix;
 
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
@@ -58,7 +58,7 @@ namespace torveTia
          // points for the ChildEntity traversal.
          hostFolderSpec.Skip = true;
          hostFolderSpec.SelectSet.Append(PropertyCollectorOps.ToTraversalSpec(
-            MetaTypes.Xhm.Folder.PropertyPath.ChildEntity
+            MetaTypes.Dorsalix.Folder.PropertyPath.ChildEntity
          ));
          // Host and VM folders are walked separately so machines are reached from the VM folder as
          // well as from their hosts.
@@ -69,7 +69,7 @@ namespace torveTia
          vmFolderSpec.Obj = Inventory.Service.VmFolder;
          vmFolderSpec.Skip = true;
          vmFolderSpec.SelectSet.Append(PropertyCollectorOps.ToTraversalSpec(
-            MetaTypes.Xhm.Folder.PropertyPath.ChildEntity
+            MetaTypes.Dorsalix.Folder.PropertyPath.ChildEntity
          ));
          filterSpec.ObjectSet.Append(vmFolderSpec);
 
@@ -85,7 +85,7 @@ namespace torveTia
 
       protected override PropertyPath VirtualChildPath
       {
-         get { return (MetaTypes.Xhm.ServiceInstance.PropertyPath.Content.Hosts); }
+         get { return (MetaTypes.Dorsalix.ServiceInstance.PropertyPath.Content.Hosts); }
       }
 
       /// <summary>
@@ -94,7 +94,7 @@ namespace torveTia
       private static readonly InventoryFld[] FIELDS =
       {
          new InventoryObjFld<RootNodeImpl, Vmomi.AboutInfo>(
-            MetaTypes.Xhm.ServiceInstance.PropertyPath.Content.About,
+            MetaTypes.Dorsalix.ServiceInstance.PropertyPath.Content.About,
             node => node._productInfo,
             (node, val) => node._productInfo = val)
       };

@@ -3,7 +3,7 @@ namespace torveTia {
    using System.Collections.Generic;
    using Vmomi;
    using Vmomi.Fault;
-   using Vmomi.Core.PropertyCollector;
+   using static Vmomi.Core.PropertyCollector;
    using VirtualInfrastructure;
    using VirtualInfrastructure.Utils;
    using VmomiSupport;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Vim;
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
 using VirtualInfrastructure.Utils.Net;
@@ -10,6 +9,7 @@ using VmomiSupport;
 using Vmomi;
 using Vmomi.Fault;
 using EvteTo.VIClient.Plugins2;
+using Extension = Vmomi.Extension;
 using torveTia.Timing;
 
 namespace torveTia

@@ -2,7 +2,6 @@ namespace torveTia {
    using System;
    using System.Security.Cryptography.X509Certificates;
    using Vmomi;
-   using Vmomi.Core.Query;
    using VirtualInfrastructure;
    using VirtualInfrastructure.Utils;
 

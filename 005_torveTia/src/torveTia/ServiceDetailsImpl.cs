@@ -5,8 +5,8 @@ using System.Security.Authentication;
 using System.Runtime.CompilerServices;
 
 using VirtualInfrastructure;
-using VirtualInfrastructure.Data;
 using VmomiSupport;
+using MetaTypes = VmomiSupport.MetaTypes;
 using VmomiSupport.Services;
 using Vmomi.Fault;
 
@@ -445,22 +445,22 @@ namespace torveTia
             // Example: with no xhmtimeout option, regular calls get 60 seconds and the two
             // conversion calls get 600.
             int timeout = CmdLineHelper.GetCmdLineInt(VCService.UserOptions, "xhmtimeout", DEFAULT_METHOD_TIME_OUT_SECS);
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.ServiceInstance.AddStandaloneHost] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.ServiceInstance.RetrieveContent] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.HostSystem.Destroy] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.HostSystem.Disconnect] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.HostSystem.Reboot] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.HostSystem.Reconnect] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.HostSystem.Shutdown] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.VirtualMachine.Destroy] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.VirtualMachine.PowerOff] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.VirtualMachine.PowerOn] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.VirtualMachine.Reconfigure] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.VirtualMachine.Rename] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.VirtualMachine.Reset] = timeout;
-            _extensionService.MethodTimeouts[MetaTypes.Xhm.VirtualMachine.Suspend] = timeout;
-			_extensionService.MethodTimeouts[MetaTypes.Xhm.Converter.ConversionManager.PrepareForConversion] = timeout * 10;
-			_extensionService.MethodTimeouts[MetaTypes.Xhm.Converter.ConversionManager.CleanupAfterConversion] = timeout * 10;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.ServiceInstance.AddStandaloneHost] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.ServiceInstance.RetrieveContent] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.HostSystem.Destroy] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.HostSystem.Disconnect] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.HostSystem.Reboot] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.HostSystem.Reconnect] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.HostSystem.Shutdown] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.VirtualMachine.Destroy] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.VirtualMachine.PowerOff] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.VirtualMachine.PowerOn] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.VirtualMachine.Reconfigure] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.VirtualMachine.Rename] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.VirtualMachine.Reset] = timeout;
+            _extensionService.MethodTimeouts[MetaTypes.Dorsalix.VirtualMachine.Suspend] = timeout;
+			_extensionService.MethodTimeouts[MetaTypes.Dorsalix.Converter.ConversionManager.PrepareForConversion] = timeout * 10;
+			_extensionService.MethodTimeouts[MetaTypes.Dorsalix.Converter.ConversionManager.CleanupAfterConversion] = timeout * 10;
 		}
 
         private void PostConnectionStatusChanged(bool newState)
@@ -559,9 +559,9 @@ namespace torveTia
                     _siContent.ConversionManager,
                     new PropertyPath[]
                     { 
-                        MetaTypes.Xhm.Converter.ConversionManager.PropertyPath.ConverterConfigured
+                        MetaTypes.Dorsalix.Converter.ConversionManager.PropertyPath.ConverterConfigured
                     });
-                newData.ConverterConfigured = (bool)pr[MetaTypes.Xhm.Converter.ConversionManager.PropertyPath.ConverterConfigured];
+                newData.ConverterConfigured = (bool)pr[MetaTypes.Dorsalix.Converter.ConversionManager.PropertyPath.ConverterConfigured];
             }
 
             // A new object is filled in fully and only then published, so observers never see it

@@ -3,12 +3,10 @@ namespace torveTia {
    using System.Net.Sockets;
    using System.Security.Cryptography.X509Certificates;
    using Vmomi;
-   using Vmomi.Core.Query;
    using Vmomi.Fault;
-   using Vmomi.Core.PropertyCollector;
+   using static Vmomi.Core.PropertyCollector;
    using VirtualInfrastructure;
    using VirtualInfrastructure.Utils;
-   using Vmomi.Core.VirtualInfrastructure.Primitive;
 
    #region Delegate Definitions
    delegate void ActivationChangedHandler(ActivationState oldState, ActivationState newState);

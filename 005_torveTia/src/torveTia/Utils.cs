@@ -1,9 +1,8 @@
 namespace torveTia {
    using VirtualInfrastructure;
    using System;
-   using Vmomi.Core.VirtualInfrastructure.Primitive;
    using VirtualInfrastructure.Utils;
-   using Vmomi.Core.PropertyCollector;
+   using static Vmomi.Core.PropertyCollector;
 
    #region Logging
 

@@ -1,6 +1,6 @@
 namespace torveTia {
    using System;
-   using Vmomi.Core.PropertyCollector;
+   using static Vmomi.Core.PropertyCollector;
    using VirtualInfrastructure;
 
    /// <summary>

@@ -2,7 +2,7 @@ namespace torveTia {
    using VirtualInfrastructure;
    using VirtualInfrastructure.Soap.Interfaces;
    using Vmomi;
-   using Vmomi.Core.PropertyCollector;
+   using static Vmomi.Core.PropertyCollector;
    using VirtualInfrastructure.Utils;
 
    using xsd = System.Xml.Serialization;

@@ -1,8 +1,6 @@
 using System;
 using System.Web;
-using Vim;
 using VirtualInfrastructure;
-using VirtualInfrastructure.Domino;
 using VirtualInfrastructure.Utils;
 using VirtualInfrastructure.Utils.Net;
 using VmomiSupport;

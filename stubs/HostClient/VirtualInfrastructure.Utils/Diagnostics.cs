@@ -23,6 +23,11 @@ namespace VirtualInfrastructure.Utils
          Trace(e, null);
       }
 
+      public static void Trace(string context, Exception e)
+      {
+         Trace(e, context);
+      }
+
       public static void Trace(Exception e, string context)
       {
          Trace(context == null ? e.ToString() : context + ": " + e, TraceType.Error);
@@ -33,6 +38,9 @@ namespace VirtualInfrastructure.Utils
    {
       private readonly string _name;
 
+      /// <summary>The host client's shared logger.</summary>
+      public static readonly Logger Log = new Logger("VIClient");
+
       public Logger(string name)
       {
          _name = name;
@@ -40,22 +48,22 @@ namespace VirtualInfrastructure.Utils
 
       public void Trace(string message)
       {
-         Log.Trace(_name + ": " + message);
+         VirtualInfrastructure.Utils.Log.Trace(_name + ": " + message);
       }
 
-      public void Trace(string message, Log.TraceType type)
+      public void Trace(string message, VirtualInfrastructure.Utils.Log.TraceType type)
       {
-         Log.Trace(_name + ": " + message, type);
+         VirtualInfrastructure.Utils.Log.Trace(_name + ": " + message, type);
       }
 
       public void Trace(Exception e)
       {
-         Log.Trace(e, _name);
+         VirtualInfrastructure.Utils.Log.Trace(e, _name);
       }
 
       public void Trace(Exception e, string context)
       {
-         Log.Trace(e, _name + ": " + context);
+         VirtualInfrastructure.Utils.Log.Trace(e, _name + ": " + context);
       }
 
       public void Trace(string context, Exception e)

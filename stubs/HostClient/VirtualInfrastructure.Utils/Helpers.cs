@@ -72,9 +72,17 @@ namespace VirtualInfrastructure.Utils
 
    public static class WebRequestPatch
    {
+      /// <summary>URLs whose requests are sent without pre-authentication.</summary>
+      private static readonly SyncSet<Uri> _authenticatedUrls = new SyncSet<Uri>();
+
       public static HttpWebRequest CreateHttpWebRequest(Uri uri)
       {
-         return (HttpWebRequest)WebRequest.Create(uri);
+         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
+         if (_authenticatedUrls.Contains(uri))
+         {
+            request.PreAuthenticate = false;
+         }
+         return request;
       }
    }
 }

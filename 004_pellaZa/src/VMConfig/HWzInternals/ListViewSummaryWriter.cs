@@ -7,7 +7,7 @@ namespace pellaZa.VMConfig.HWzInternals {
       /// Looks up localized strings by resource name; a missing resource falls back to the name
       /// itself.
       /// </summary>
-      private System.Resources.ResourceManager resManager = new System.Resources.ResourceManager(typeof(pellaZa.VMConfig.PluginResource));
+      private System.Resources.ResourceManager resManager = new System.Resources.ResourceManager(typeof(pellaZa.PluginResource));
 
       protected ListViewSummaryWriter() {         
       }

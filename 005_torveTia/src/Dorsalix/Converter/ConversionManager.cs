@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VirtualInfrastructure;
-using VirtualInfrastructure.Simple;
-using VmomiSupport = VirtualInfrastructureUtilities.VmomiSupport;
 
 namespace Dorsalix.Converter
 {
@@ -20,7 +18,7 @@ namespace Dorsalix.Converter
       [PropertyAccessor("converterConfigured")]
       public bool IsConverterConfigured()
       {
-         object retVal1 = InvokePropertyGet(VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.PropertyPath.ConverterConfigured);
+         object retVal1 = InvokePropertyGet(VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.PropertyPath.ConverterConfigured);
          return (bool)retVal1;
       }
       /// <summary>
@@ -30,7 +28,7 @@ namespace Dorsalix.Converter
       [PropertyAccessor("converterConfigured"), Async]
       public PropertyInvocation IsConverterConfigured(PropertyInvocationReturnHandler h)
       {
-         return InvokePropertyGet(h, VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.PropertyPath.ConverterConfigured);
+         return InvokePropertyGet(h, VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.PropertyPath.ConverterConfigured);
       }
       /// <summary>
       /// Argument order in the object array must match the server method signature, so vm comes
@@ -39,7 +37,7 @@ namespace Dorsalix.Converter
       public string PrepareForConversion([RequiresPrivilege("VirtualMachine.Provisioning.GetVmFiles")] VirtualMachine vm, Dorsalix.Converter.ComputerSpec compSpec)
       {
          object[] retVal = new object[] { vm, compSpec };
-         object retVal1 = InvokeMethod(VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.PrepareForConversion, retVal);
+         object retVal1 = InvokeMethod(VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.PrepareForConversion, retVal);
          return (string)retVal1;
       }
       /// <summary>
@@ -50,7 +48,7 @@ namespace Dorsalix.Converter
       public MethodInvocation PrepareForConversion([RequiresPrivilege("VirtualMachine.Provisioning.GetVmFiles")] VirtualMachine vm, Dorsalix.Converter.ComputerSpec compSpec, MethodInvocationReturnHandler h)
       {
          object[] retVal = new object[] { vm, compSpec };
-         return InvokeMethod(h, VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.PrepareForConversion, retVal);
+         return InvokeMethod(h, VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.PrepareForConversion, retVal);
       }
       /// <summary>
       /// Returns a server task handle rather than waiting, so callers must track the task to learn
@@ -59,14 +57,14 @@ namespace Dorsalix.Converter
       public Vmomi.Task ConvertVm([RequiresPrivilege("VirtualMachine.Provisioning.GetVmFiles")] VirtualMachine vm, Dorsalix.Converter.ConversionJobSpec spec)
       {
          object[] retVal = new object[] { vm, spec };
-         object retVal1 = InvokeMethod(VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.ConvertVm, retVal);
+         object retVal1 = InvokeMethod(VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.ConvertVm, retVal);
          return (Vmomi.Task)retVal1;
       }
       [Async]
       public MethodInvocation ConvertVm([RequiresPrivilege("VirtualMachine.Provisioning.GetVmFiles")] VirtualMachine vm, Dorsalix.Converter.ConversionJobSpec spec, MethodInvocationReturnHandler h)
       {
          object[] retVal = new object[] { vm, spec };
-         return InvokeMethod(h, VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.ConvertVm, retVal);
+         return InvokeMethod(h, VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.ConvertVm, retVal);
       }
       /// <summary>
       /// Takes the same vm and compSpec pair as preparation, so callers should pass the values used
@@ -75,13 +73,13 @@ namespace Dorsalix.Converter
       public void CleanupAfterConversion([RequiresPrivilege("VirtualMachine.Provisioning.GetVmFiles")] VirtualMachine vm, Dorsalix.Converter.ComputerSpec compSpec)
       {
          object[] retVal = new object[] { vm, compSpec };
-         InvokeMethod(VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.CleanupAfterConversion, retVal);
+         InvokeMethod(VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.CleanupAfterConversion, retVal);
       }
       [Async]
       public MethodInvocation CleanupAfterConversion([RequiresPrivilege("VirtualMachine.Provisioning.GetVmFiles")] VirtualMachine vm, Dorsalix.Converter.ComputerSpec compSpec, MethodInvocationReturnHandler h)
       {
          object[] retVal = new object[] { vm, compSpec };
-         return InvokeMethod(h, VmomiSupport.MetaTypes.Xhm.Converter.ConversionManager.CleanupAfterConversion, retVal);
+         return InvokeMethod(h, VmomiSupport.MetaTypes.Dorsalix.Converter.ConversionManager.CleanupAfterConversion, retVal);
       }
 
       /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VirtualInfrastructure;
-using VirtualInfrastructure.Simple;
-using VmomiSupport = VirtualInfrastructureUtilities.VmomiSupport;
 
 namespace Dorsalix.Converter
 {

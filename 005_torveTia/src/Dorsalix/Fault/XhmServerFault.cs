@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using VirtualInfrastructure;
-using VirtualInfrastructure.Simple;
-using VmomiSupport = VirtualInfrastructureUtilities.VmomiSupport;
 
 namespace Dorsalix.Fault
 {

@@ -1,7 +1,6 @@
 namespace VmomiSupport.NamemapSetters
 {
    using VirtualInfrastructure.Utils;
-   using VirtualInfrastructure.Local;
 
    /// <summary>
    /// Set up VMODL to MOB name mappings

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using VirtualInfrastructure;
-using VirtualInfrastructure.ObserverInventory;
 using VirtualInfrastructure.Utils;
-using VirtualInfrastructure.Utils.Vim;
 using Vmomi;
 using VmomiSupport;
+using MetaTypes = VmomiSupport.MetaTypes;
 using Se = Vmomi.Core.PropertyCollector;
-using Vim = VirtualInfrastructure.Utils.Vim;
 
 namespace torveTia.Permissions
 {

@@ -1,12 +1,10 @@
 using VirtualInfrastructure;
-using VirtualInfrastructure.Exception;
-using VirtualInfrastructure.ObserverInventory;
 using Vmomi;
 using Vmomi.Core;
-using Vmomi.Xhm;
+using Dorsalix;
 using VmomiSupport;
+using MetaTypes = VmomiSupport.MetaTypes;
 using Se = Vmomi.Core.PropertyCollector;
-using Vim = VirtualInfrastructure.Utils.Vim;
 
 namespace torveTia.Refresh
 {
@@ -19,9 +17,9 @@ namespace torveTia.Refresh
 			public ChangeVersionRefresher(ServiceDetailsImpl xhmService) {
 				this._service = xhmService;
 				this._service.InventoryObserver.AddUpdateHandler(this.OnVersionChange,
-					MetaTypes.Xhm.HostSystem.PropertyPath.ChangeVersion,
-					MetaTypes.Xhm.Folder.PropertyPath.ChangeVersion,
-					MetaTypes.Xhm.VirtualMachine.PropertyPath.Config.ChangeVersion
+					MetaTypes.Dorsalix.HostSystem.PropertyPath.ChangeVersion,
+					MetaTypes.Dorsalix.Folder.PropertyPath.ChangeVersion,
+					MetaTypes.Dorsalix.VirtualMachine.PropertyPath.Config.ChangeVersion
 				);
 				// register for activation events 
 				this._service.ActivationManager.RegisterService(this.OnActivationEvent);
@@ -45,12 +43,12 @@ namespace torveTia.Refresh
 							foreach (Se.Change p in objectUpdate.ChangeSet) {
 								// HostSystem change version - check that there's a node with the returned MoRef as its key
 								InventoryTreeNode nodeToUpdate;
-								if (p.Name == MetaTypes.Xhm.HostSystem.PropertyPath.ChangeVersion) {
+								if (p.Name == MetaTypes.Dorsalix.HostSystem.PropertyPath.ChangeVersion) {
 									nodeToUpdate = this._service.Inventory.GetNode((ManagedEntity)objectUpdate.Obj);
-								} else if (p.Name == MetaTypes.Xhm.Folder.PropertyPath.ChangeVersion 
+								} else if (p.Name == MetaTypes.Dorsalix.Folder.PropertyPath.ChangeVersion 
 										&& objectUpdate.Obj == this._service.HostFolder) {
 									nodeToUpdate = this._service.Inventory.Root;
-								} else if (p.Name == MetaTypes.Xhm.VirtualMachine.PropertyPath.Config.ChangeVersion) {
+								} else if (p.Name == MetaTypes.Dorsalix.VirtualMachine.PropertyPath.Config.ChangeVersion) {
 									nodeToUpdate = this._service.Inventory.GetNode((ManagedEntity)objectUpdate.Obj);
 								} else {
 									nodeToUpdate = null;

@@ -22,7 +22,7 @@ namespace torveTia.Refresh
          _service = dorsalixService;
          _refreshTimer = new System.Threading.Timer(RefreshTick, null,
             System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
-         int secs = Util.CmdLineHelper.GetCmdLineInt(
+         int secs = CmdLineHelper.GetCmdLineInt(
             ((VmomiSupport.Service)_service.VCService).UserOptions, OptionId, DEFAULT_REFRESH_SECs);
 
          // A value of zero or less disables timed refresh

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using VirtualInfrastructure;
-using VirtualInfrastructure.Base.Fault;
 namespace Dorsalix.Converter.Fault
 {
    [System.Serializable]

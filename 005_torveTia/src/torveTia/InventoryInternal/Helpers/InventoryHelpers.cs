@@ -2,9 +2,9 @@ using System;
 using VirtualInfrastructure;
 
 using VmomiSupport;
+using MetaTypes = VmomiSupport.MetaTypes;
 
-using Vmomi          = VimVmomi;
-using VIM            = VimHack;
+using VIM            = Dorsalix;
 
 namespace torveTia.InventoryInternal.Helpers
 {

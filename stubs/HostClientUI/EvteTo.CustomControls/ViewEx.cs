@@ -1,0 +1,19 @@
+// Stand-in for the host client's view base control (EvteTo.CustomControls.ViewEx): a user control
+// with a view id that a property page can show and hide.
+using System.Windows.Forms;
+using EvteTo.Vim.Ui.Framework;
+
+namespace EvteTo.CustomControls
+{
+   public class ViewEx : UserControl, VimView
+   {
+      public ViewID ViewID { get; set; }
+
+      public ViewType ViewType { get; set; }
+
+      public virtual void ShowView(bool show)
+      {
+         Visible = show;
+      }
+   }
+}
