@@ -163,7 +163,7 @@ namespace pellaZa{
 
            collector.SetLatestPageSize(DEFAULT_PAGE_SIZE,
               delegate(MethodInvocation mi2) {
-                 OnCollectorSetPageComplete(activation, collector, mi); });
+                 OnCollectorSetPageComplete(activation, collector, mi2); });
         }
      }
 

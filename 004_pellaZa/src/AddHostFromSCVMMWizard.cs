@@ -7,8 +7,8 @@ using VpxClientCommon.WizardFramework;
 using VpxClientCommon.SchedulableWizardFramework;
 
 using VmomiFault = Vmomi.Fault;
-using VmomiDatatype = Vmomi.Datatype;
-using VmomiMethod = Vmomi.Method;
+using VmomiDatatype = Vmomi;
+using VmomiMethod = Vmomi;
 
 using torveTia;
 
@@ -425,7 +425,7 @@ namespace pellaZa
         {
             // Help opens for whichever page is current, using the context ID that page sets.
             string helpContext = mPages.CurrentPage.GetPageHelpContext();
-            Common.DorsalixHelp.NavigateToTarget(helpContext);
+            Common.XhmHelp.NavigateToTarget(helpContext);
         }
 
         #region Windows Form Designer generated code

@@ -123,7 +123,7 @@ namespace pellaZa {
 			// Add, remove and full reload all take this lock, so they never change m_dictionary or
 			// the list at the same time as one another.
 			lock (m_dictionary) {
-				if (args.Op_ == Op.Update) {
+				if (args.Op_ == Op.Enter) {
 					InitListView();
 				} else if (args.Op_ == Op.Add) {
 					this.mEventList.BeginUpdate();

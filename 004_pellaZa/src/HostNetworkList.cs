@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using VirtualInfrastructure;
 using VIUtil = VirtualInfrastructure.Utils;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 using System.Windows.Forms;
 
 using Vmomi.Host;
@@ -11,7 +11,9 @@ using VmomiSupport;
 
 using torveTia;
 using pellaZa.Common;
+using pellaZa.PropViews;
 using pellaZa.HostConfig.EthernetVSwitches;
+using Util = pellaZa.HostConfig.EthernetVSwitches.Util;
 
 namespace pellaZa
 {

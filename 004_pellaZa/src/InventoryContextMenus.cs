@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using EvteTo.CustomControls;
 using pellaZa.Common;
 using pellaZa.Common.Actions;
-using pellaZa.Common.UiCommands;
+using static pellaZa.Common.UiCommands;
 using torveTia;
 
 namespace pellaZa

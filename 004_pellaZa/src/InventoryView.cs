@@ -5,7 +5,6 @@ using System.Reflection;
 
 using VpxClient.Common;
 using VpxClientCommon;
-using Vmacore;
 using EvteTo.CustomControls;
 using EvteTo.Vim.Ui.Framework;
 using VirtualInfrastructure;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using EvteTo.CustomControls;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 using torveTia;
 
 namespace pellaZa

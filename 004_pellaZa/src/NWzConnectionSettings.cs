@@ -2,9 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Security;
-using Collections = VmomiSupport.Collections;
-using VmomiMethod = Vmomi.Method;
-using VmomiDatatype = Vmomi.Datatype;
+using Collections = VirtualInfrastructure.Utils;
+using VmomiMethod = Vmomi;
+using VmomiDatatype = Vmomi;
 using VmomiFault = Vmomi.Fault;
 
 using VpxClientCommon.WizardFramework;

@@ -15,7 +15,6 @@ using VpxClient.Common;
 
 // ReSharper disable once CheckNamespace
 namespace pellaZa {
-	public delegate void SelectionChangedEventHandler(object sender);
 
 	/// <summary>
 	/// Shows one root node per connected service, with that service's inventory beneath it.
@@ -132,8 +131,8 @@ namespace pellaZa {
 
 		void OnConnectedServerChanged(List<ChangedService> csList) {
 			foreach (var cs in csList) {
-				// Any change type other than Dropped is treated as an added service.
-				if (cs.Type == ChangedService.ChangeType.Dropped)
+				// Any change type other than Remove is treated as an added service.
+				if (cs.Type == ChangedService.ChangeType.Remove)
 					RemoveInventory(cs.Entity);
 				else
 					AddInventory(cs.Entity, false);

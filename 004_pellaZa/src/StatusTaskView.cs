@@ -139,9 +139,9 @@ namespace pellaZa
 			// the list change together for one update at a time.
 			lock (this.m_dictionary)
 			{
-				// Reset rebuilds the whole list from the cache, dropping every existing row and
+				// Enter rebuilds the whole list from the cache, dropping every existing row and
 				// its details.
-				if (args.Op_ == Op.Reset)
+				if (args.Op_ == Op.Enter)
 				{
 					this.InitListView();
 				}

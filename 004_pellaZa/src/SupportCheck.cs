@@ -7,5 +7,4 @@ using Vmomi.Vm.Device;
     /// </summary>
     public delegate void ListViewVisibleChangedListener();
     public delegate void SelectionChangedEventHandler(NavView sender);
-    public delegate void TaskEventCacheChangedHandler(UpdateArgs arg);
 }

@@ -1,11 +1,12 @@
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Vmomi;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
 using VmomiSupport.MetaTypes.Dorsalix;
 using torveTia;
+using pellaZa.PropViews;
 using EvteTo.CustomControls;
 
 namespace pellaZa

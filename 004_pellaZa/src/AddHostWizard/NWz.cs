@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using VpxClientCommon.App;
 using VirtualInfrastructure;
 using Vmomi;
 using Vmomi.Host;
@@ -10,9 +9,6 @@ using torveTia;
 using VpxClientCommon;
 using VpxClientCommon.Util;
 using VpxClientCommon.Localization;
-using VpxClientCommon.Widgets;
-using VpxClientCommon.OpManager;
-using VpxClientCommon.OpManager.Operation;
 using VpxClientCommon.WizardFramework;
 using VpxClientCommon.SchedulableWizardFramework;
 using pellaZa;

@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using VirtualInfrastructure;
 using VpxClientCommon;
-using VpxClientCommon.Conditional;
 using VpxClientCommon.WizardFramework;
 using VpxClientCommon.Util;
-using VpxClientCommon.App;
 using VpxClientCommon.Localization;
 using Vmomi.Fault;
 using EvteTo.CustomControls.Util;
@@ -182,7 +180,7 @@ namespace pellaZa.AddHostWizard
 			{
 				Dialogs.ShowError( PluginResource.Common_Message_NameInEnglish, PluginResource.Common_Util_Error );
 				mNetworkAddressHost.Focus();
-				return PageValidationResult.Failed;
+				return PageValidationResult.Fail;
 			}
 
 			if (!this.mNetworkAddressHost.ValidateNetworkAddress())
@@ -192,7 +190,7 @@ namespace pellaZa.AddHostWizard
 				MessageBoxButtons.OK,
 				MessageBoxDefaultButton.Button1);
 			    mNetworkAddressHost.Focus();
-				return PageValidationResult.Failed;
+				return PageValidationResult.Fail;
 			}
             
 
@@ -225,7 +223,7 @@ namespace pellaZa.AddHostWizard
 				catch (pellaZa.Common.AsyncBlocker.InterruptedBeforeCompletionException)
 				{
 					SetControlState(true);
-					return PageValidationResult.Failed;
+					return PageValidationResult.Fail;
 				}
 				catch(Exception e)
 				{
@@ -254,7 +252,7 @@ namespace pellaZa.AddHostWizard
 							//------------- Try again
 							continue;
 						}
-						return PageValidationResult.Failed;
+						return PageValidationResult.Fail;
 					}
 					else if (e is HostConnectFault) 
 					{
@@ -284,7 +282,7 @@ namespace pellaZa.AddHostWizard
 					{
 						Dialogs.ShowException(e);
 					}
-					return PageValidationResult.Failed;
+					return PageValidationResult.Fail;
 				}
 				break;
 			}
@@ -297,7 +295,7 @@ namespace pellaZa.AddHostWizard
 			{
 				if (!ConfirmUnencryptedConnection())
 				{
-					return PageValidationResult.Failed;
+					return PageValidationResult.Fail;
 				}
 			}
 			return PageValidationResult.Success;

@@ -5,9 +5,7 @@ using System.Drawing;
 using EvteTo.CustomControls;
 using VpxClientCommon;
 using VpxClientCommon.WizardFramework;
-using VpxClientCommon.Widgets;
 using VpxClientCommon.Util;
-using VpxClientCommon.App;
 using pellaZa;
 using pellaZa.Common;
 

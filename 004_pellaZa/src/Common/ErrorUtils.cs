@@ -1,6 +1,4 @@
 using System;
-using VmomiSupport = global::VmomiSupport;
-using Vmomi = global::VmomiSupport.Vmomi;
 
 namespace pellaZa.Common
 {

@@ -13,6 +13,9 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 
 using VI = VirtualInfrastructure;
+using Host = Vmomi.Host;
+using Vm = Vmomi.Vm;
+using Event = Vmomi.Event;
 using torveTia;
 
 namespace pellaZa.Common

@@ -464,7 +464,7 @@ namespace pellaZa.Common
                 HostSystemNode hostNode = node;
                 // The console needs the host's terminal service to be in the running state. In any
                 // other state, a warning naming the host is shown and no console is opened.
-                if (hostNode.TsState != Dorsalix.HostSystem.TermServiceState.running)
+                if (hostNode.TsState != Dorsalix.HostSystem.TermServiceState.Running)
                 {
                     string msg = string.Format(PluginResource.OpenConsole_TSNotRunning_Warning, hostNode.Name);
                     Dialogs.ShowWarning(msg, PluginResource.OpenConsole_TSNotRuning_Caption);
@@ -676,7 +676,7 @@ namespace pellaZa.Common
                 // The console for a VM depends on the terminal service of its parent host, not on
                 // the VM itself.
                 Dorsalix.HostSystem.TermServiceState state = hostNode.TsState;
-                if (state != Dorsalix.HostSystem.TermServiceState.running)
+                if (state != Dorsalix.HostSystem.TermServiceState.Running)
                 {
                     string msg = string.Format(PluginResource.OpenConsole_TSNotRunning_Warning, hostNode.Name);
                     Dialogs.ShowWarning(msg, PluginResource.OpenConsole_TSNotRuning_Caption);
@@ -694,7 +694,7 @@ namespace pellaZa.Common
             /// </summary>
             public static void Convert(VirtualMachineNode node)
             {
-                if (!Helper.HasFeature(node, XhmFeatures.WithConversionRoles))
+                if (!Helper.HasFeature(node, XhmFeatures.Conversion))
                 {
                     Dialogs.ShowInfo(PluginResource.ConvWZ_Unavailable_NotSupported_Msg, PluginResource.ConvWZ_Unavailable_Title);
                     return;
@@ -757,7 +757,7 @@ namespace pellaZa.Common
 
             public static void ShutdownGuestMany(List<VirtualMachineNode> vms)
             {
-                if (GiveWarning (PluginResource.Common_UiCommands_ShutdownVmWarningCaption, PluginResource.Common_UiCommands_ShutdownVmWarningParams))
+                if (GiveWarning (PluginResource.Common_UiCommands_ShutdownVmWarningCaption, PluginResource.Common_UiCommands_ShutdownVmWarningMany))
                     OpExecutor.Queue(vms, XhmMeta.VirtualMachine.ShutdownGuest);
             }
 

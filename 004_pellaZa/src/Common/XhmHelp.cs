@@ -2,7 +2,6 @@ using System;
 using System.Resources;
 using System.Diagnostics;
 using VpxClientCommon.Util;
-using VpxClient.Config;
 using System.Windows.Forms;
 using System.ComponentModel;
 

@@ -3,14 +3,10 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Vmomi.Core;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 using Vmomi.Fault;
-using Vmomi.HostSystem;
+using static Vmomi.HostSystem;
 using VirtualInfrastructure;
-using VimUiFramework;
-using VimUiFramework.Essentials;
-using VI.UI.Host;
-using VI.Gui.PlatinumClient.Host;
 using VmomiSupport;
 using torveTia;
 using VmomiSupport.MetaTypes;
@@ -18,6 +14,8 @@ using pellaZa.Common;
 
 namespace pellaZa.GettingStarted
 {
+    using Dorsalix = VmomiSupport.MetaTypes.Dorsalix;
+
     /// <summary>
     /// Getting-started page for a host node. While visible, it listens for the host's connection
     /// state, the host's removal and the service's connection status.
@@ -99,7 +97,7 @@ namespace pellaZa.GettingStarted
             }
             else if (e.Url.Host.Equals("help"))
             {
-                DorsalixHelp.NavigateTo(PluginResource.HelpBrowser_GettingStarted_HostNodeHelp);
+                XhmHelp.NavigateTo(PluginResource.HelpBrowser_GettingStarted_HostNodeHelp);
                 e.Cancel = true;
             }
 
@@ -120,12 +118,12 @@ namespace pellaZa.GettingStarted
         /// Only Modify updates count. The break leaves the change loop only, so an array with two
         /// matching updates reloads twice.
         /// </summary>
-        private void OnHostNodeStatusUpdated(DorsalixObjectUpdateArray updates)
+        private void OnHostNodeStatusUpdated(XhmObjectUpdateArray updates)
         {
-            foreach (DorsalixObjectUpdate update in updates)
+            foreach (XhmObjectUpdate update in updates)
             {
                 Vmomi.Core.PropertyCollector.ObjectUpdate.Kind kind = update.Kind_;
-                if (kind != Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.Modify)
+                if (kind != Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.modify)
                     continue;
                 foreach (Change change in update.ChangeSet)
                 {
@@ -163,7 +161,7 @@ namespace pellaZa.GettingStarted
         {
             // The names must match the commands in the page. An empty list enables every command.
             ArrayList disabledMethods = new ArrayList();
-            if (ConnectionState.Connected != connectionState)
+            if (ConnectionState.connected != connectionState)
             {
                 disabledMethods.Add("CreateVM");
                 disabledMethods.Add("ExportVM");

@@ -5,8 +5,7 @@ using System.Windows.Forms;
 using EvteTo.CustomControls;
 using VpxClientCommon;
 using VpxClientCommon.Util;
-using VpxClientCommon.Editors;
-using VpxClientCommon.Registry;
+using Util = VpxClientCommon.Util;
 using pellaZa.Common.Localization;
 using EvteTo.Vim;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using VimUiFramework;
-using VimUiFramework.Essentials;
 using VirtualInfrastructure;
 using torveTia;
 using pellaZa.Common;
@@ -89,7 +87,7 @@ namespace pellaZa.GettingStarted
             }
             else if (e.Url.Host.Equals("help"))
             {
-                DorsalixHelp.NavigateTo(PluginResource.HelpBrowser_GettingStarted_RootNodeHelp);
+                XhmHelp.NavigateTo(PluginResource.HelpBrowser_GettingStarted_RootNodeHelp);
                 e.Cancel = true;
             }
         }

@@ -2,13 +2,10 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using WebAccess;
 using EvteTo.CustomControls;
 using pellaZa.Common.Controls;
-using pellaZa.Common.Model;
 using torveTia;
 using pellaZa.Common;
-using pellaZa.Common.WA.Control;
 using pellaZa.HostConfig.EthernetVSwitches;
 
 namespace pellaZa.HostConfig {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using EvteTo.CustomControls;
 using pellaZa.Common.Controls;
 using torveTia;
-using PropertyPath = VmomiSupport.MetaTypes.Dorsalix.HostSystem.PropertyPath;
+using static VmomiSupport.MetaTypes.Dorsalix.HostSystem;
 
 namespace pellaZa.HostConfig {
    /// <summary>
@@ -63,7 +63,7 @@ namespace pellaZa.HostConfig {
          foreach (XhmObjectUpdate changes in updates) {
             // Only changes to the summary of the host shown now are used; updates for a host
             // switched away from are dropped.
-            if (changes.Node == mSelectedHostNode && changes.Kind_ == Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.MODIFY) {
+            if (changes.Node == mSelectedHostNode && changes.Kind_ == Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.modify) {
                foreach (Vmomi.Core.PropertyCollector.Change change in changes.ChangeSet) {
                   if (change.Name == PropertyPath.Summary) {
                      Vmomi.Host.Summary newSummary = change.Val as Vmomi.Host.Summary;

@@ -8,12 +8,13 @@ using System.Windows.Forms;
 using EvteTo.CustomControls;
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
-using Vim;
-using Vim.Host;
+using Vim = VmomiSupport.MetaTypes.Vmomi;
 using Vmomi;
 using VmomiSupport;
 using Vmomi.Core;
-using Vmomi.Core.Types;
+using static Vmomi.Core.PropertyCollector;
+using PropSpec = Vmomi.Core.PropertyCollector.PropertySpec;
+using torveTia;
 using Vmomi.Host;
 
 namespace pellaZa.HostConfig
@@ -494,7 +495,7 @@ namespace pellaZa.HostConfig
          this.mDeviceColumnHeader.CanSort = true;
          this.mDeviceColumnHeader.CheckBoxImage = null;
          this.mDeviceColumnHeader.CheckBoxImageCount = 5;
-         this.mDeviceColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.UnChecked;
+         this.mDeviceColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.Unchecked;
          this.mDeviceColumnHeader.CheckBoxTransparentColor = System.Drawing.Color.Empty;
          this.mDeviceColumnHeader.CollapseExpandImage = null;
          this.mDeviceColumnHeader.CollapseExpandImageCount = 2;
@@ -548,7 +549,7 @@ namespace pellaZa.HostConfig
          this.mSpeedColumnHeader.CanSort = true;
          this.mSpeedColumnHeader.CheckBoxImage = null;
          this.mSpeedColumnHeader.CheckBoxImageCount = 5;
-         this.mSpeedColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.UnChecked;
+         this.mSpeedColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.Unchecked;
          this.mSpeedColumnHeader.CheckBoxTransparentColor = System.Drawing.Color.Empty;
          this.mSpeedColumnHeader.CollapseExpandImage = null;
          this.mSpeedColumnHeader.CollapseExpandImageCount = 2;
@@ -602,7 +603,7 @@ namespace pellaZa.HostConfig
          this.mConfiguredColumnHeader.CanSort = true;
          this.mConfiguredColumnHeader.CheckBoxImage = null;
          this.mConfiguredColumnHeader.CheckBoxImageCount = 5;
-         this.mConfiguredColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.UnChecked;
+         this.mConfiguredColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.Unchecked;
          this.mConfiguredColumnHeader.CheckBoxTransparentColor = System.Drawing.Color.Empty;
          this.mConfiguredColumnHeader.CollapseExpandImage = null;
          this.mConfiguredColumnHeader.CollapseExpandImageCount = 2;
@@ -656,7 +657,7 @@ namespace pellaZa.HostConfig
          this.mVSwitchColumnHeader.CanSort = true;
          this.mVSwitchColumnHeader.CheckBoxImage = null;
          this.mVSwitchColumnHeader.CheckBoxImageCount = 5;
-         this.mVSwitchColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.UnChecked;
+         this.mVSwitchColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.Unchecked;
          this.mVSwitchColumnHeader.CheckBoxTransparentColor = System.Drawing.Color.Empty;
          this.mVSwitchColumnHeader.CollapseExpandImage = null;
          this.mVSwitchColumnHeader.CollapseExpandImageCount = 2;
@@ -710,7 +711,7 @@ namespace pellaZa.HostConfig
          this.mMACAddressColumnHeader.CanSort = true;
          this.mMACAddressColumnHeader.CheckBoxImage = null;
          this.mMACAddressColumnHeader.CheckBoxImageCount = 5;
-         this.mMACAddressColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.UnChecked;
+         this.mMACAddressColumnHeader.CheckBoxState = EvteTo.CustomControls.CheckBoxState.Unchecked;
          this.mMACAddressColumnHeader.CheckBoxTransparentColor = System.Drawing.Color.Empty;
          this.mMACAddressColumnHeader.CollapseExpandImage = null;
          this.mMACAddressColumnHeader.CollapseExpandImageCount = 2;
@@ -764,7 +765,7 @@ namespace pellaZa.HostConfig
          this.mWakeOnLANSupported.CanSort = true;
          this.mWakeOnLANSupported.CheckBoxImage = null;
          this.mWakeOnLANSupported.CheckBoxImageCount = 5;
-         this.mWakeOnLANSupported.CheckBoxState = EvteTo.CustomControls.CheckBoxState.UnChecked;
+         this.mWakeOnLANSupported.CheckBoxState = EvteTo.CustomControls.CheckBoxState.Unchecked;
          this.mWakeOnLANSupported.CheckBoxTransparentColor = System.Drawing.Color.Empty;
          this.mWakeOnLANSupported.CollapseExpandImage = null;
          this.mWakeOnLANSupported.CollapseExpandImageCount = 2;

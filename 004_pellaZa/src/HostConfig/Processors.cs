@@ -7,7 +7,7 @@ using VirtualInfrastructure;
 
 using EvteTo.CustomControls;
 
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 using Vmomi.Host;
 
 using VmomiSupport;
@@ -133,7 +133,7 @@ namespace pellaZa.HostConfig
             {
                 // if 'update' belongs to this inventory node and
                 // this is a Modify kind of update.
-                if (update.Node == this.mHostNode && update.Kind_ == ObjectUpdate.Kind.Modify)
+                if (update.Node == this.mHostNode && update.Kind_ == ObjectUpdate.Kind.modify)
                 {
                     MethodInvoker uiAction = null;
                     Change change = null;

@@ -10,7 +10,6 @@ using VI = Vmomi;
 using VimApi=Vmomi;
 using EvteTo.Vim.Ui.Framework;
 using torveTia;
-using torveTia.Extensions;
 using pellaZa.Common.Actions;
 
 namespace pellaZa.Permissions {
@@ -45,7 +44,7 @@ public class AclList : ListViewData
 
    public void AddAclItems()
    {
-      var conn = DORSALIXService.FromVIService(VimContext.Service);
+      var conn = XHMService.FromVIService(VimContext.Service);
       // Without a connection nothing is requested and the list stays empty.
       if (!conn.IsConnected)
          return;
@@ -235,7 +234,7 @@ public class AclList : ListViewData
       UiActionUtils.ListViewData.ShowDefaultMenu(this, pt,
          UiAction<InventoryTreeNode>.New(PluginResource.AclList_Menu_AddPermission)
          .Privilege(VmomiSupport.PrivilegeIds.Authorization.ModifyPermissions)
-         .Execute((node) => { this.AddAcl(); })
+         .Execute((InventoryTreeNode node) => { this.AddAcl(); })
          .ToAction()
          );
    }

@@ -5,11 +5,13 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Vmomi;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
+using MetaTypes = VmomiSupport.MetaTypes;
 using VmomiSupport;
 using VpxClientCommon;
 using EvteTo.Vim.Ui.Framework;
 using EvteTo.CustomControls;
+using ColumnStyle = EvteTo.CustomControls.ColumnStyle;
 using VirtualInfrastructure;
 
 namespace pellaZa.Permissions
@@ -309,8 +311,8 @@ namespace pellaZa.Permissions
          Controls.Add(aclList);
          Name = "AclView";
          resources.ApplyResources(this, "$this");
-         ViewID = ViewID.Permissions;
-         ViewType = ViewType.Normal;
+         ViewID = ViewID.AclView;
+         ViewType = ViewType.Default;
          ResumeLayout(false);
       }
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using VpxClientCommon;
+using Util = VpxClientCommon.Util;
 using VirtualInfrastructure.Utils;
 
 namespace pellaZa.Permissions
@@ -257,7 +258,7 @@ namespace pellaZa.Permissions
 
             private static Vmomi.UserDirectory GetUserDir(VmomiSupport.Service svc)
             { 
-                return torveTia.DORSALIXService.FromVIService(svc).ExtensionSC.UserDirectory;
+                return torveTia.XHMService.FromVIService(svc).ExtensionSC.UserDirectory;
             }
 
             /// <summary>

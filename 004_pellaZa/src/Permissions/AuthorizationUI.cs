@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using pellaZa.Common;
 using torveTia;
 using VpxClientCommon;
+using Util = VpxClientCommon.Util;
 
 using VirtualInfrastructure;
 
@@ -54,7 +55,7 @@ namespace pellaZa.Permissions
                             {
                                 // The authorization manager is looked up per entity, so entities
                                 // from different services each use their own server.
-                                Vmomi.AuthorizationManager authorizationManager = DORSALIXService.FromEntity(entity).ExtensionSC.AuthorizationManager;
+                                Vmomi.AuthorizationManager authorizationManager = XHMService.FromEntity(entity).ExtensionSC.AuthorizationManager;
 
                                 // The same permission array is sent to every entity, and each call
                                 // completes independently through the shared handler.
@@ -114,7 +115,7 @@ namespace pellaZa.Permissions
                     {
 
                         Vmomi.AuthorizationManager authorizationManager =
-                            DORSALIXService.FromVIService(mo.Service).ExtensionSC.AuthorizationManager;
+                            XHMService.FromVIService(mo.Service).ExtensionSC.AuthorizationManager;
 
                         // if the user responded in the afformative, process the requests.
                         foreach (Vmomi.AuthorizationManager.Permission perm in
@@ -171,7 +172,7 @@ namespace pellaZa.Permissions
                     Vmomi.ManagedEntity mo = managedObject;
 
                     Vmomi.AuthorizationManager am =
-                        DORSALIXService.FromVIService(mo.Service).ExtensionSC.AuthorizationManager;
+                        XHMService.FromVIService(mo.Service).ExtensionSC.AuthorizationManager;
 
                     // Create a new permissions set
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using VirtualInfrastructure;
 using VmomiSupport;
 using EvteTo.CustomControls;
-using Vmomi=VirtualInfrastructure.Manageability.Vmomi;
 
 using pellaZa.Permissions;
 using torveTia;

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using VirtualInfrastructure;
 using EvteTo.CustomControls;
-using EvteTo.CustomControls.Utils;
 using torveTia;
 using VmomiSupport;
 using pellaZa.Common;
@@ -378,7 +377,7 @@ namespace pellaZa.PropViews
 
             if (summary != null && summary.Hardware != null)
             {
-                String formattedMem = EvteTo.CustomControls.Format.Storage(summary.Hardware.MemorySize, 2, "", "m", "B", 1024);
+                String formattedMem = Common.Format.Storage(summary.Hardware.MemorySize, 2, "", "m", "B", 1024);
                 this.mHostListViewEx.AddTextSubItem(item, "", HostListView.MEMSIZE_COLUMN_INDEX, formattedMem);
                 this.mHostListViewEx.AddNumericSubItem(item, "", HostListView.CPUCOUNT_COLUMN_INDEX, summary.Hardware.NumCpuCores.ToString());
                 this.mHostListViewEx.AddNumericSubItem(item, "", HostListView.NICCOUNT_COLUM_INDEX, summary.Hardware.NumNics.ToString());

@@ -5,15 +5,15 @@ using System.Windows.Forms;
 using VirtualInfrastructure;
 using VmomiSupport;
 using Vmomi.Host;
-using Vmomi.HostSystem;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.HostSystem;
+using static Vmomi.Core.PropertyCollector;
 using VpxClientCommon;
 using pellaZa.Common;
 using pellaZa.Common.Controls;
 using torveTia;
 using T = VmomiSupport.MetaTypes.Dorsalix.HostSystem;
 using EvteTo.CustomControls;
-using torveTia.Logger;
+using static torveTia.Logger;
 
 
 namespace pellaZa.PropViews
@@ -136,7 +136,7 @@ namespace pellaZa.PropViews
       void OnDataUpdate(XhmObjectUpdateArray updates)
       {
          foreach (XhmObjectUpdate update in updates) {
-            if (update.Node == mHostNode && update.Kind_ == ObjectUpdate.Kind.Modify) {
+            if (update.Node == mHostNode && update.Kind_ == ObjectUpdate.Kind.modify) {
                MethodInvoker invoker = null;
                foreach (Change change in update.ChangeSet) {
                   if (change.Name == T.PropertyPath.Summary) {
@@ -228,7 +228,7 @@ namespace pellaZa.PropViews
 
       bool HostConnected {
          get {
-            return mHostNode != null && mHostNode.ConnectionState == ConnectionState.Connected && mHostNode.Owner.Service.IsConnected;
+            return mHostNode != null && mHostNode.ConnectionState == ConnectionState.connected && mHostNode.Owner.Service.IsConnected;
          }
       }
 

@@ -163,7 +163,7 @@ namespace pellaZa.PropViews
          {
             if(this.mNodeMap.ContainsKey(update.Node))
             {
-               if(update.Kind_ == Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.Modify)
+               if(update.Kind_ == Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.modify)
                {
                   MethodInvoker invoker = new MethodInvoker(
                         delegate()
@@ -188,7 +188,7 @@ namespace pellaZa.PropViews
          {
             Vmomi.Core.PropertyCollector.ObjectUpdate.Kind kind = update.Kind_;
             
-            if(kind == Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.Modify)
+            if(kind == Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.modify)
             {
                foreach (Vmomi.Core.PropertyCollector.Change c in update.ChangeSet)
                {
@@ -244,7 +244,7 @@ namespace pellaZa.PropViews
             }
          }
 
-         if(associatedHost.TsState == Dorsalix.HostSystem.TermServiceState.stopped)
+         if(associatedHost.TsState == Dorsalix.HostSystem.TermServiceState.Stopped)
          {
             consoleCtrl.Enabled = false;
             string msg = string.Format(PluginResource.OpenConsole_TSNotRunning_Warning, associatedHost.Name);

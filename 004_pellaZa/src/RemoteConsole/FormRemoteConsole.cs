@@ -1,7 +1,8 @@
 using System;
 using System.Windows.Forms;
 using VmomiSupport;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
+using MetaTypes = VmomiSupport.MetaTypes;
 using VirtualInfrastructure;
 using torveTia;
 
@@ -34,7 +35,7 @@ namespace pellaZa.RemoteConsole
          // The node must be a host, or a VM whose parent node is a host; otherwise associatedHost
          // is null here.
          associatedHost.NodeRemovalListeners += OnHostRemoved;
-         associatedHost.SubscribePropertyListener(MetaTypes.Xhm.HostSystem.PropertyPath.Runtime.ConnectionState, OnHostDisconnected);
+         associatedHost.SubscribePropertyListener(MetaTypes.Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState, OnHostDisconnected);
          remoteConsoleControl.Connect(hostName, node as VirtualMachineNode, new RemoteConsoleControl.EventCallback(OnConnection), new RemoteConsoleControl.EventCallback(OnCanceled));
       }
 
@@ -147,11 +148,11 @@ namespace pellaZa.RemoteConsole
          foreach (XhmObjectUpdate update in updates)
          {
             // Any modification of the connection state closes the console, whatever the new value.
-            if (update.Kind_ == ObjectUpdate.Kind.Modify)
+            if (update.Kind_ == ObjectUpdate.Kind.modify)
             {
                foreach (Change change in update.ChangeSet)
                {
-                  if (change.Name == MetaTypes.Xhm.HostSystem.PropertyPath.Runtime.ConnectionState)
+                  if (change.Name == MetaTypes.Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState)
                   {
                      OnHostDisconnectedOrRemoved();
                      // Leaves only the change loop; later updates in the array are still examined.
@@ -172,7 +173,7 @@ namespace pellaZa.RemoteConsole
       {
          remoteConsoleControl.Disconnect();
          associatedHost.NodeRemovalListeners -= OnHostRemoved;
-         associatedHost.UnsubscribePropertyListener(MetaTypes.Xhm.HostSystem.PropertyPath.Runtime.ConnectionState, OnHostDisconnected);
+         associatedHost.UnsubscribePropertyListener(MetaTypes.Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState, OnHostDisconnected);
          Close();
       }
    }

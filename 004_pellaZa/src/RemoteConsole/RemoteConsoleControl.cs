@@ -9,6 +9,7 @@ using torveTia;
 using pellaZa.Interop;
 
 using Timer = System.Timers.Timer;
+using Logger = torveTia.Logger;
 
 namespace pellaZa.RemoteConsole
 {

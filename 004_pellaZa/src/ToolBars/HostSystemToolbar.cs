@@ -12,7 +12,7 @@ using VirtualInfrastructure;
 using pellaZa;
 using pellaZa.Common;
 using torveTia;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 using Vmomi;
 
 using IBinding = System.IDisposable;

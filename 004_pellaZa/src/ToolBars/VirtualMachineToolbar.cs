@@ -13,7 +13,7 @@ using pellaZa;
 using pellaZa.Common;
 using torveTia;
 using Vmomi;
-using Vmomi.Core.PropertyCollector;
+using static Vmomi.Core.PropertyCollector;
 
 using ButtonState = EvteTo.CustomControls.ButtonState;
 #endregion

@@ -1,5 +1,5 @@
 using System;
-using VI;
+using Vm = Vmomi.Vm;
 using Dorsalix;
 
 namespace pellaZa.VMConfig {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using EvteTo.CustomControls;
 using Vmomi.Vm.Device;
 using VpxClientCommon;
+using Util = VpxClientCommon.Util;
 using VirtualInfrastructure.Utils;
 
 using pellaZa.Common;
@@ -818,7 +819,7 @@ namespace pellaZa.VMConfig
             this.columnHeaderEx1.CanSort = true;
             this.columnHeaderEx1.CheckBoxImage = null;
             this.columnHeaderEx1.CheckBoxImageCount = 5;
-            this.columnHeaderEx1.CheckBoxState = EvteTo.CustomControls.CheckBoxState.None;
+            this.columnHeaderEx1.CheckBoxState = EvteTo.CustomControls.CheckBoxState.NoCheckBox;
             this.columnHeaderEx1.CheckBoxTransparentColor = System.Drawing.Color.Empty;
             this.columnHeaderEx1.CollapseExpandImage = null;
             this.columnHeaderEx1.CollapseExpandImageCount = 1;
@@ -872,7 +873,7 @@ namespace pellaZa.VMConfig
             this.columnHeaderEx2.CanSort = true;
             this.columnHeaderEx2.CheckBoxImage = null;
             this.columnHeaderEx2.CheckBoxImageCount = 5;
-            this.columnHeaderEx2.CheckBoxState = EvteTo.CustomControls.CheckBoxState.None;
+            this.columnHeaderEx2.CheckBoxState = EvteTo.CustomControls.CheckBoxState.NoCheckBox;
             this.columnHeaderEx2.CheckBoxTransparentColor = System.Drawing.Color.Empty;
             this.columnHeaderEx2.CollapseExpandImage = null;
             this.columnHeaderEx2.CollapseExpandImageCount = 1;
@@ -1020,7 +1021,7 @@ namespace pellaZa.VMConfig
             this.colOptions.CanSort = true;
             this.colOptions.CheckBoxImage = null;
             this.colOptions.CheckBoxImageCount = 5;
-            this.colOptions.CheckBoxState = EvteTo.CustomControls.CheckBoxState.None;
+            this.colOptions.CheckBoxState = EvteTo.CustomControls.CheckBoxState.NoCheckBox;
             this.colOptions.CheckBoxTransparentColor = System.Drawing.Color.Empty;
             this.colOptions.CollapseExpandImage = null;
             this.colOptions.CollapseExpandImageCount = 1;
@@ -1074,7 +1075,7 @@ namespace pellaZa.VMConfig
             this.colOptionSummary.CanSort = true;
             this.colOptionSummary.CheckBoxImage = null;
             this.colOptionSummary.CheckBoxImageCount = 5;
-            this.colOptionSummary.CheckBoxState = EvteTo.CustomControls.CheckBoxState.None;
+            this.colOptionSummary.CheckBoxState = EvteTo.CustomControls.CheckBoxState.NoCheckBox;
             this.colOptionSummary.CheckBoxTransparentColor = System.Drawing.Color.Empty;
             this.colOptionSummary.CollapseExpandImage = null;
             this.colOptionSummary.CollapseExpandImageCount = 1;
@@ -1239,7 +1240,7 @@ namespace pellaZa.VMConfig
             this.hardwareColumn.CanSort = true;
             this.hardwareColumn.CheckBoxImage = null;
             this.hardwareColumn.CheckBoxImageCount = 5;
-            this.hardwareColumn.CheckBoxState = EvteTo.CustomControls.CheckBoxState.None;
+            this.hardwareColumn.CheckBoxState = EvteTo.CustomControls.CheckBoxState.NoCheckBox;
             this.hardwareColumn.CheckBoxTransparentColor = System.Drawing.Color.Empty;
             this.hardwareColumn.CollapseExpandImage = null;
             this.hardwareColumn.CollapseExpandImageCount = 1;
@@ -1293,7 +1294,7 @@ namespace pellaZa.VMConfig
             this.summaryColumn.CanSort = true;
             this.summaryColumn.CheckBoxImage = null;
             this.summaryColumn.CheckBoxImageCount = 5;
-            this.summaryColumn.CheckBoxState = EvteTo.CustomControls.CheckBoxState.None;
+            this.summaryColumn.CheckBoxState = EvteTo.CustomControls.CheckBoxState.NoCheckBox;
             this.summaryColumn.CheckBoxTransparentColor = System.Drawing.Color.Empty;
             this.summaryColumn.CollapseExpandImage = null;
             this.summaryColumn.CollapseExpandImageCount = 1;
@@ -2192,7 +2193,7 @@ namespace pellaZa.VMConfig
                 helpTopicID = mEditorHelpID;
             }
 
-            pellaZa.Common.DorsalixHelp.NavigateToTarget(helpTopicID);
+            pellaZa.Common.XhmHelp.NavigateToTarget(helpTopicID);
         }
 
         //

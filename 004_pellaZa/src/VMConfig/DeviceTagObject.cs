@@ -68,13 +68,13 @@ namespace pellaZa.VMConfig {
                      spec.Operation_ = new Vmomi.Vm.Device.VirtualDeviceSpec.Operation?();
                      break;
                   case DeviceOp.Added:
-                     spec.Operation_ = new Vmomi.Vm.Device.VirtualDeviceSpec.Operation?(VirtualDeviceSpec.Operation.Add);
+                     spec.Operation_ = new Vmomi.Vm.Device.VirtualDeviceSpec.Operation?(VirtualDeviceSpec.Operation.add);
                      break;
                   case DeviceOp.Edited:
-                     spec.Operation_ = new Vmomi.Vm.Device.VirtualDeviceSpec.Operation?(VirtualDeviceSpec.Operation.Edit);
+                     spec.Operation_ = new Vmomi.Vm.Device.VirtualDeviceSpec.Operation?(VirtualDeviceSpec.Operation.edit);
                      break;
                   case DeviceOp.Removed:
-                     spec.Operation_ = new Vmomi.Vm.Device.VirtualDeviceSpec.Operation?(VirtualDeviceSpec.Operation.Remove);
+                     spec.Operation_ = new Vmomi.Vm.Device.VirtualDeviceSpec.Operation?(VirtualDeviceSpec.Operation.remove);
                      break;
             }
          }

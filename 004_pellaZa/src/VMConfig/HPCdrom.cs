@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using VirtualInfrastructure.Utils;
 using VpxClientCommon;
 using VpxClientCommon.Util;
-using VMODL = VirtualInfrastructure.VMODL;
-using Vmomi = VirtualInfrastructure.Vmomi;
 
 namespace pellaZa.VMConfig
 {
@@ -398,11 +396,11 @@ namespace pellaZa.VMConfig
 
          if (mRadFile.Checked)
          {
-             backingType = typeof(VirtualInfrastructure.Vmomi.Vm.Device.VirtualCdrom.IsoBackingInfo);
+             backingType = typeof(Vmomi.Vm.Device.VirtualCdrom.IsoBackingInfo);
          }
          else if (mRadHost.Checked)
          {
-             backingType = typeof(VirtualInfrastructure.Vmomi.Vm.Device.VirtualCdrom.PassthroughBackingInfo);
+             backingType = typeof(Vmomi.Vm.Device.VirtualCdrom.PassthroughBackingInfo);
          }
          else
          {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using VirtualInfrastructure.Utils;
 using VpxClientCommon.Util;
-using Vmomi = VirtualInfrastructure.Vim;
 
 namespace pellaZa.VMConfig
 {

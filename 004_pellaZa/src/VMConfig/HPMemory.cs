@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using EvteTo.CustomControls;
 using VpxClientCommon.Util;
-using Vmomi = VirtualInfrastructure.Vim;
 
 
 namespace pellaZa.VMConfig
@@ -87,7 +86,7 @@ namespace pellaZa.VMConfig
 
       public override void CheckPrivileges()
       {
-         if (mStatus != DeviceStatus.Supported)
+         if (mStatus != DeviceStatus.OK)
          {
             return;
          }

@@ -5,10 +5,6 @@ using System.ComponentModel;
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
 using Vmomi;
-using VirtualInfrastructure.Data.Vi;
-using VirtualInfrastructure.Data.Vi.Vm;
-using VirtualInfrastructure.View;
-using VirtualInfrastructure.Plugins;
 using pellaZa;
 using Vmodl = Vmomi;
 

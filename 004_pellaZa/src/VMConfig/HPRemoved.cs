@@ -1,19 +1,11 @@
-using Vmomi=VI.XmlDotNet;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using EvteTo.Base;
 using VpxClientCommon;
-using VimClient=Vim.VimClient;
-using VI.Base;
-using VI.Utils;
-
-using VI=VI.Base;
-
-using DiffHelper=XmlDotNet.Diff.DiffHelper;
 
 
-using torveTia=torveTia.Base;
+
+
 
 using pellaZa;
 

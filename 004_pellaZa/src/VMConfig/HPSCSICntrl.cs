@@ -1,18 +1,10 @@
-using Vmomi=VI.XmlDotNet;
 using System.ComponentModel;
 using System.Windows.Forms;
-using EvteTo.Base;
 using VpxClientCommon;
-using VimClient=Vim.VimClient;
-using VI.Base;
-using VI.Utils;
-
-using VI=VI.Base;
-
-using DiffHelper=XmlDotNet.Diff.DiffHelper;
 
 
-using torveTia=torveTia.Base;
+
+
 
 using pellaZa;
 

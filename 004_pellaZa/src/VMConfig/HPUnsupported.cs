@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Vim = Vmomi.Vim;
 using Vm = Vmomi.Vm;
 
 using VpxClientCommon;

@@ -1,14 +1,13 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Vim.Host;
-using Vim.Vm.Device;
+using Vmomi.Host;
+using Vmomi.Vm.Device;
 using VirtualInfrastructure;
 using VpxClientCommon;
-using VpxClientCommon.Fx;
 using VpxClientCommon.Util;
 using static System.String;
-using static Vmomi.VirtualMachine;
+using PowerState = Vmomi.VirtualMachine.PowerState;
 
 namespace pellaZa.VMConfig
 {
@@ -107,7 +106,7 @@ namespace pellaZa.VMConfig
       {
          // This only downgrades a status that is still Ok. A status that is already worse is left
          // as it is.
-         if(mStatus != DeviceStatus.Ok)
+         if(mStatus != DeviceStatus.OK)
             return;
 
          if(mCE.Options.HardwareOptions.NumCpuReadonly)

@@ -9,7 +9,7 @@ using VpxClientCommon.Util;
 using Vmomi.Vm.Device;
 using Vmomi.Option;
 using Vmomi.Host;
-using Vmomi.Datastore;
+using static Vmomi.Datastore;
 using Vmomi.Vm;
 using Dorsalix;
 using pellaZa.VMConfig;
@@ -200,7 +200,7 @@ namespace pellaZa.VMConfig
          base.CheckDeviceStatus();
 
          // If something during our checks fails, we just return. 
-         if (mStatus != DeviceStatus.Computable)
+         if (mStatus != DeviceStatus.OK)
          {
              return;
          }

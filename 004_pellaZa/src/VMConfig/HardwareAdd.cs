@@ -17,6 +17,34 @@ namespace pellaZa.VMConfig {
         Default = 5
     }
 
+    /// <summary>Index of a hardware row's icon in the hardware column's images (ConfigEditor.BuildColumnImages).</summary>
+    public enum ImageIndex {
+        HWMemory = HardwareImages.Memory,
+        HWCPU = HardwareImages.CPU,
+        HWFloppy = HardwareImages.Floppy,
+        HWCDROM = HardwareImages.CDROM,
+        HWNIC = HardwareImages.NIC,
+        HWDisk = HardwareImages.Disk,
+        HWSCSI = HardwareImages.SCSI
+    }
+
+    /// <summary>Columns of the editor's hardware list.</summary>
+    public enum ColumnIndex {
+        EName,
+        Summary
+    }
+
+    /// <summary>Columns of the editor's options list.</summary>
+    public enum Column {
+        Name,
+        Summary
+    }
+
+    /// <summary>Rows of the editor's options list, in the order PopulateOptions adds them.</summary>
+    public enum OptionsList {
+        General
+    }
+
     public enum HardwareRemoveType {
         None,
         Remove,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Vmomi;
 using Vmomi.Vm;
 using Vmomi.Vm.Device;
 using VpxClientCommon;

@@ -70,26 +70,26 @@ namespace pellaZa.VMConfig
             // Sizes are in bytes and pass through Format.Storage; placeholder order is required
             // size, datastore name, then available size.
             return string.Format(PluginResource.CreateVM_NewDisk_Error_FixedDiskTooLarge,
-                                 Format.Storage(required),
+                                 Format.Storage(required, 2, null, null, "B", 1024),
                                  datastoreName,
-                                 Format.Storage(available));
+                                 Format.Storage(available, 2, null, null, "B", 1024));
         }
 
         public static string DiskFixedDiskTooLargeWarning(long required, long available, string datastoreName)
         {
             // Same arguments as DiskFixedDiskTooLarge but uses the edit-VM message.
             return string.Format(PluginResource.EditVM_NewDisk_Error_FixedDiskTooLarge,
-                                 Format.Storage(required),
+                                 Format.Storage(required, 2, null, null, "B", 1024),
                                  datastoreName,
-                                 Format.Storage(available));
+                                 Format.Storage(available, 2, null, null, "B", 1024));
         }
 
         public static string DiskDynamicOvercommit(long required, long available, string datastoreName)
         {
             return string.Format(PluginResource.CreateVM_NewDisk_Error_DynamicDiskOvercommit,
-                                 Format.Storage(required),
+                                 Format.Storage(required, 2, null, null, "B", 1024),
                                  datastoreName,
-                                 Format.Storage(available));
+                                 Format.Storage(available, 2, null, null, "B", 1024));
         }
 
         public static string OSImageError(string subError)

@@ -567,7 +567,7 @@ namespace torveTia
             // from its parent; ParentNode must not be null here.
             if (invocation.Error != null)
             {
-                ctx = new InventoryUpdateContext(Inventory, null);
+                ctx = new InventoryUpdateContext(Inventory, new PropertyCollector.ObjectContentArray());
                 //This will cause the node to be destroyed
                 ParentNode.HandleChildDeleted(ctx, this);
             }

@@ -138,9 +138,10 @@ namespace torveTia
                 Enabled = false;
                 break;
             case ServiceEventType.RequestCompleted:
-                // Any successful request on the service restores the saved state, including when
-                // no failure came first.
-                Enabled = _wasEnabledBeforeDisconnected;
+                // A successful request restores the state saved by a failure event, once.
+                if (_wasEnabledBeforeDisconnected)
+                    Enabled = true;
+                _wasEnabledBeforeDisconnected = false;
                 break;
             }
         }

@@ -238,7 +238,18 @@ namespace torveTia
                return;
             }
 
-            srvInfo.XhmService = new ServiceDetailsImpl(ext.Server[0].Url, srvInfo.VcService, port);
+            try
+            {
+               srvInfo.XhmService = new ServiceDetailsImpl(ext.Server[0].Url, srvInfo.VcService, port);
+            }
+            catch (Exception ex)
+            {
+               // A registered URL that cannot be used counts as NoXhm too.
+               srvInfo.Error = ex;
+               srvInfo.State = ServiceState.NoXhm;
+               PostConnectResult(srvInfo);
+               return;
+            }
          }
 
          var xhmSrv = srvInfo.XhmService;

@@ -163,6 +163,36 @@ namespace VirtualInfrastructure.Utils
          return spec;
       }
 
+      /// <summary>
+      /// Sets the value at a dotted server path (e.g. "state" or "info.progress") inside the data object,
+      /// as a property-collector change reports it.
+      /// </summary>
+      public static void ApplyChangeToDataObject(PropertyPath path, object value, object target)
+      {
+         string[] members = path.ToPathString().Split('.');
+         object current = target;
+         for (int i = 0; i < members.Length; i++)
+         {
+            System.Reflection.PropertyInfo p = TypeOps.PropertyByWireName(current.GetType(), members[i]);
+            if (p == null)
+            {
+               throw new ArgumentException(current.GetType().Name + " has no property " + members[i] + " (" + path + ")");
+            }
+            if (i == members.Length - 1)
+            {
+               p.SetValue(current, value, null);
+            }
+            else
+            {
+               current = p.GetValue(current, null);
+               if (current == null)
+               {
+                  throw new ArgumentException("No value at " + members[i] + " (" + path + ")");
+               }
+            }
+         }
+      }
+
       /// <summary>Adds the path to the spec of its provider type (made if missing), unless it is there already.</summary>
       public static void Merge2ndInto1st(PC.PropertySpecArray specs, PropertyPath path)
       {

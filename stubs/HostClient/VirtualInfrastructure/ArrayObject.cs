@@ -69,6 +69,20 @@ namespace VirtualInfrastructure
 
       public IEnumerator GetEnumerator() { return _items.GetEnumerator(); }
 
+      /// <summary>The type of the elements (see GetElementType).</summary>
+      public Type ElementType { get { return GetElementType(GetType()); } }
+
+      /// <summary>A copy of the same array type whose data-object and array elements are copies too.</summary>
+      public ArrayObject ValueClone()
+      {
+         ArrayObject copy = (ArrayObject)Activator.CreateInstance(GetType(), true);
+         foreach (object item in _items)
+         {
+            copy._items.Add(DataObject.CloneValue(item));
+         }
+         return copy;
+      }
+
       /// <summary>Same length and equivalent elements, in order.</summary>
       public bool IsEquivalent(object other) { return DataObject.Equivalent(this, other); }
 
@@ -93,6 +107,14 @@ namespace VirtualInfrastructure
       {
          return GetType().Name + "[" + _items.Count + "]";
       }
+   }
+
+   /// <summary>An array of values of any type.</summary>
+   [Serializable]
+   public class ObjectArray : ArrayObject
+   {
+      public ObjectArray() { }
+      public ObjectArray(object[] c) : base(c) { }
    }
 
    [Serializable]
@@ -183,17 +205,5 @@ namespace VirtualInfrastructure
          }
          return true;
       }
-   }
-
-   /// <summary>The id of a privilege, e.g. "VirtualMachine.Interact.PowerOn".</summary>
-   [Serializable]
-   public class PrivilegeId
-   {
-      public PrivilegeId(string value) { Value = value; }
-      public string Value { get; private set; }
-      public static implicit operator PrivilegeId(string value) { return new PrivilegeId(value); }
-      public override bool Equals(object obj) { PrivilegeId p = obj as PrivilegeId; return p != null && p.Value == Value; }
-      public override int GetHashCode() { return (Value ?? "").GetHashCode(); }
-      public override string ToString() { return Value; }
    }
 }

@@ -43,6 +43,7 @@ namespace VirtualInfrastructure
    {
       public RequiresPrivilegeAttribute(string privilege) { Privilege = privilege; }
       public string Privilege { get; private set; }
+      public string Name { get { return Privilege; } }
    }
 
    /// <summary>The wire name of a data object's field.</summary>

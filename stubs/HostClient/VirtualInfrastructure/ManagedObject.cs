@@ -16,6 +16,16 @@ namespace VirtualInfrastructure
 
       public string Id { get; internal set; }
 
+      /// <summary>The uuid naming this object across servers (see ToGuid).</summary>
+      public string Suid
+      {
+         get
+         {
+            string wireType = Service != null ? Service.Names.WireType(GetType()) : null;
+            return ToGuid(ServerUuid, wireType ?? GetType().Name, Id);
+         }
+      }
+
       public VmomiSupport.Service Service { get; internal set; }
 
       /// <summary>The instance uuid of the server the object lives on.</summary>
@@ -144,6 +154,32 @@ namespace VirtualInfrastructure
       public bool IsEquivalent(object other)
       {
          return Equivalent(this, other);
+      }
+
+      /// <summary>A copy of the same type whose data-object and array values are copies too.</summary>
+      public DataObject ValueClone()
+      {
+         DataObject copy = (DataObject)Activator.CreateInstance(GetType(), true);
+         foreach (PropertyInfo p in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+         {
+            if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
+            {
+               p.SetValue(copy, CloneValue(p.GetValue(this, null)), null);
+            }
+         }
+         return copy;
+      }
+
+      /// <summary>Data objects and arrays are copied; anything else (managed objects, strings, numbers) is shared.</summary>
+      internal static object CloneValue(object value)
+      {
+         DataObject d = value as DataObject;
+         if (d != null)
+         {
+            return d.ValueClone();
+         }
+         ArrayObject a = value as ArrayObject;
+         return a != null ? a.ValueClone() : value;
       }
 
       internal static bool Equivalent(object x, object y)

@@ -58,6 +58,54 @@ namespace VirtualInfrastructure
 
       public string ToPathString() { return _path; }
 
+      /// <summary>The first member of the path with its array key, e.g. latestPage["task-12"] of latestPage["task-12"].state.</summary>
+      public PropertyPath Top
+      {
+         get { return new PropertyPath(_provider, _path.Substring(0, TopLength())); }
+      }
+
+      /// <summary>The rest of the path below Top (e.g. "state"), or null when the path has one member.</summary>
+      public PropertyPath NestedProperty
+      {
+         get
+         {
+            int top = TopLength();
+            return top < _path.Length ? new PropertyPath(null, _path.Substring(top + 1)) : null;
+         }
+      }
+
+      /// <summary>The key of the array element the path ends at ("task-12" of latestPage["task-12"]), or null.</summary>
+      public string ArrayKey
+      {
+         get
+         {
+            if (!_path.EndsWith("]"))
+            {
+               return null;
+            }
+            string key = _path.Substring(_path.LastIndexOf('[') + 1).TrimEnd(']');
+            return key.Length >= 2 && key[0] == '"' && key[key.Length - 1] == '"' ? key.Substring(1, key.Length - 2) : key;
+         }
+      }
+
+      /// <summary>The length of the first member with its key: up to the first '.' outside quotes.</summary>
+      private int TopLength()
+      {
+         bool quoted = false;
+         for (int i = 0; i < _path.Length; i++)
+         {
+            if (_path[i] == '"')
+            {
+               quoted = !quoted;
+            }
+            else if (_path[i] == '.' && !quoted)
+            {
+               return i;
+            }
+         }
+         return _path.Length;
+      }
+
       /// <summary>A plain path with the same provider, path and type (drops the meta-type wrapper).</summary>
       public PropertyPath ToPropertyPath()
       {

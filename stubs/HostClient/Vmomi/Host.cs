@@ -21,14 +21,15 @@ namespace Vmomi.Host
       {
          public string Name { get; set; }
          public int Port { get; set; }
+         public string SslThumbprint { get; set; }
          public AboutInfo Product { get; set; }
       }
 
       [Serializable]
       public class QuickStats : DynamicData
       {
-         public int OverallCpuUsage { get; set; }
-         public int OverallMemoryUsage { get; set; }
+         public int? OverallCpuUsage { get; set; }
+         public int? OverallMemoryUsage { get; set; }
       }
 
       [Serializable]
@@ -60,6 +61,8 @@ namespace Vmomi.Host
    {
       public static HardwareInfo NewInstance() { return (HardwareInfo)DataObject.New(typeof(HardwareInfo)); }
       public long MemorySize { get; set; }
+      public BIOSInfo BiosInfo { get; set; }
+      public PciDeviceArray PciDevice { get; set; }
    }
 
    [Serializable]
@@ -98,6 +101,43 @@ namespace Vmomi.Host
       public static ConnectInfo NewInstance() { return (ConnectInfo)DataObject.New(typeof(ConnectInfo)); }
       public string ServerIp { get; set; }
       public Summary Host { get; set; }
+      public Vmomi.Vm.SummaryArray Vm { get; set; }
+      public NetworkInfoArray Network { get; set; }
+      public DatastoreInfoArray Datastore { get; set; }
+
+      [Serializable]
+      public class NetworkInfo : DynamicData
+      {
+         public static NetworkInfo NewInstance() { return (NetworkInfo)DataObject.New(typeof(NetworkInfo)); }
+         public Vmomi.Network.Summary Summary { get; set; }
+      }
+
+      [Serializable]
+      public class NetworkInfoArray : ArrayObject
+      {
+         public NetworkInfoArray() { }
+         public NetworkInfoArray(NetworkInfo[] c) : base(c) { }
+         public static implicit operator NetworkInfoArray(NetworkInfo[] rhs) { return new NetworkInfoArray(rhs); }
+         public new NetworkInfo this[int index] { get { return (NetworkInfo)GetElement(index); } }
+         public void Append(NetworkInfo item) { base.Append(item); }
+      }
+
+      [Serializable]
+      public class DatastoreInfo : DynamicData
+      {
+         public static DatastoreInfo NewInstance() { return (DatastoreInfo)DataObject.New(typeof(DatastoreInfo)); }
+         public Vmomi.Datastore.Summary Summary { get; set; }
+      }
+
+      [Serializable]
+      public class DatastoreInfoArray : ArrayObject
+      {
+         public DatastoreInfoArray() { }
+         public DatastoreInfoArray(DatastoreInfo[] c) : base(c) { }
+         public static implicit operator DatastoreInfoArray(DatastoreInfo[] rhs) { return new DatastoreInfoArray(rhs); }
+         public new DatastoreInfo this[int index] { get { return (DatastoreInfo)GetElement(index); } }
+         public void Append(DatastoreInfo item) { base.Append(item); }
+      }
    }
 
    /// <summary>A host's network configuration manager.</summary>
@@ -123,5 +163,33 @@ namespace Vmomi.Host
       public string Device { get; set; }
       public string Key { get; set; }
       public string Portgroup { get; set; }
+      public Specification Spec { get; set; }
+
+      [Serializable]
+      public class Specification : DynamicData
+      {
+         public static Specification NewInstance() { return (Specification)DataObject.New(typeof(Specification)); }
+         public string Mac { get; set; }
+         public IpConfig Ip { get; set; }
+      }
+
+      [Serializable]
+      public class Config : DynamicData
+      {
+         public static Config NewInstance() { return (Config)DataObject.New(typeof(Config)); }
+         public string Device { get; set; }
+         public string Portgroup { get; set; }
+         public Specification Spec { get; set; }
+      }
+
+      [Serializable]
+      public class ConfigArray : ArrayObject
+      {
+         public ConfigArray() { }
+         public ConfigArray(Config[] c) : base(c) { }
+         public static implicit operator ConfigArray(Config[] rhs) { return new ConfigArray(rhs); }
+         public new Config this[int index] { get { return (Config)GetElement(index); } }
+         public void Append(Config item) { base.Append(item); }
+      }
    }
 }

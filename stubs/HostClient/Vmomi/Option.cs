@@ -34,4 +34,13 @@ namespace Vmomi.Option
       public bool Supported { get; set; }
       public bool DefaultValue { get; set; }
    }
+
+   [Serializable]
+   public class LongOption : OptionType
+   {
+      public static LongOption NewInstance() { return (LongOption)DataObject.New(typeof(LongOption)); }
+      public long Min { get; set; }
+      public long Max { get; set; }
+      public long DefaultValue { get; set; }
+   }
 }

@@ -162,6 +162,7 @@ namespace Vmomi.Core
          public PropertySpecArray() { }
          public PropertySpecArray(PropertySpec[] c) : base(c) { }
          public static implicit operator PropertySpecArray(PropertySpec[] rhs) { return new PropertySpecArray(rhs); }
+         public static implicit operator PropertySpec[](PropertySpecArray rhs) { return rhs == null ? null : (PropertySpec[])rhs.ToArray(); }
          public new PropertySpec this[int index] { get { return (PropertySpec)GetElement(index); } }
          public void Append(PropertySpec item) { base.Append(item); }
       }

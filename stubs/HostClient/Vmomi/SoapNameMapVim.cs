@@ -34,6 +34,9 @@ namespace Vmomi
          map.AddTypeMap(typeof(CustomFieldsManager), "CustomFieldsManager");
          map.AddTypeMap(typeof(ProxyService), "ProxyService");
          map.AddTypeMap(typeof(Host.NetworkSystem), "HostNetworkSystem");
+         map.AddTypeMap(typeof(Host.StorageSystem), "HostStorageSystem");
+         map.AddTypeMap(typeof(Host.DatastoreBrowser), "HostDatastoreBrowser");
+         map.AddTypeMap(typeof(ServiceDirectory), "ServiceDirectory");
          map.AddTypeMap(typeof(Host.VirtualNic), "HostVirtualNic");
          map.AddTypeMap(typeof(Host.IpConfig), "HostIpConfig");
          map.AddTypeMap(typeof(CustomFieldsManager.FieldDef), "CustomFieldDef");
@@ -52,6 +55,11 @@ namespace Vmomi
          map.AddMethod("ExtensionManager.FindExtension", "FindExtension");
          map.AddMethod("ProxyService.GetHttpPort", "GetHttpPort");
          map.AddMethod("AuthorizationManager.RemoveRole", "RemoveRole");
+         map.AddMethod("AuthorizationManager.RetrieveEntityPermissions", "RetrieveEntityPermissions");
+         map.AddMethod("AuthorizationManager.SetEntityPermissions", "SetEntityPermissions");
+         map.AddMethod("AuthorizationManager.RemoveEntityPermission", "RemoveEntityPermission");
+         map.AddMethod("UserDirectory.RetrieveUserGroups", "RetrieveUserGroups");
+         map.AddMethod("ServiceDirectory.QueryServiceEndpointList", "QueryServiceEndpointList");
          map.AddMethod("PropertyCollector.RetrieveContents", "RetrieveContents");
          map.AddMethod("PropertyCollector.CreateFilter", "CreateFilter");
          map.AddMethod("PropertyCollector.WaitForUpdates", "WaitForUpdates");

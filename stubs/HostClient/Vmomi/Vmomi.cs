@@ -20,6 +20,67 @@ namespace Vmomi
       public object Val { get; set; }
    }
 
+   /// <summary>A text with its label, e.g. a device's name and one-line summary.</summary>
+   [Serializable]
+   public class Description : DynamicData
+   {
+      public static Description NewInstance() { return (Description)DataObject.New(typeof(Description)); }
+      public string Label { get; set; }
+      public string Summary { get; set; }
+   }
+
+   /// <summary>A described item (a privilege, a task's method) by its key.</summary>
+   [Serializable]
+   public class ElementDescription : Description
+   {
+      public static new ElementDescription NewInstance() { return (ElementDescription)DataObject.New(typeof(ElementDescription)); }
+      public string Key { get; set; }
+   }
+
+   [Serializable]
+   public class ElementDescriptionArray : ArrayObject
+   {
+      public ElementDescriptionArray() { }
+      public ElementDescriptionArray(ElementDescription[] c) : base(c) { }
+      public static implicit operator ElementDescriptionArray(ElementDescription[] rhs) { return new ElementDescriptionArray(rhs); }
+      public new ElementDescription this[int index] { get { return (ElementDescription)GetElement(index); } }
+      public void Append(ElementDescription item) { base.Append(item); }
+   }
+
+   /// <summary>The labels of the server's privileges and privilege groups.</summary>
+   [Serializable]
+   public class AuthorizationDescription : DynamicData
+   {
+      public static AuthorizationDescription NewInstance() { return (AuthorizationDescription)DataObject.New(typeof(AuthorizationDescription)); }
+      public ElementDescriptionArray Privilege { get; set; }
+      public ElementDescriptionArray PrivilegeGroup { get; set; }
+   }
+
+   /// <summary>The labels of the server's tasks, by description id.</summary>
+   [Serializable]
+   public class TaskDescription : DynamicData
+   {
+      public static TaskDescription NewInstance() { return (TaskDescription)DataObject.New(typeof(TaskDescription)); }
+      public ElementDescriptionArray MethodInfo { get; set; }
+   }
+
+   /// <summary>How much of a resource (e.g. CPU in MHz) an entity is guaranteed, may use, and its share.</summary>
+   [Serializable]
+   public class ResourceAllocationInfo : DynamicData
+   {
+      public static ResourceAllocationInfo NewInstance() { return (ResourceAllocationInfo)DataObject.New(typeof(ResourceAllocationInfo)); }
+      public long? Reservation { get; set; }
+      public long? Limit { get; set; }
+      public SharesInfo Shares { get; set; }
+   }
+
+   [Serializable]
+   public class SharesInfo : DynamicData
+   {
+      public static SharesInfo NewInstance() { return (SharesInfo)DataObject.New(typeof(SharesInfo)); }
+      public int Shares { get; set; }
+   }
+
    [Serializable]
    public class DynamicPropertyArray : ArrayObject
    {
@@ -108,6 +169,8 @@ namespace Vmomi
    {
       public enum PowerState { poweredOff, poweredOn, suspended }
 
+      public enum FaultToleranceState { notConfigured, disabled, enabled, needSecondary, starting, running }
+
       protected internal VirtualMachine() { }
    }
 
@@ -127,6 +190,24 @@ namespace Vmomi
          public long FreeSpace { get; set; }
          public string Type { get; set; }
          public bool Accessible { get; set; }
+         public long? Uncommitted { get; set; }
+         public bool? MultipleHostAccess { get; set; }
+      }
+
+      [Serializable]
+      public class Capability : DynamicData
+      {
+         public static Capability NewInstance() { return (Capability)DataObject.New(typeof(Capability)); }
+         public bool PerFileThinProvisioningSupported { get; set; }
+      }
+
+      /// <summary>A host that mounts the datastore, and how.</summary>
+      [Serializable]
+      public class HostMount : DynamicData
+      {
+         public static HostMount NewInstance() { return (HostMount)DataObject.New(typeof(HostMount)); }
+         public HostSystem Key { get; set; }
+         public Host.MountInfo MountInfo { get; set; }
       }
 
       [Serializable]
@@ -152,6 +233,7 @@ namespace Vmomi
          public Network Network { get; set; }
          public string Name { get; set; }
          public bool Accessible { get; set; }
+         public string IpPoolName { get; set; }
       }
 
       [Serializable]
@@ -246,6 +328,40 @@ namespace Vmomi
    {
       public static InternalServiceInstanceContent NewInstance() { return (InternalServiceInstanceContent)DataObject.New(typeof(InternalServiceInstanceContent)); }
       public ProxyService ProxyService { get; set; }
+      public ServiceDirectory ServiceDirectory { get; set; }
+   }
+
+   /// <summary>The endpoints the management server's services are reached at.</summary>
+   [Serializable]
+   public class ServiceDirectory : ManagedObject
+   {
+      public enum ServiceProtocol { HTTP, HTTPS }
+
+      protected internal ServiceDirectory() { }
+
+      public ServiceEndpointArray QueryServiceEndpointList()
+      {
+         return (ServiceEndpointArray)InvokeMethod(Meta.ServiceDirectory.QueryServiceEndpointList, new object[0]);
+      }
+
+      [Serializable]
+      public class ServiceEndpoint : DynamicData
+      {
+         public static ServiceEndpoint NewInstance() { return (ServiceEndpoint)DataObject.New(typeof(ServiceEndpoint)); }
+         /// <summary>The protocol as the server spells it (see TypeOps.ServerGivenEnumName).</summary>
+         public string Protocol { get; set; }
+         public string SslThumbprint { get; set; }
+      }
+
+      [Serializable]
+      public class ServiceEndpointArray : ArrayObject
+      {
+         public ServiceEndpointArray() { }
+         public ServiceEndpointArray(ServiceEndpoint[] c) : base(c) { }
+         public static implicit operator ServiceEndpointArray(ServiceEndpoint[] rhs) { return new ServiceEndpointArray(rhs); }
+         public new ServiceEndpoint this[int index] { get { return (ServiceEndpoint)GetElement(index); } }
+         public void Append(ServiceEndpoint item) { base.Append(item); }
+      }
    }
 
    /// <summary>The management server's HTTP proxy to the servers behind it.</summary>
@@ -265,6 +381,7 @@ namespace Vmomi
       public string UserName { get; set; }
       public string FullName { get; set; }
       public DateTime LoginTime { get; set; }
+      public string Locale { get; set; }
    }
 
    [Serializable]
@@ -341,6 +458,83 @@ namespace Vmomi
          return InvokeMethod(h, Meta.AuthorizationManager.RemoveRole, new object[] { roleId, failIfUsed });
       }
 
+      public PrivilegeArray GetPrivilegeList() { return (PrivilegeArray)InvokePropertyGet(Meta.AuthorizationManager.PropertyPath.PrivilegeList); }
+
+      public AuthorizationDescription GetDescription() { return (AuthorizationDescription)InvokePropertyGet(Meta.AuthorizationManager.PropertyPath.Description); }
+
+      /// <summary>The permissions set on the entity and, with inherited, those it gets from its parents.</summary>
+      public PermissionArray RetrieveEntityPermissions(ManagedEntity entity, bool inherited)
+      {
+         return (PermissionArray)InvokeMethod(Meta.AuthorizationManager.RetrieveEntityPermissions, new object[] { entity, inherited });
+      }
+
+      public MethodInvocation RetrieveEntityPermissions(ManagedEntity entity, bool inherited, MethodInvocationReturnHandler h)
+      {
+         return InvokeMethod(h, Meta.AuthorizationManager.RetrieveEntityPermissions, new object[] { entity, inherited });
+      }
+
+      /// <summary>Sets the permissions on the entity, replacing those of the same principals.</summary>
+      public void SetEntityPermissions(ManagedEntity entity, PermissionArray permission)
+      {
+         InvokeMethod(Meta.AuthorizationManager.SetEntityPermissions, new object[] { entity, permission });
+      }
+
+      public MethodInvocation SetEntityPermissions(ManagedEntity entity, PermissionArray permission, MethodInvocationReturnHandler h)
+      {
+         return InvokeMethod(h, Meta.AuthorizationManager.SetEntityPermissions, new object[] { entity, permission });
+      }
+
+      public void RemoveEntityPermission(ManagedEntity entity, string user, bool isGroup)
+      {
+         InvokeMethod(Meta.AuthorizationManager.RemoveEntityPermission, new object[] { entity, user, isGroup });
+      }
+
+      public MethodInvocation RemoveEntityPermission(ManagedEntity entity, string user, bool isGroup, MethodInvocationReturnHandler h)
+      {
+         return InvokeMethod(h, Meta.AuthorizationManager.RemoveEntityPermission, new object[] { entity, user, isGroup });
+      }
+
+      /// <summary>A user or group (Principal) holding a role on an entity, and whether it applies to the entity's children.</summary>
+      [Serializable]
+      public class Permission : DynamicData
+      {
+         public static Permission NewInstance() { return (Permission)DataObject.New(typeof(Permission)); }
+         public ManagedEntity Entity { get; set; }
+         public string Principal { get; set; }
+         public bool Group { get; set; }
+         public int RoleId { get; set; }
+         public bool Propagate { get; set; }
+      }
+
+      [Serializable]
+      public class PermissionArray : ArrayObject
+      {
+         public PermissionArray() { }
+         public PermissionArray(Permission[] c) : base(c) { }
+         public static implicit operator PermissionArray(Permission[] rhs) { return new PermissionArray(rhs); }
+         public new Permission this[int index] { get { return (Permission)GetElement(index); } }
+         public void Append(Permission item) { base.Append(item); }
+      }
+
+      /// <summary>A privilege, e.g. "VirtualMachine.Interact.PowerOn" in the group "VirtualMachine.Interact".</summary>
+      [Serializable]
+      public class Privilege : DynamicData
+      {
+         public static Privilege NewInstance() { return (Privilege)DataObject.New(typeof(Privilege)); }
+         public string PrivId { get; set; }
+         public string PrivGroupName { get; set; }
+      }
+
+      [Serializable]
+      public class PrivilegeArray : ArrayObject
+      {
+         public PrivilegeArray() { }
+         public PrivilegeArray(Privilege[] c) : base(c) { }
+         public static implicit operator PrivilegeArray(Privilege[] rhs) { return new PrivilegeArray(rhs); }
+         public new Privilege this[int index] { get { return (Privilege)GetElement(index); } }
+         public void Append(Privilege item) { base.Append(item); }
+      }
+
       [Serializable]
       public class Role : DynamicData
       {
@@ -366,6 +560,38 @@ namespace Vmomi
    public class UserDirectory : ManagedObject
    {
       protected internal UserDirectory() { }
+
+      /// <summary>The users and/or groups of the domain that match searchStr (exactly, with exactMatch).</summary>
+      public UserSearchResultArray RetrieveUserGroups(string domain, string searchStr, string belongsToGroup, string belongsToUser,
+                                                      bool exactMatch, bool findUsers, bool findGroups)
+      {
+         return (UserSearchResultArray)InvokeMethod(Meta.UserDirectory.RetrieveUserGroups,
+            new object[] { domain, searchStr, belongsToGroup, belongsToUser, exactMatch, findUsers, findGroups });
+      }
+
+      public MethodInvocation RetrieveUserGroups(string domain, string searchStr, string belongsToGroup, string belongsToUser,
+                                                 bool exactMatch, bool findUsers, bool findGroups, MethodInvocationReturnHandler h)
+      {
+         return InvokeMethod(h, Meta.UserDirectory.RetrieveUserGroups,
+            new object[] { domain, searchStr, belongsToGroup, belongsToUser, exactMatch, findUsers, findGroups });
+      }
+   }
+
+   [Serializable]
+   public class UserSearchResult : DynamicData
+   {
+      public static UserSearchResult NewInstance() { return (UserSearchResult)DataObject.New(typeof(UserSearchResult)); }
+      public string Principal { get; set; }
+   }
+
+   [Serializable]
+   public class UserSearchResultArray : ArrayObject
+   {
+      public UserSearchResultArray() { }
+      public UserSearchResultArray(UserSearchResult[] c) : base(c) { }
+      public static implicit operator UserSearchResultArray(UserSearchResult[] rhs) { return new UserSearchResultArray(rhs); }
+      public new UserSearchResult this[int index] { get { return (UserSearchResult)GetElement(index); } }
+      public void Append(UserSearchResult item) { base.Append(item); }
    }
 
    [Serializable]

@@ -51,6 +51,8 @@ namespace VmomiSupport
 
       private readonly SoapNameTable _names = new SoapNameTable();
       private NotifyHandler<ServiceEventArgs> _eventListeners;
+      private ServiceInventory _inventory;
+      private CatalogManager _catalog;
 
       protected Service(Uri url)
       {
@@ -87,6 +89,12 @@ namespace VmomiSupport
       public ManagedObjectCollection ManagedObjects { get; private set; }
 
       public UpdatesManager UpdatesManager { get; private set; }
+
+      /// <summary>The server's inventory as this service sees it: the root folder and who is whose parent.</summary>
+      public ServiceInventory Inventory { get { return _inventory ?? (_inventory = new ServiceInventory(this)); } }
+
+      /// <summary>The server's localized messages by key.</summary>
+      public CatalogManager CatalogManager { get { return _catalog ?? (_catalog = new CatalogManager()); } }
 
       public SoapTransport Transport { get; private set; }
 

@@ -62,6 +62,7 @@ namespace VmomiSupport
    {
       private Vmomi.ServiceInstanceContent _content;
       private Vmomi.InternalServiceInstanceContent _internalContent;
+      private VimDescriptions _descriptions;
 
       public VcService(Uri url) : base(url) { }
 
@@ -83,6 +84,28 @@ namespace VmomiSupport
       public Vmomi.UserSession CurrentSession
       {
          get { return ServiceInstanceContent.SessionManager.GetCurrentSession(); }
+      }
+
+      /// <summary>The session's cookie: the key of the current session, which another server can log in with.</summary>
+      public string SessionCookie
+      {
+         get { return CurrentSession.Key; }
+      }
+
+      /// <summary>The descriptions (labels) of the server's privileges, tasks and events.</summary>
+      public VimDescriptions EntityDescriptions
+      {
+         get { return _descriptions ?? (_descriptions = new VimDescriptions(this)); }
+      }
+
+      /// <summary>The endpoints of the server's services (protocol, URL, certificate thumbprint).</summary>
+      public Vmomi.ServiceDirectory.ServiceEndpoint[] VimEndpoints
+      {
+         get
+         {
+            Vmomi.ServiceDirectory.ServiceEndpointArray endpoints = InternalContent.ServiceDirectory.QueryServiceEndpointList();
+            return endpoints == null ? new Vmomi.ServiceDirectory.ServiceEndpoint[0] : (Vmomi.ServiceDirectory.ServiceEndpoint[])endpoints.ToArray();
+         }
       }
    }
 }

@@ -51,7 +51,7 @@ namespace VpxClientCommon.WizardFramework
       protected string mTocEntry = "";
       protected string mPageContextID = "";
       protected int mGroupDepth;
-      protected bool mSummaryOption = true;
+      protected string mSummaryOption = "";
 
       /// <summary>Asynchronous validation; see ValidatePageDataHandler.</summary>
       public event ValidatePageDataHandler BeginValidateData;
@@ -90,7 +90,7 @@ namespace VpxClientCommon.WizardFramework
 
       public bool SummaryOption
       {
-         get { return mSummaryOption; }
+         get { return mSummaryOption != null; }
       }
 
       internal void AttachWizard(TocWizard wizard)

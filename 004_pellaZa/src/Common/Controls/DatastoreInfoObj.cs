@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Vmomi = VmomiSupport.Vmomi;
 using VI = VirtualInfrastructure;
-using pc = VmomiSupport.MetaTypes.Vmomi.Datastore.PropertyPath;
-using hs = VmomiSupport.MetaTypes.Vmomi.HostSystem.PropertyPath;
-using ss = VmomiSupport.MetaTypes.Vmomi.Host.StorageSystem.PropertyPath;
 using VirtualInfrastructure.Utils;
 using System.Globalization;
 
@@ -17,6 +13,9 @@ namespace pellaZa.Common.Controls
    /// </summary>
    internal class DatastoreInfoObj
    {
+      private static readonly VmomiSupport.MetaTypes.Vmomi.Datastore pc = VmomiSupport.MetaTypes.Vmomi.Datastore.PropertyPath;
+      private static readonly VmomiSupport.MetaTypes.Vmomi.HostSystem hs = VmomiSupport.MetaTypes.Vmomi.HostSystem.PropertyPath;
+      private static readonly VmomiSupport.MetaTypes.Vmomi.Host.StorageSystem ss = VmomiSupport.MetaTypes.Vmomi.Host.StorageSystem.PropertyPath;
       public Vmomi.Datastore.Capability Capability;
       public Vmomi.Datastore.Summary Summary;
       public Vmomi.Host.FileSystemMountInfo FSInfo;

@@ -150,7 +150,7 @@ namespace pellaZa.Common.Controls
       private void CreateListViewItem(DatastoreInfoObj dsInfo)
       {
          // The unescaped name is wrapped in brackets, for example "ds1" becomes "[ds1]".
-         string name = string.Format("[{0}]", Helper.UnescapeSpecialCharacters(dsInfo.Name));
+         string name = string.Format("[{0}]", VpxClientCommon.Util.Helper.UnescapeSpecialCharacters(dsInfo.Name));
          // Capacity, free space and provisioned space use the same formatting arguments, so the
          // three columns read alike.
          string capacity = Format.Storage(dsInfo.Summary.Capacity, 2, null, null, "B", 1024);

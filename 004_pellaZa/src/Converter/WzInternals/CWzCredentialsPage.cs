@@ -10,7 +10,7 @@ using VpxClientCommon.WizardFramework;
 using Dorsalix.Converter;
 using Dorsalix.Converter.Fault;
 
-using pellaZa.AddHostWizard.SSLInfoForm;
+using pellaZa.AddHostWizard;
 using pellaZa.Common;
 using pellaZa.Common.WizardModel;
 
@@ -191,7 +191,7 @@ namespace pellaZa.Converter.WzInternals {
          if (Model.SourceSSLThumbprint.IsValid) {
             // SSL thumbprint has been verified, skip the agent
             // connection setup (already done)
-            e.EndValidateData(PageValidationResult.OK);
+            e.EndValidateData(PageValidationResult.Success);
             return true;
          }
 
@@ -225,7 +225,7 @@ namespace pellaZa.Converter.WzInternals {
 
             // Validation is always ended exactly once on each path, either here, or later by the
             // prepare completion or the fault handlers.
-            e.EndValidateData(PageValidationResult.Invalid);
+            e.EndValidateData(PageValidationResult.Fail);
          } else {
             StartVMPrepare(e);
          }
@@ -316,7 +316,7 @@ namespace pellaZa.Converter.WzInternals {
                // are shown.
                var fixedEx = ErrorUtils.FixXHMErrors(mi.Error, Model.SourceVM.Owner.Service.VCService);
                Dialogs.ShowException(this, fixedEx);
-               e.EndValidateData(PageValidationResult.Invalid);
+               e.EndValidateData(PageValidationResult.Fail);
             }
          } else {
             //
@@ -348,7 +348,7 @@ namespace pellaZa.Converter.WzInternals {
                Model.SourceSSLThumbprint.Set(_confirmedThumbprint);
             }
 
-            e.EndValidateData(PageValidationResult.OK);
+            e.EndValidateData(PageValidationResult.Success);
          }
       }
 
@@ -367,7 +367,7 @@ namespace pellaZa.Converter.WzInternals {
 
          // OK is returned here although the prepare failed, because EarlyExit has already switched
          // the wizard to its reboot exit path.
-         e.EndValidateData(PageValidationResult.OK);
+         e.EndValidateData(PageValidationResult.Success);
       }
 
       /// <summary>
@@ -418,7 +418,7 @@ namespace pellaZa.Converter.WzInternals {
             _confirmedThumbprint = null;
 
             // Not accepted, wizard cannot just proceed
-            e.EndValidateData(PageValidationResult.Invalid);
+            e.EndValidateData(PageValidationResult.Fail);
          }
       }
 

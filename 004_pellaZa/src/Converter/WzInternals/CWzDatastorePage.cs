@@ -8,7 +8,7 @@ using pellaZa.Common;
 using pellaZa.Common.Controls;
 using pellaZa.Common.WizardModel;
 using torveTia;
-using VpxClientCommon.VpxDebug;
+using static VpxClientCommon.VpxDebug;
 using VpxClientCommon.WizardFramework;
 
 namespace pellaZa.Converter.WzInternals
@@ -133,7 +133,7 @@ namespace pellaZa.Converter.WzInternals
          // This relies on DSChecker having blocked the page until a datastore is selected.
          // Otherwise SelectedDatastoreInfo is null and this throws.
          Model.Datastore.ValidateAndSet(lstDatastores.SelectedDatastoreInfo.Datastore);
-         return PageValidationResult.Valid;
+         return PageValidationResult.Success;
       }
 
       protected override void Dispose(bool disposing)

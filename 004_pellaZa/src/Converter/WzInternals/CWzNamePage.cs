@@ -1,5 +1,3 @@
-using Vmomi = Vim25Api;
-using VmomiSupport = Vim25Api;
 using System;
 using System.Windows.Forms;
 using VpxClientCommon.WizardFramework;
@@ -81,7 +79,7 @@ namespace pellaZa.Converter.WzInternals
                 // this page.
                 VpxClientCommon.Util.Dialogs.ShowError( res.ErrorMessage, PluginResource.Common_Util_Error );
                 this.ActiveControl = tbName;
-                return PageValidationResult.Failure;
+                return PageValidationResult.Fail;
             }
 
             return PageValidationResult.Success;

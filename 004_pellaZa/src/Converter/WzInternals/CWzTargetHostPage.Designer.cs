@@ -43,7 +43,7 @@ namespace pellaZa.Converter.WzInternals
             this.mNavView.BorderColor = System.Drawing.SystemColors.ControlDark;
             this.mNavView.BottomSeparator = false;
             this.mNavView.ButtonsStartPosition = new System.Drawing.Point(4, 6);
-            this.mNavView.ButtonTextOptions = EvteTo.CustomControls.ButtonTextOptions.IconOnly;
+            this.mNavView.ButtonTextOptions = EvteTo.CustomControls.ButtonTextOptions.Image;
             this.mNavView.CanHideToolbar = true;
             this.mNavView.CanShowButtonsTextOptions = true;
             this.mNavView.CanShowVMs = true;

@@ -1,5 +1,3 @@
-using Vmomi = Vim25Api;
-using VmomiSupport = Vim25Api;
 using System;
 using System.Windows.Forms;
 using VpxClientCommon.WizardFramework;

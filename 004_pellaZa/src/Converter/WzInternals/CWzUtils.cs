@@ -9,7 +9,7 @@ namespace pellaZa.Converter.WzInternals {
         /// <summary>
         /// Leaves the selection unchanged when the tree has no nodes.
         /// </summary>
-        public static void SelectDefault(NavView navView, Predicate<ManagedObject> check) {
+        public static void SelectDefault(VpxClientCommon.NavView navView, Predicate<ManagedObject> check) {
             if (navView.NavTree.Nodes != null && navView.NavTree.Nodes.Count > 0) {
                 TreeNode root = navView.NavTree.Nodes[0];
                 if (root != null) {

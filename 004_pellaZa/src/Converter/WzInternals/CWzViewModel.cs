@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvteTo.CustomControls.Util;
 using VpxClientCommon.Util;
-using Vmomi = VmomiSupport.Vmodl.Mo;
 using Dorsalix.Converter;
 using torveTia;
 using pellaZa.Common.Controls;
@@ -14,8 +13,8 @@ namespace pellaZa.Converter.WzInternals {
    internal class CWzViewModel {
 
       public CWzViewModel() {
-         this.NameAndLoc = new ModelField<NameAndLocSpec>(this.NamePreprocessor, this.NameValidator);
-         this.Source = new ModelField<SourceSpec>(this.SourcePreprocessor, this.SourceValidator);
+         this.NameAndLoc = new ModelField<NameAndLocSpec>(NamePreprocessor, this.NameValidator);
+         this.Source = new ModelField<SourceSpec>(SourcePreprocessor, this.SourceValidator);
          this.SourceSSLThumbprint = new ModelField<string>(this.SourceSSLThumbprintValidator);
          this.Host = new ModelField<Vmomi.HostSystem>((ModelField<Vmomi.HostSystem>.Validator)null);
          this.Datastore = new ModelField<Vmomi.Datastore>((ModelField<Vmomi.Datastore>.Validator)null);
@@ -162,7 +161,7 @@ namespace pellaZa.Converter.WzInternals {
             } else if (vmSpec.SourceAddress == null) {
                return ModelValidationResult.Error(PluginResource.ConvWZ_Credentials_Error_IPAddr_Empty, "addr");
             } else if (!NetworkAddress.ValidateNetworkAddress(vmSpec.SourceAddress,
-                  NetworkAddressType.IPAddress | NetworkAddressType.Hostname | NetworkAddressType.Fqdn)) {
+                  NetworkAddressType.IP_ADDRESS | NetworkAddressType.DOMAIN)) {
                return ModelValidationResult.Error(Errors.BadNetAddress(vmSpec.SourceAddress), "addr");
             }
          }

@@ -1,5 +1,4 @@
 using System;
-using torveTia.WzErrorFramework;
 
 
 namespace pellaZa.Converter.WzInternals

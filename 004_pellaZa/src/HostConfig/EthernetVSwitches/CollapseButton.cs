@@ -11,7 +11,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches {
          ImageCount = 2;
          BackgroundImageEx = new System.Drawing.Bitmap(PluginResource.buttonexPortGroupExpand);
          Style = ButtonStyle.Normal_ImageOnly;
-         State = ButtonState.BUTTON_DOWN;
+         State = ButtonState.Selected;
       }
 
       /// <summary>
@@ -19,7 +19,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches {
       /// or collapsed state.
       /// </summary>
       protected override void OnClick(EventArgs e) {
-         State = State == ButtonState.BUTTON_UP ? ButtonState.BUTTON_DOWN : ButtonState.BUTTON_UP;
+         State = State == ButtonState.Enabled ? ButtonState.Selected : ButtonState.Enabled;
          base.OnClick(e);
       }
    }

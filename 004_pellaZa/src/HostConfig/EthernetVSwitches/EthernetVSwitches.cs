@@ -6,8 +6,7 @@ using System.Windows.Forms;
 using pellaZa.Common.Controls;
 using torveTia;
 using VirtualInfrastructure.Utils;
-using Vmomi=VmomiSupport.MetaTypes.Vmomi;
-using Vim=VmomiSupport.MetaTypes.VimVSphere501;
+using Vim=VmomiSupport.MetaTypes.Vmomi;
 using Xhm=VmomiSupport.MetaTypes.Dorsalix;
 using EvteTo.CustomControls;
 
@@ -32,8 +31,8 @@ namespace pellaZa.HostConfig.EthernetVSwitches
         /// Cached name and power state per machine, compared against the node on each modify update
         /// so that only a real change triggers a redraw.
         /// </summary>
-        private Dictionary<Xhm.VirtualMachine, VirtualMachineInfo> mVirtualMachinesInfo
-            = new Dictionary<Xhm.VirtualMachine, VirtualMachineInfo>();
+        private Dictionary<Dorsalix.VirtualMachine, VirtualMachineInfo> mVirtualMachinesInfo
+            = new Dictionary<Dorsalix.VirtualMachine, VirtualMachineInfo>();
         private List<VirtualMachineNode> mVMs = new List<VirtualMachineNode>();
         private ArrayList mSwitches = new ArrayList();
         private ArrayList mSwitchHeaders = new ArrayList();
@@ -147,7 +146,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
                     else
                     {
                         pair = new NameVMsPair();
-                        pair.VMs = new Xhm.VirtualMachineArray();
+                        pair.VMs = new Dorsalix.VirtualMachineArray();
                         pair.Name = summary.Name;
                         pair.VMs.Append(vmNode.ManagedObject);
                         mVMsByNetwork.Add(summary.Name, pair);
@@ -241,15 +240,15 @@ namespace pellaZa.HostConfig.EthernetVSwitches
                     {
                         switch (update.Kind_)
                         {
-                            case Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.Enter:
+                            case Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.enter:
                                 OnVirtualMachineAdded(update.Node as VirtualMachineNode);
                                 needRefresh = true;
                                 break;
-                            case Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.Leave:
+                            case Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.leave:
                                 OnVirtualMachineRemoved(update.Node as VirtualMachineNode);
                                 needRefresh = true;
                                 break;
-                            case Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.Modify:
+                            case Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.modify:
                                 foreach (Vmomi.Core.PropertyCollector.Change change in update.ChangeSet)
                                 {
                                     if (change.Name == Xhm.VirtualMachine.PropertyPath.Config.Name ||
@@ -316,7 +315,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
                 else
                 {
                     pair = new NameVMsPair();
-                    pair.VMs = new Xhm.VirtualMachineArray();
+                    pair.VMs = new Dorsalix.VirtualMachineArray();
                     pair.Name = summary.Name;
                     pair.VMs.Append(vmNode.ManagedObject);
                     mVMsByNetwork.Add(summary.Name, pair);
@@ -446,7 +445,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
             filterSpec.ObjectSet.Append(spec);
 
             filterSpec.PropSet = PropertyCollectorOps.ToPropSpecs(new VirtualInfrastructure.PropertyPath[] {
-                        Vmomi.Host.NetworkSystem.PropertyPath.NetworkInfo });
+                        Vim.Host.NetworkSystem.PropertyPath.NetworkInfo });
             return filterSpec;
         }
 
@@ -457,7 +456,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
                 Vmomi.DynamicPropertyArray propSet = oc.PropSet;
                 foreach (Vmomi.DynamicProperty pr in propSet)
                 {
-                    if (pr.Name == Vmomi.Host.NetworkSystem.PropertyPath.NetworkInfo)
+                    if (pr.Name == Vim.Host.NetworkSystem.PropertyPath.NetworkInfo)
                     {
                         mNetworkInfo = pr.Val as Vmomi.Host.NetworkInfo;
                     }

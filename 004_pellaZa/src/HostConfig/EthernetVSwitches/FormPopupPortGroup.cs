@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using VirtualInfrastructure.Utils;
-using VpxClient.Plugin;
 using VpxClientCommon.Util;
-using dorsalixClient.Plugin;
 using pellaZa.Common.Controls;
 using Vmomi.Host;
 

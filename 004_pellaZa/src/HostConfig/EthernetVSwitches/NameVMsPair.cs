@@ -1,6 +1,4 @@
-using Vmomi = VmomiSupport.MetaTypes.Vmomi;
-using Vim = VmomiSupport.MetaTypes.VimVSphere501;
-using Xhm = VmomiSupport.MetaTypes.Dorsalix;
+using Xhm = Dorsalix;
 
 namespace pellaZa.HostConfig.EthernetVSwitches
 {

@@ -1402,7 +1402,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
             {
                 InfoButton button = (InfoButton)sender;
                 // The button's visual state is reset before the pop-up opens.
-                button.State = EvteTo.CustomControls.ButtonState.Normal;
+                button.State = EvteTo.CustomControls.ButtonState.Enabled;
                 FormPopupPortGroup popup = new FormPopupPortGroup(button, mPortGroup, mPortType, mVnic, Owner.mSwitch);
                 popup.Show(button);
             }
@@ -1670,7 +1670,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
                 button.Click += new EventHandler((object sender, EventArgs args) =>
                 {
                     InfoButton infoButton = (InfoButton)sender;
-                    infoButton.State = EvteTo.CustomControls.ButtonState.Normal;
+                    infoButton.State = EvteTo.CustomControls.ButtonState.Enabled;
                 });
                 // Physical NIC info buttons are created and placed but are kept hidden and
                 // disabled.

@@ -1,5 +1,3 @@
-using Vmomi = VmomiSupport.MetaTypes.Vmomi;
-using Vim = VmomiSupport.MetaTypes.VimVSphere501;
 using Xhm = VmomiSupport.MetaTypes.Dorsalix;
 
 namespace pellaZa.HostConfig.EthernetVSwitches

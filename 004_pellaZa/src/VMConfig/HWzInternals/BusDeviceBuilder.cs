@@ -1,25 +1,9 @@
 using System;
 using System.Collections;
-using Vmodl = VmomiSupport.Vmodl;
-using Vmomi = VmomiSupport.Vmodl.Vmomi;
 
-using VirtualInfrastructure = VmomiTypes.VirtualInfrastructure;
-using Vim = VmomiBindings.Vim;
-using Vm = VmomiBindings.Vim.Vm;
-using Device = VmomiBindings.Vim.Vm.Device;
+using Device = Vmomi.Vm.Device;
 
-using VpxClient = VpxClient.VpxClient;
-using Manifest = VpxClient.Manifest;
-using VpxClientCommon = VpxClientCommon.VpxClientCommon;
-using VIUtils = VpxClient.VIUtils;
-using VIClient = VIClient.VIClient;
-using VIException = VIClient.VIException;
 using CBindings = VpxClient.Common.ControlBinding;
-using General = VpxClientCommon.General;
-using UserCancelledExceptionHandler = VpxClientCommon.General.UserCancelledExceptionHandler;
-using ExceptionHandler = VpxClientCommon.ExceptionHandling.ExceptionHandler;
-using VpxClientCommon.Hardware;
-using DiskPartitionInfo=VpxClientCommon.Hardware.DiskPartitionInfo;
 
 namespace pellaZa.VMConfig.HWzInternals
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using VpxClientCommon.WizardFramework;
-using VpxClientCommon.Wz;
 
 using System.Drawing;
 using pellaZa.VMConfig.HWzInternals.HardDisk;

@@ -1,8 +1,5 @@
-using VirtualInfrastructure = VmomiTypes.VirtualInfrastructure;
-using Device = VmomiBindings.Vim.Vm.Device;
+using Device = Vmomi.Vm.Device;
 
-using Manifest = VpxClient.Manifest;
-using VpxClient = VpxClient.VpxClient;
 
 namespace pellaZa.VMConfig.HWzInternals
 {

@@ -2,13 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Vmomi = VmomiSupport.Vmodl.Vmomi;
-using VirtualInfrastructure = VmomiTypes.VirtualInfrastructure;
-using Device = VmomiBindings.Vim.Vm.Device;
 
-using VpxClient = VpxClient.VpxClient;
-using Manifest = VpxClient.Manifest;
-using VpxClientCommon = VpxClientCommon.VpxClientCommon;
 using TocWizard = VpxClientCommon.WizardFramework.TocWizard;
 using TocWzPage = VpxClientCommon.WizardFramework.TocWzPage;
 using PageValidationResult = VpxClientCommon.WizardFramework.PageValidationResult;

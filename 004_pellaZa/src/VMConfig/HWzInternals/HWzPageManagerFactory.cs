@@ -1,7 +1,6 @@
 using HDPageMgr = pellaZa.VMConfig.HWzInternals.HardDisk.VirtualDiskWizardPageManager;
 
-using Vmomi = VirtualInfrastructure.Vmomi;
-using Xhm = Microsoft.VirtualServer;
+using Xhm = Dorsalix;
 
 namespace pellaZa.VMConfig.HWzInternals
 {

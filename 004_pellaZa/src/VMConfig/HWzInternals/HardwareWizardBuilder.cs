@@ -1,9 +1,7 @@
 using VpxClientCommon.WizardFramework;
-using VMStrings = VpxCommon.Strings.VmResources;
 using HWzStr=pellaZa.PluginResource;
 
-using Vmomi=VirtualInfrastructure.Vmomi;
-using Xhm = Microsoft.VirtualServer;
+using Xhm = Dorsalix;
 
 
 namespace pellaZa.VMConfig.HWzInternals
@@ -36,7 +34,7 @@ namespace pellaZa.VMConfig.HWzInternals
 							deviceOptionArray, // Vmomi's list of what can be added to the VM
 							Parent.Options,
 							Parent.LimitChecker, // verifies that we cannot add too many devices
-							Parent.VMNode.PowerState != Vmomi.VirtualMachine.PowerState.PoweredOff, // If the VM is not powered off, then we're doing hot ADD
+							Parent.VMNode.PowerState != Vmomi.VirtualMachine.PowerState.poweredOff, // If the VM is not powered off, then we're doing hot ADD
 							Parent.mNextNewDeviceKey ); // required for hardware devcices with busses
 
 			// Build a wizard page group for every unique hardware device option

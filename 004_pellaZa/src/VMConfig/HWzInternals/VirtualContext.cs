@@ -5,10 +5,6 @@ using System.Windows.Forms;
 using VpxClient.Common.ControlBinding;
 using VirtualInfrastructure.Utils;
 using VpxClientCommon.Util;
-using Vmomi = VimVmomi;
-using VimApi = VimVmomi.VimApi;
-using Vim25Api = VimVmomi.Vim25Api;
-using Dorsalix = torveTia.VimVmomi;
 using torveTia;
 
 using VirtualMachineNode = torveTia.VirtualMachineNode;

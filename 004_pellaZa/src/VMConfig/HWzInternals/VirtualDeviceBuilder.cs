@@ -4,7 +4,7 @@ using Vmomi.Host;
 using VpxClient.Common.ControlBinding;
 using VpxClientCommon.DatastoreBrowserClient;
 using Vmomi.Vm.Device;
-using Vmomi.Datastore;
+using static Vmomi.Datastore;
 using Vmomi.Option;
 using VirtualInfrastructure;
 using Dorsalix;

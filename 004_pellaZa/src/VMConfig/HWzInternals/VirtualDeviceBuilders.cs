@@ -1,8 +1,6 @@
 using pellaZa.VMConfig.HWzInternals.CdRom;
 using pellaZa.VMConfig.HWzInternals.Ethernet;
 using pellaZa.VMConfig.HWzInternals.HardDisk;
-using Vmomi = VimVmomi;
-using Dorsalix = torveTia.VimVmomi;
 
 namespace pellaZa.VMConfig.HWzInternals
 {

@@ -7,7 +7,6 @@ using VpxClient.Common.ControlBinding;
 using VpxClientCommon.Util;
 
 using Hid = pellaZa.VMConfig.HWzInternals;
-using Vmomi = VimVmomi;
 
 
 namespace pellaZa.VMConfig.HWzInternals

@@ -5,9 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 
-using Proppy = VimVmomi.VimApi.PropertyType;
-using Vmomi = VimVmomi;
-using Dorsalix = torveTia.VimVmomi;
 
 
 namespace pellaZa.VMConfig.HWzInternals

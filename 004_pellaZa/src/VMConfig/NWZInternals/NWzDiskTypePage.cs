@@ -60,7 +60,7 @@ namespace pellaZa.VMConfig.NWZInternals
             // Only the no-disk choice sets the disk here; the other choices are left for their own
             // later pages to set.
             if (rbNoDisk.Checked) { Model.Disk.ValidateAndSet(null); }
-            return VpxClientCommon.WizardFramework.PageValidationResult.Ok;
+            return VpxClientCommon.WizardFramework.PageValidationResult.Success;
         }
 
         protected override void Dispose(bool disposing)

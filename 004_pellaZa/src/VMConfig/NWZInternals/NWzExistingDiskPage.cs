@@ -48,9 +48,9 @@ namespace pellaZa.VMConfig.NWZInternals
             {
                 VpxClientCommon.Util.Dialogs.ShowError(validationResult.ErrorMessage, PluginResource.Common_Util_Error);
                 ActiveControl = tbDiskPath;
-                return VpxClientCommon.WizardFramework.PageValidationResult.Retry;
+                return VpxClientCommon.WizardFramework.PageValidationResult.Fail;
             }
-            return VpxClientCommon.WizardFramework.PageValidationResult.Ok;
+            return VpxClientCommon.WizardFramework.PageValidationResult.Success;
         }
 
         protected override void Dispose(bool disposing)

@@ -73,9 +73,9 @@ namespace pellaZa.VMConfig.NWZInternals
                     case "floppy":  ActiveControl = tbFloppyPath;   break;
                     case "iso":     ActiveControl = tbImagePath;    break;
                 }
-                return VpxClientCommon.WizardFramework.PageValidationResult.Retry;
+                return VpxClientCommon.WizardFramework.PageValidationResult.Fail;
             }
-            return VpxClientCommon.WizardFramework.PageValidationResult.Ok;
+            return VpxClientCommon.WizardFramework.PageValidationResult.Success;
         }
 
         protected override void Dispose(bool disposing)

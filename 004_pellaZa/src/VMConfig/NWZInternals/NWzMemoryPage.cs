@@ -53,9 +53,9 @@ namespace pellaZa.VMConfig.NWZInternals
                 // user can change the value and retry.
                 VpxClientCommon.Util.Dialogs.ShowError(result.ErrorMessage, PluginResource.Common_Util_Error);
                 memoryControlLight1.Activate();
-                return VpxClientCommon.WizardFramework.PageValidationResult.Retry;
+                return VpxClientCommon.WizardFramework.PageValidationResult.Fail;
             }
-            return VpxClientCommon.WizardFramework.PageValidationResult.Ok;
+            return VpxClientCommon.WizardFramework.PageValidationResult.Success;
         }
 
         protected override void Dispose(bool disposing)

@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using VpxClientCommon.WizardFramework;
-using VpxClientCommon.Wizards;
-using VimApi;
-using Vim25Api;
-using VpxClientCommon.Wizards.Common;
 
 namespace pellaZa.VMConfig.NWZInternals
 {

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 using IO = System.IO;
 
-using Xhm = Vmomi.Xhm;
+using Xhm = Dorsalix;
 using Vm = Vmomi.Vm;
 using HostSystem = VmomiSupport.MetaTypes.Dorsalix.HostSystem;
 
@@ -431,7 +431,7 @@ namespace pellaZa.VMConfig.NWZInternals {
       public ModelValidationResult QueryIsNetInstallAvailable() {
          if (this.Network.Value == null) {
             return ModelValidationResult.Error(PluginResource.CreateVM_OSInstall_Error_NoNIC);
-         } else if (this.Network.Value.NIC != typeof(Vmomi.Xhm.VirtualEmulatedCard)) {
+         } else if (this.Network.Value.NIC != typeof(Xhm.VirtualEmulatedCard)) {
             return ModelValidationResult.Error(PluginResource.CreateVM_OSInstall_Error_WrongNICType);
          }
          return ModelValidationResult.Ok;
@@ -492,7 +492,7 @@ namespace pellaZa.VMConfig.NWZInternals {
 
          summaryPairs.Add(new KeyValuePair<string, string>(
                PluginResource.CreateVM_Summary_Memory_Key,
-               Format.Storage(this.MemoryMB.Value, 1, "m", null)));
+               Format.Storage(this.MemoryMB.Value, 1, "m", null, "B", 1024)));
 
          if (this.Network.Value != null) {
             // Finds the list entry by the same Type instance; for a chosen network this is never
@@ -518,7 +518,7 @@ namespace pellaZa.VMConfig.NWZInternals {
                      PluginResource.CreateVM_Summary_Disk_NewDisk_Name_Key, chosen.Filename));
                summaryPairs.Add(new KeyValuePair<string, string>(
                      PluginResource.CreateVM_Summary_Disk_NewDisk_Capacity_Key,
-                     Format.Storage(chosen.SizeKB * 1024, 2, null, null)));
+                     Format.Storage(chosen.SizeKB * 1024, 2, null, null, "B", 1024)));
                summaryPairs.Add(new KeyValuePair<string, string>(
                      PluginResource.CreateVM_Summary_Disk_NewDisk_Provisioning_Key,
                      chosen.DiskType == DiskType.Dynamic ?
@@ -643,7 +643,7 @@ namespace pellaZa.VMConfig.NWZInternals {
 
             // Generate Device VirtualDeviceSpec
             Vm.Device.VirtualDeviceSpec deviceSpec = Vm.Device.VirtualDeviceSpec.NewInstance();
-            deviceSpec.Operation_ = Vm.Device.VirtualDeviceSpec.Operation.Add;
+            deviceSpec.Operation_ = Vm.Device.VirtualDeviceSpec.Operation.add;
             deviceSpec.Device = ethernetCard;
             return deviceSpec;
          }
@@ -684,11 +684,11 @@ namespace pellaZa.VMConfig.NWZInternals {
 
             // Specify Device VirtualDeviceSpec
             Vm.Device.VirtualDeviceSpec deviceSpec = Vm.Device.VirtualDeviceSpec.NewInstance();
-            deviceSpec.Operation_ = Vm.Device.VirtualDeviceSpec.Operation.Add;
+            deviceSpec.Operation_ = Vm.Device.VirtualDeviceSpec.Operation.add;
             // Only a new disk asks the server to create the file; an existing disk is attached as
             // it is.
             if (srcSpec is DiskNewSpec) {
-               deviceSpec.FileOperation_ = Vm.Device.VirtualDeviceSpec.FileOperation.Create;
+               deviceSpec.FileOperation_ = Vm.Device.VirtualDeviceSpec.FileOperation.create;
             }
             deviceSpec.Device = virtDisk;
             return deviceSpec;
@@ -727,7 +727,7 @@ namespace pellaZa.VMConfig.NWZInternals {
                return null;
             }
             Vm.Device.VirtualDeviceSpec deviceSpec = Vm.Device.VirtualDeviceSpec.NewInstance();
-            deviceSpec.Operation_ = Vm.Device.VirtualDeviceSpec.Operation.Add;
+            deviceSpec.Operation_ = Vm.Device.VirtualDeviceSpec.Operation.add;
             deviceSpec.Device = virtDevice;
             return deviceSpec;
          }

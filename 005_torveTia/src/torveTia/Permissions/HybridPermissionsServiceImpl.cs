@@ -384,8 +384,8 @@ namespace torveTia.Permissions
 				Array.Sort(nums);
 
 				// hash by XOR'ing the numbers
-				int hash = nums[0];
-				for (int i = 1; i < nums.Length; i++) {
+				int hash = 0;
+				for (int i = 0; i < nums.Length; i++) {
 					hash ^= nums[i];
 				}
 

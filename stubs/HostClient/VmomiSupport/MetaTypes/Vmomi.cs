@@ -29,6 +29,7 @@ namespace VmomiSupport.MetaTypes.Vmomi
       public VirtualInfrastructure.PropertyPath Name { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "name", typeof(System.String)); } }
       public global::VmomiSupport.MetaTypes.Vmomi.ManagedEntity Parent { get { return new global::VmomiSupport.MetaTypes.Vmomi.ManagedEntity(_Provider, _Path + _Resolver + "parent"); } }
       public VirtualInfrastructure.PropertyPath EffectiveRole { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "effectiveRole", typeof(global::VirtualInfrastructure.IntArray)); } }
+      public VirtualInfrastructure.PropertyPath Permission { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "permission", typeof(global::Vmomi.AuthorizationManager.PermissionArray)); } }
    }
    public class Folder : ManagedEntity
    {
@@ -68,6 +69,8 @@ namespace VmomiSupport.MetaTypes.Vmomi
       public global::VmomiSupport.MetaTypes.Vmomi.Host.RuntimeInfo Runtime { get { return new global::VmomiSupport.MetaTypes.Vmomi.Host.RuntimeInfo(_Provider, _Path + _Resolver + "runtime"); } }
       public global::VmomiSupport.MetaTypes.Vmomi.Host.Summary Summary { get { return new global::VmomiSupport.MetaTypes.Vmomi.Host.Summary(_Provider, _Path + _Resolver + "summary"); } }
       public global::VmomiSupport.MetaTypes.Vmomi.Host.HardwareInfo Hardware { get { return new global::VmomiSupport.MetaTypes.Vmomi.Host.HardwareInfo(_Provider, _Path + _Resolver + "hardware"); } }
+      public VirtualInfrastructure.PropertyPath Datastore { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "datastore", typeof(global::Vmomi.ManagedEntityArray)); } }
+      public global::VmomiSupport.MetaTypes.Vmomi.Host.ConfigManager ConfigManager { get { return new global::VmomiSupport.MetaTypes.Vmomi.Host.ConfigManager(_Provider, _Path + _Resolver + "configManager"); } }
    }
    public class VirtualMachine : ManagedEntity
    {
@@ -85,6 +88,24 @@ namespace VmomiSupport.MetaTypes.Vmomi
       public Datastore(System.Type pt, string pp) : base(pt, pp) { }
       protected override System.Type GetMyType() { return MirroredType; }
       public static new Datastore PropertyPath { get { return new Datastore(MirroredType, ""); } }
+      public global::VmomiSupport.MetaTypes.Vmomi.Datastore.HostMountArray Host { get { return new global::VmomiSupport.MetaTypes.Vmomi.Datastore.HostMountArray(_Provider, _Path + _Resolver + "host"); } }
+      public VirtualInfrastructure.PropertyPath Capability_ { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "capability", typeof(global::Vmomi.Datastore.Capability)); } }
+      public VirtualInfrastructure.PropertyPath Summary_ { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "summary", typeof(global::Vmomi.Datastore.Summary)); } }
+      public class HostMount : VmomiSupport.MetaTypes.Vmomi.DynamicData
+      {
+         private static System.Type MirroredType = typeof(global::Vmomi.Datastore.HostMount);
+         public HostMount(System.Type pt, string pp) : base(pt, pp) { }
+         protected override System.Type GetMyType() { return MirroredType; }
+         public static new HostMount PropertyPath { get { return new HostMount(MirroredType, ""); } }
+         public VirtualInfrastructure.PropertyPath MountInfo { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "mountInfo", typeof(global::Vmomi.Host.MountInfo)); } }
+      }
+      /// <summary>The hosts' mounts, indexed by a HostMount whose Key is the host.</summary>
+      public class HostMountArray : VmomiSupport.PropertyContainer
+      {
+         public HostMountArray(System.Type pt, string pp) : base(pt, pp) { }
+         protected override System.Type GetMyType() { return typeof(global::VirtualInfrastructure.ArrayObject); }
+         public HostMount this[global::Vmomi.Datastore.HostMount key] { get { return new HostMount(_Provider, _Path + QK(key.Key)); } }
+      }
    }
    public class Network : ManagedEntity
    {
@@ -103,6 +124,7 @@ namespace VmomiSupport.MetaTypes.Vmomi
    public class UserDirectory : VmomiSupport.PropertyContainer
    {
       private static System.Type MirroredType = typeof(global::Vmomi.UserDirectory);
+      public static readonly VirtualInfrastructure.MethodName RetrieveUserGroups = new VirtualInfrastructure.MethodNameProvider(MirroredType)["RetrieveUserGroups", "retrieveUserGroups"];
       public UserDirectory(System.Type pt, string pp) : base(pt, pp) { }
       protected override System.Type GetMyType() { return MirroredType; }
       public static new UserDirectory PropertyPath { get { return new UserDirectory(MirroredType, ""); } }
@@ -111,10 +133,15 @@ namespace VmomiSupport.MetaTypes.Vmomi
    {
       private static System.Type MirroredType = typeof(global::Vmomi.AuthorizationManager);
       public static readonly VirtualInfrastructure.MethodName RemoveRole = new VirtualInfrastructure.MethodNameProvider(MirroredType)["RemoveRole", "removeRole"];
+      public static readonly VirtualInfrastructure.MethodName RetrieveEntityPermissions = new VirtualInfrastructure.MethodNameProvider(MirroredType)["RetrieveEntityPermissions", "retrieveEntityPermissions"];
+      public static readonly VirtualInfrastructure.MethodName SetEntityPermissions = new VirtualInfrastructure.MethodNameProvider(MirroredType)["SetEntityPermissions", "setEntityPermissions"];
+      public static readonly VirtualInfrastructure.MethodName RemoveEntityPermission = new VirtualInfrastructure.MethodNameProvider(MirroredType)["RemoveEntityPermission", "removeEntityPermission"];
       public AuthorizationManager(System.Type pt, string pp) : base(pt, pp) { }
       protected override System.Type GetMyType() { return MirroredType; }
       public static new AuthorizationManager PropertyPath { get { return new AuthorizationManager(MirroredType, ""); } }
       public VirtualInfrastructure.PropertyPath RoleList { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "roleList", typeof(global::Vmomi.AuthorizationManager.RoleArray)); } }
+      public VirtualInfrastructure.PropertyPath PrivilegeList { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "privilegeList", typeof(global::Vmomi.AuthorizationManager.PrivilegeArray)); } }
+      public VirtualInfrastructure.PropertyPath Description { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "description", typeof(global::Vmomi.AuthorizationDescription)); } }
    }
    public class SessionManager : VmomiSupport.PropertyContainer
    {
@@ -132,6 +159,14 @@ namespace VmomiSupport.MetaTypes.Vmomi
       public ExtensionManager(System.Type pt, string pp) : base(pt, pp) { }
       protected override System.Type GetMyType() { return MirroredType; }
       public static new ExtensionManager PropertyPath { get { return new ExtensionManager(MirroredType, ""); } }
+   }
+   public class ServiceDirectory : VmomiSupport.PropertyContainer
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.ServiceDirectory);
+      public static readonly VirtualInfrastructure.MethodName QueryServiceEndpointList = new VirtualInfrastructure.MethodNameProvider(MirroredType)["QueryServiceEndpointList", "queryServiceEndpointList"];
+      public ServiceDirectory(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new ServiceDirectory PropertyPath { get { return new ServiceDirectory(MirroredType, ""); } }
    }
    public class ProxyService : VmomiSupport.PropertyContainer
    {
@@ -263,6 +298,29 @@ namespace VmomiSupport.MetaTypes.Vmomi.Host
       public NetworkSystem(System.Type pt, string pp) : base(pt, pp) { }
       protected override System.Type GetMyType() { return MirroredType; }
       public static new NetworkSystem PropertyPath { get { return new NetworkSystem(MirroredType, ""); } }
+      public VirtualInfrastructure.PropertyPath NetworkInfo { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "networkInfo", typeof(global::Vmomi.Host.NetworkInfo)); } }
+   }
+   public class StorageSystem : VmomiSupport.PropertyContainer
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.Host.StorageSystem);
+      public StorageSystem(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new StorageSystem PropertyPath { get { return new StorageSystem(MirroredType, ""); } }
+      public global::VmomiSupport.MetaTypes.Vmomi.Host.FileSystemVolumeInfo FileSystemVolumeInfo { get { return new global::VmomiSupport.MetaTypes.Vmomi.Host.FileSystemVolumeInfo(_Provider, _Path + _Resolver + "fileSystemVolumeInfo"); } }
+   }
+   public class FileSystemVolumeInfo : VmomiSupport.MetaTypes.Vmomi.DynamicData
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.Host.FileSystemVolumeInfo);
+      public FileSystemVolumeInfo(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new FileSystemVolumeInfo PropertyPath { get { return new FileSystemVolumeInfo(MirroredType, ""); } }
+      public VirtualInfrastructure.PropertyPath MountInfo { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "mountInfo", typeof(global::Vmomi.Host.FileSystemMountInfoArray)); } }
+   }
+   /// <summary>A host's managers (here its storage system).</summary>
+   public class ConfigManager : VmomiSupport.PropertyContainer
+   {
+      public ConfigManager(System.Type pt, string pp) : base(pt, pp) { }
+      public VirtualInfrastructure.PropertyPath StorageSystem { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "storageSystem", typeof(global::Vmomi.Host.StorageSystem)); } }
    }
    public class ConnectSpec : VmomiSupport.MetaTypes.Vmomi.DynamicData
    {

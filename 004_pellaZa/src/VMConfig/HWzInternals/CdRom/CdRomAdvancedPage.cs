@@ -71,9 +71,9 @@ namespace pellaZa.VMConfig.HWzInternals.CdRom
 		{
 			// Keeps the user on this page until a SCSI or IDE node is selected.
 			if (!ValidateVirtualNode())
-				return PageValidationResult.PVR_RETAIN;
+				return PageValidationResult.Fail;
 
-			return PageValidationResult.PVR_APPROVED;
+			return PageValidationResult.Success;
 		}
 
 		/// <summary>

@@ -59,7 +59,7 @@ namespace pellaZa.VMConfig.HWzInternals.CdRom
 
 		public override PageValidationResult ValidateData()
 		{
-            return PageValidationResult.PVR_APPROVED;
+            return PageValidationResult.Success;
 		}
 
 		public override void OnBack()

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using VpxClientCommon.WizardFramework;
 using pellaZa.VMConfig.HWzInternals;
-using torveTia.Logger;
+using static torveTia.Logger;
 
 using VpxClient.Common.ControlBinding;
 

@@ -5,23 +5,17 @@ using System.Windows.Forms;
 
 using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
-using VirtualInfrastructure.Contracts.Vmomi;
-using Vmomi = VirtualInfrastructure.Contracts.Vmomi;
-using Xhm = VirtualInfrastructure.Contracts.Vmomi.Xhm;
-using VirtualRegistry = VirtualInfrastructure.AssemblyResources.AssemblyResource;
+using Vmomi;
+using Xhm = Dorsalix;
 
 
 using VpxClient.Common;
-using VpxClient.Common.EditorControls;
 using VpxClient.Common.ControlBinding;
 using VpxClientCommon.WizardFramework;
-using VpxClientCommon.Wz;
 using VpxClientCommon.Util;
 
 using pellaZa.Common;
-using pellaZa.Common.EditorControls.Internals;
 using pellaZa.VMConfig.HWzInternals.HardDisk;
-using pellaZa.VMConfig.SummaryInternals;
 namespace pellaZa.VMConfig.HWzInternals.Ethernet
 {
     /// <summary>
@@ -206,7 +200,7 @@ namespace pellaZa.VMConfig.HWzInternals.Ethernet
         {
             Vmomi.Vm.Device.VirtualDevice.ConnectInfo connInfo = BuildConnectInfo(mVirtualEthernetCardOption);
             connInfo.Connected = ConnectAtPowerOn;
-            connInfo.Status_ = TypeOps.ServerGivenEnumName(Vmomi.Vm.Device.VirtualDevice.ConnectInfo.Status.ok);
+            connInfo.Status_ = TypeOps.ServerGivenEnumName(Vmomi.Vm.Device.VirtualDevice.ConnectInfo.Status._ok);
             return connInfo;
         }
         private Vmomi.Vm.Device.VirtualEthernetCard BuildEmulatedDevice()
@@ -231,9 +225,9 @@ namespace pellaZa.VMConfig.HWzInternals.Ethernet
         /// </summary>
         private class NetworkConnection
         {
-            private VirtualInfrastructure.Contracts.Vmomi.Network.Summary mSummary;
+            private Vmomi.Network.Summary mSummary;
 
-            public NetworkConnection(VirtualInfrastructure.Contracts.Vmomi.Network.Summary summary)
+            public NetworkConnection(Vmomi.Network.Summary summary)
             {
                 mSummary = summary;
             }

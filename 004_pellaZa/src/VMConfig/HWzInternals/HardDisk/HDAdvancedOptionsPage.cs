@@ -2,9 +2,7 @@ using VpxClientCommon.WizardFramework;
 using VpxClientCommon.Util;
 
 using VirtualInfrastructure;
-using VirtualInfrastructure.Forms.Wizard.Pages;
 
-using pellaZa.Common.EditorControls.Internals;
 namespace pellaZa.VMConfig.HWzInternals.HardDisk
 {
     internal class HDAdvancedOptionsPage : VirtualDiskBasePage
@@ -39,9 +37,9 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
         {
             if (ValidateVirtualNode() == false)
             {
-                return PageValidationResult.InvalidNextPageClickForbidden;
+                return PageValidationResult.Fail;
             }
-            return PageValidationResult.Valid;
+            return PageValidationResult.Success;
         }
         /// <summary>
         /// Valid only when a builder exists and a virtual node is selected.

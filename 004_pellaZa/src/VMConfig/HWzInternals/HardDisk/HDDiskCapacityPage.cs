@@ -4,7 +4,6 @@ using EvteTo.CustomControls;
 using VpxClientCommon.WizardFramework;
 using VpxClientCommon.Util;
 
-using Vmomi = VirtualInfrastructure.Contracts.Vmomi;
 
 using VirtualInfrastructure.Utils;
 
@@ -196,14 +195,14 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
             {
                 Dialogs.ShowError (PluginResource.CreateVM_NewDisk_Error_InvalidName);
                 mTextBoxDiskName.Focus ();
-                return PageValidationResult.InvalidNextPageClickForbidden;
+                return PageValidationResult.Fail;
             }
             // The limit applies to the file name alone, not the combined path.
             if (sDiskName.Length > 260)
             {
                 Dialogs.ShowError (Errors.DiskNameTooLong (260));
                 mTextBoxDiskName.Focus ();
-                return PageValidationResult.InvalidNextPageClickForbidden;
+                return PageValidationResult.Fail;
             }
 
 
@@ -216,7 +215,7 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
                 {
                     Dialogs.ShowError (Errors.DiskDatastoreError (path.ErrorMessage));
                     mTextBoxDataStore.Focus ();
-                    return PageValidationResult.InvalidNextPageClickForbidden;
+                    return PageValidationResult.Fail;
                 }
                 destinationPath = sDataStore;
             }
@@ -230,13 +229,13 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
             {
                 Dialogs.ShowError (PluginResource.VMConfig_HPVirtualDisk_DuplicateBackingFile);
                 mTextBoxDiskName.Focus ();
-                return PageValidationResult.InvalidNextPageClickForbidden;                
+                return PageValidationResult.Fail;                
             }
             // Integer division drops any remainder below 1 KB before the space check; the builder
             // still gets the full byte value.
             long KB = mDiskCapControl.Value / 1024L;
             if (!ConfirmDatastoreCapacity (destinationPath, KB))
-                return PageValidationResult.InvalidNextPageClickForbidden;
+                return PageValidationResult.Fail;
 
             // The builder is updated only after every check passes, so a rejected page leaves it
             // unchanged.
@@ -245,7 +244,7 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
             DiskBuilder.CapacityInBytes = mDiskCapControl.Value;
             DiskBuilder.CapacityString = mDiskCapControl.ValueString;
 
-            return PageValidationResult.Valid;
+            return PageValidationResult.Success;
         }
 
         /// <summary>

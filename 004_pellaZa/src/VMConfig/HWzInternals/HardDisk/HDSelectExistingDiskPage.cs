@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using VpxClientCommon.WizardFramework;
 using VpxClient.Common.ControlBinding;
 using VpxClientCommon.Util;
-using Vmomi.Host.DatastoreBrowser;
+using static Vmomi.Host.DatastoreBrowser;
 using Vmomi.Vm.Device;
 using FileInfo = Vmomi.Host.DatastoreBrowser.FileInfo;
 using FolderQuery = Vmomi.Host.DatastoreBrowser.FolderQuery;
@@ -75,7 +75,7 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk {
 			EnableNextPageButton(false);
 
 			if (string.Empty == mTextBoxDiskFilePath.Text.Trim() || false == ValidateVirtualDiskSelection()) {
-				return PageValidationResult.ErrorStay;
+				return PageValidationResult.Fail;
 			}
 			EnableNextPageButton(true);
 			return PageValidationResult.Success;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
-using VpxClientCommon.DeviceWizardFramework;
 using VpxClient.Common.ControlBinding;
-using Vmomi=VirtualInfrastructure.Vmomi;
-using Xhm = Microsoft.VirtualServer;
+using Xhm = Dorsalix;
 using VI=VirtualInfrastructure.Utils.TypeOps;
 using pellaZa.Common;
 
@@ -545,7 +543,7 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
 				case CreateDiskOptions.CreateDisk:
 					// Only the create path requests a file creation. Reuse and raw device attach
 					// existing storage.
-					this.FileOperation = Vmomi.Vm.Device.VirtualDeviceSpec.FileOperation.Create;
+					this.FileOperation = Vmomi.Vm.Device.VirtualDeviceSpec.FileOperation.create;
 					backingInfo = BuildFileBackingInfo();
 					break;
 				case CreateDiskOptions.ReuseDisk:
@@ -852,7 +850,7 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
 
 		private static bool IsReadOnlyDatastore( Vmomi.Vm.DatastoreInfo datastoreInfo )
 		{
-			string readOnlyModeName = VI.ServerGivenEnumName ( Vmomi.Host.MountInfo.AccessMode.ReadOnly );
+			string readOnlyModeName = VI.ServerGivenEnumName ( Vmomi.Host.MountInfo.AccessMode.readOnly );
 			bool ignorCase = true;
 			// Compares without regard to case against the server's name for read-only mode.
 			int diff = String.Compare ( datastoreInfo.Mode, readOnlyModeName, ignorCase );

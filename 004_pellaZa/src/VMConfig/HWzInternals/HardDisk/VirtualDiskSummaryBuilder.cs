@@ -1,7 +1,5 @@
 using System;
-using VpxClientCommon.DeviceWizardFramework;
 using VpxClient.Common.ControlBinding;
-using Vmomi=VirtualInfrastructure.Vmomi;
 using pellaZa.Common;
 
 

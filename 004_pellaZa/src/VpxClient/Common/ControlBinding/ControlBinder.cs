@@ -128,3 +128,35 @@ namespace VpxClient.Common.ControlBinding {
         void Bind(INumericalField numericalField, TrackBar trackBar);
     }
 }
+
+namespace VpxClient.Common.ControlBinding {
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Makes the binders a page uses and keeps them, so that UnbindAll detaches them all at once.
+    /// </summary>
+    internal class ControlBinder {
+        private readonly List<IControlBinder> mBinders = new List<IControlBinder>();
+
+        public IComboBoxBinder Bind(ISingleSelection data, ComboBox combo) {
+            ComboBoxBinder binder = new ComboBoxBinder();
+            binder.Bind(combo, data);
+            mBinders.Add(binder);
+            return binder;
+        }
+
+        public IRadioGroupBinder Bind(IEnum ichoice, RadioButton[] group) {
+            RadioGroupBinder binder = new RadioGroupBinder();
+            binder.Bind(ichoice, group);
+            mBinders.Add(binder);
+            return binder;
+        }
+
+        public void UnbindAll() {
+            foreach (IControlBinder binder in mBinders)
+                binder.Unbind();
+            mBinders.Clear();
+        }
+    }
+}

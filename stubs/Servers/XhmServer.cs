@@ -1,0 +1,536 @@
+// Stand-in for the extension's management server (the Xhm/Dorsalix service that commands the Hyper-V hosts): its
+// service content for the API versions it speaks, login with a session of the host client's server, the hosts and
+// virtual machines of its inventory and the operations on them (each changes the model and returns a task that the
+// host client's server gets too), roles, permissions and effective roles, and the conversion manager. Calls arrive
+// through VmomiSupport.ServerEndpoints at its URL; a plain HTTP listener at the same URL answers the client's pings.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Xml.Linq;
+using VirtualInfrastructure;
+using VmomiSupport;
+using Vmomi.Fault;
+using Dorsalix;
+using Role = Vmomi.AuthorizationManager.Role;
+using PowerState = Vmomi.VirtualMachine.PowerState;
+using ConnectionState = Vmomi.HostSystem.ConnectionState;
+
+namespace ManagementServersStub
+{
+   public class XhmServer : ModelServer
+   {
+      private class Permission
+      {
+         public string Entity, Principal;
+         public int RoleId;
+         public bool Propagate;
+      }
+
+      private static readonly string[] Anonymous = { "XhmRetrieveServiceContent", "XhmLoginByVCSession" };
+
+      private readonly VcServer _vc;
+      private readonly HttpListener _http = new HttpListener();
+      private readonly MObj _si, _root, _hosts, _vms, _authorization, _sessionManager, _users, _collector, _conversion;
+      private readonly List<Role> _roles = new List<Role>();
+      private readonly List<Permission> _permissions = new List<Permission>();
+      private readonly HashSet<string> _prepared = new HashSet<string>();
+
+      /// <summary>The API versions the server takes ("1.1", "1.0").</summary>
+      public readonly List<string> Versions;
+
+      /// <summary>
+      /// Made from the data file's xhm element (address, port, path, versions, about.*; role, permission,
+      /// conversionManager and host elements); checks logins with the host client's server vc.
+      /// </summary>
+      public XhmServer(XElement config, VcServer vc)
+      {
+         _vc = vc;
+         Versions = ((string)config.Attribute("versions") ?? "1.1 1.0").Split(' ').ToList();
+         _si = Add(typeof(ServiceInstance), "XhmServiceInstance", null, null);
+         _si.Props["about"] = Item(typeof(Vmomi.AboutInfo), new XElement("about", config.Attributes()
+            .Where(a => a.Name.LocalName.StartsWith("about.", StringComparison.Ordinal))
+            .Select(a => new XAttribute(a.Name.LocalName.Substring(6), a.Value))));
+         _root = Add(typeof(Folder), "xhm-folder-root", null, null);
+         _hosts = Add(typeof(Folder), "xhm-folder-hosts", _root, _root);
+         _vms = Add(typeof(Folder), "xhm-folder-vms", _root, _root);
+         Name(_root, "Hyper-V");
+         Name(_hosts, "Hosts");
+         Name(_vms, "Virtual Machines");
+         _authorization = Add(typeof(Vmomi.AuthorizationManager), "xhm-authorization-manager", null, null);
+         _sessionManager = Add(typeof(SessionManager), "xhm-session-manager", null, null);
+         _users = Add(typeof(Vmomi.UserDirectory), "xhm-user-directory", null, null);
+         _collector = Add(typeof(Vmomi.Core.PropertyCollector), "xhm-property-collector", null, null);
+         _conversion = Add(typeof(Dorsalix.Converter.ConversionManager), "xhm-conversion-manager", null, null);
+         foreach (XElement e in config.Elements())
+         {
+            switch (e.Name.LocalName)
+            {
+               case "role":
+                  _roles.Add((Role)Item(typeof(Role), e));
+                  break;
+               case "permission":
+                  _permissions.Add(new Permission
+                  {
+                     Entity = (string)e.Attribute("entity"), Principal = (string)e.Attribute("principal"),
+                     RoleId = (int)e.Attribute("roleId"), Propagate = (bool?)e.Attribute("propagate") ?? true
+                  });
+                  break;
+               case "conversionManager":
+                  Load(_conversion, e);
+                  break;
+               case "host":
+                  LoadChild(_root, e);
+                  break;
+            }
+         }
+         foreach (MObj o in Objects.Where(o => o.Is<Folder>() || o.Is<HostSystem>() || o.Is<VirtualMachine>()).ToList())
+         {
+            Touch(o);
+         }
+         RegisterOps();
+
+         string host = (string)config.Attribute("address") ?? IPAddress.Loopback.ToString();
+         int port = (int?)config.Attribute("port") ?? 0;
+         if (port == 0)
+         {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Parse(host), 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+         }
+         _http.Prefixes.Add("http://" + host + ":" + port + "/");
+         _http.Start();
+         new Thread(ServePings) { IsBackground = true, Name = "XhmServer HTTP" }.Start();
+         Listen(new Uri("http://" + host + ":" + port + ((string)config.Attribute("path") ?? "/xhm")));
+      }
+
+      /// <summary>Answers every HTTP request at the server's address (the client's reachability ping).</summary>
+      private void ServePings()
+      {
+         try
+         {
+            while (true)
+            {
+               HttpListenerContext ctx = _http.GetContext();
+               byte[] body = Encoding.UTF8.GetBytes("xhm");
+               ctx.Response.ContentLength64 = body.Length;
+               ctx.Response.OutputStream.Write(body, 0, body.Length);
+               ctx.Response.Close();
+            }
+         }
+         catch (Exception)
+         {
+            // the listener was closed
+         }
+      }
+
+      public override void Dispose()
+      {
+         base.Dispose();
+         _http.Close();
+      }
+
+      protected override void Check(ServerCall call)
+      {
+         if (!Versions.Contains(call.VersionId))
+         {
+            throw new MethodFault("Unsupported version URI \"urn:xhm/" + call.VersionId + "\"");
+         }
+         bool anonymous = call.WireMethod == null ? call.PropertyPath == "content" : Anonymous.Contains(call.WireMethod);
+         if (!anonymous && SessionOf(call).User == null)
+         {
+            throw new NotAuthenticated("The session is not authenticated.");
+         }
+      }
+
+      #region model
+
+      protected override void LoadAttribute(MObj o, string path, string value)
+      {
+         switch (path)
+         {
+            case "managed":
+               break;
+            case "name":
+               Name(o, value);
+               break;
+            case "powerState":
+               Power(o, (PowerState)Parse(value, typeof(PowerState)));
+               break;
+            case "connectionState":
+               Connection(o, (ConnectionState)Parse(value, typeof(ConnectionState)));
+               break;
+            default:
+               base.LoadAttribute(o, path, value);
+               break;
+         }
+      }
+
+      /// <summary>A host element (under the root), a vm element (under a host), else an array item.</summary>
+      protected override void LoadChild(MObj o, XElement e)
+      {
+         if (e.Name == "host" || e.Name == "vm")
+         {
+            bool host = e.Name == "host";
+            bool managed = host ? (bool?)e.Attribute("managed") ?? true : o.Folder != null;
+            MObj folder = managed ? (host ? _hosts : _vms) : null;
+            Load(Add(host ? typeof(HostSystem) : typeof(VirtualMachine), (string)e.Attribute("id"), host ? folder : o, folder), e);
+         }
+         else
+         {
+            base.LoadChild(o, e);
+         }
+      }
+
+      protected override object Top(MObj o, string name, ServerCall call)
+      {
+         if (o == _si && name == "content")
+         {
+            return Content(call);
+         }
+         if (o == _authorization && name == "roleList")
+         {
+            return new Vmomi.AuthorizationManager.RoleArray(_roles.ToArray());
+         }
+         if (name == "vm" && o.Is<HostSystem>())
+         {
+            return RefArray<VirtualMachineArray>(Children(o));
+         }
+         if (name == "effectiveRole" && o.Is<Vmomi.ManagedEntity>())
+         {
+            return EffectiveRole(o, SessionOf(call).User);
+         }
+         return base.Top(o, name, call);
+      }
+
+      private ServiceInstanceContent Content(ServerCall call)
+      {
+         ServiceInstanceContent content = ServiceInstanceContent.NewInstance();
+         content.About = (Vmomi.AboutInfo)_si.Props["about"];
+         content.RootFolder = (Folder)_root.Ref;
+         content.AuthorizationManager = (Vmomi.AuthorizationManager)_authorization.Ref;
+         content.SessionManager = (SessionManager)_sessionManager.Ref;
+         content.UserDirectory = (Vmomi.UserDirectory)_users.Ref;
+         content.PropertyCollector = (Vmomi.Core.PropertyCollector)_collector.Ref;
+         content.Hosts = RefArray<HostSystemArray>(Objects.Where(o => o.Folder == _hosts));
+         content.Vms = RefArray<VirtualMachineArray>(Objects.Where(o => o.Folder == _vms));
+         if (new Version(call.VersionId) > new Version(1, 0))
+         {
+            content.ConversionManager = (Dorsalix.Converter.ConversionManager)_conversion.Ref;
+         }
+         return content;
+      }
+
+      /// <summary>
+      /// The roles the user has on the entity: those of the nearest entity, itself or up its parents, where the
+      /// user has permissions that apply (on the entity itself, or propagating); none when there is no such one.
+      /// </summary>
+      private IntArray EffectiveRole(MObj o, string user)
+      {
+         for (MObj e = o; e != null; e = e.Parent)
+         {
+            int[] roles = _permissions.Where(p => p.Entity == e.Id && p.Principal == user && (e == o || p.Propagate))
+                                      .Select(p => p.RoleId).ToArray();
+            if (roles.Length > 0)
+            {
+               return new IntArray(roles);
+            }
+         }
+         return new IntArray();
+      }
+
+      /// <summary>Marks the object changed: a new change version (a VM's in its config).</summary>
+      private static void Touch(MObj o)
+      {
+         o.Version++;
+         Set(o, o.Is<VirtualMachine>() ? "config.changeVersion" : "changeVersion", o.Version.ToString());
+      }
+
+      private static void Name(MObj o, string name)
+      {
+         Set(o, "name", name);
+         if (o.Is<VirtualMachine>())
+         {
+            Set(o, "config.name", name);
+         }
+         if (o.Is<VirtualMachine>() || o.Is<HostSystem>())
+         {
+            Set(o, "summary.config.name", name);
+         }
+      }
+
+      private static void Power(MObj vm, PowerState state)
+      {
+         Set(vm, "runtime.powerState", state);
+         Set(vm, "summary.runtime.powerState", state);
+      }
+
+      private static void Connection(MObj host, ConnectionState state)
+      {
+         Set(host, "runtime.connectionState", state);
+         Set(host, "summary.runtime.connectionState", state);
+      }
+
+      private static PowerState PowerOf(MObj vm)
+      {
+         return ((Vmomi.Vm.RuntimeInfo)vm.Props["runtime"]).PowerState;
+      }
+
+      #endregion
+
+      #region operations
+
+      private void RegisterOps()
+      {
+         Ops["XhmRetrieveServiceContent"] = (c, t) => Content(c);
+         Ops["XhmLoginByVCSession"] = (c, t) =>
+         {
+            if (!_vc.SessionIsActive((string)c.Args[1], (string)c.Args[0]))
+            {
+               throw new SystemError("vim.fault.InvalidLogin");
+            }
+            SessionOf(c).User = (string)c.Args[0];
+            return null;
+         };
+         Ops["XhmLogout"] = (c, t) => SessionOf(c).User = null;
+         Ops["Ping"] = (c, t) => DateTime.UtcNow.ToString("o");
+         Ops["RemoveRole"] = (c, t) => RemoveRole((int)c.Args[0], (bool)c.Args[1]);
+         Ops["XhmQueryConnectionInfo"] = (c, t) =>
+         {
+            MObj host = FindHost((string)c.Args[0]);
+            Vmomi.Host.ConnectInfo info = Vmomi.Host.ConnectInfo.NewInstance();
+            info.Host = (Vmomi.Host.Summary)host.Props["summary"];
+            return info;
+         };
+         Ops["XhmAddStandaloneHostDeprecated_Task"] = Ops["XhmAddStandaloneHost_Task"] = (c, t) => RunTask(c, t, () =>
+         {
+            MObj host = FindHost(((Vmomi.Host.ConnectSpec)c.Args[0]).HostName);
+            if (host.Folder != null)
+            {
+               throw new MethodFault("The host " + host.Name + " is already managed");
+            }
+            host.Parent = host.Folder = _hosts;
+            foreach (MObj vm in Children(host))
+            {
+               vm.Folder = _vms;
+               Touch(vm);
+            }
+            Connection(host, ConnectionState.connected);
+            Touch(host);
+            Touch(_hosts);
+            Touch(_vms);
+            return host.Ref;
+         });
+         Ops["XhmReconnectHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.connected, false));
+         Ops["XhmDisconnectHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.disconnected, false));
+         Ops["XhmRebootHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.connected, true));
+         Ops["XhmShutdownHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.notResponding, true));
+         Ops["XhmCreateVm_Task"] = (c, t) => RunTask(c, t, () =>
+         {
+            Vmomi.Vm.ConfigSpec spec = (Vmomi.Vm.ConfigSpec)c.Args[0];
+            MObj vm = Add(typeof(VirtualMachine), NewId("vm"), t, _vms);
+            Name(vm, spec.Name ?? "New Virtual Machine");
+            Power(vm, PowerState.poweredOff);
+            Configure(vm, spec);
+            Touch(t);
+            Touch(_vms);
+            return vm.Ref;
+         });
+         Ops["XhmReconfigVM_Task"] = (c, t) => RunTask(c, t, () =>
+         {
+            Vmomi.Vm.ConfigSpec spec = (Vmomi.Vm.ConfigSpec)c.Args[0];
+            if (spec.ChangeVersion != null && spec.ChangeVersion != t.Version.ToString())
+            {
+               throw new MethodFault("The virtual machine was changed since its configuration was read");
+            }
+            if (spec.Name != null)
+            {
+               Name(t, spec.Name);
+            }
+            return Configure(t, spec);
+         });
+         Ops["XhmPowerOnVM_Task"] = PowerOp(PowerState.poweredOn, PowerState.poweredOff, PowerState.suspended);
+         Ops["XhmPowerOffVM_Task"] = PowerOp(PowerState.poweredOff, PowerState.poweredOn, PowerState.suspended);
+         Ops["XhmSuspendVM_Task"] = PowerOp(PowerState.suspended, PowerState.poweredOn);
+         Ops["XhmResetVM_Task"] = PowerOp(PowerState.poweredOn, PowerState.poweredOn);
+         Ops["XhmShutdownVM_Task"] = PowerOp(PowerState.poweredOff, PowerState.poweredOn);
+         Ops["XhmUnregisterVM"] = (c, t) => RemoveEntity(t);
+         Ops["Destroy_Task"] = (c, t) => RunTask(c, t, () => RemoveEntity(t));
+         Ops["Rename_Task"] = (c, t) => RunTask(c, t, () =>
+         {
+            Name(t, (string)c.Args[0]);
+            Touch(t);
+            return null;
+         });
+         Ops["XhmPrepareForConversion"] = (c, t) =>
+         {
+            MObj vm = Arg(c, 0);
+            CheckConvertible(vm);
+            _prepared.Add(vm.Id);
+            using (SHA1 sha = SHA1.Create())
+            {
+               byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(vm.Id + "/" + vm.Name));
+               return string.Join(":", hash.Select(b => b.ToString("X2")));
+            }
+         };
+         Ops["XhmConvertVM_Task"] = (c, t) =>
+         {
+            MObj vm = Arg(c, 0);
+            return RunTask(c, vm, () =>
+            {
+               CheckConvertible(vm);
+               if (!_prepared.Remove(vm.Id))
+               {
+                  throw new Dorsalix.Converter.Fault.ConverterError("The machine " + vm.Name + " was not prepared for conversion");
+               }
+               if (((Dorsalix.Converter.ConversionJobSpec)c.Args[1]).ShutdownSource == true)
+               {
+                  Power(vm, PowerState.poweredOff);
+                  Touch(vm);
+               }
+               return null;
+            });
+         };
+         Ops["XhmCleanupAfterConversion"] = (c, t) => _prepared.Remove(Arg(c, 0).Id);
+      }
+
+      /// <summary>Runs an operation as a task: its result or fault goes into the task's info, which the host client's server gets too.</summary>
+      private ManagedObject RunTask(ServerCall call, MObj target, Func<object> work)
+      {
+         MObj task = Add(typeof(Vmomi.Task), NewId("task"), null, null);
+         Vmomi.TaskInfo info = Vmomi.TaskInfo.NewInstance();
+         info.Key = task.Id;
+         info.Task = (Vmomi.Task)task.Ref;
+         info.DescriptionId = call.WireMethod;
+         info.Entity = target.Is<Vmomi.ManagedEntity>() ? (Vmomi.ManagedEntity)target.Ref : null;
+         info.EntityName = target.Name;
+         try
+         {
+            info.Result = work();
+            info.State_ = Vmomi.TaskInfo.State.success;
+         }
+         catch (MethodFault fault)
+         {
+            info.Error = fault;
+            info.State_ = Vmomi.TaskInfo.State.error;
+         }
+         info.Progress = 100;
+         task.Props["info"] = info;
+         _vc.ReportTask(info);
+         return task.Ref;
+      }
+
+      private Op PowerOp(PowerState to, params PowerState[] from)
+      {
+         return (c, t) => RunTask(c, t, () =>
+         {
+            if (!from.Contains(PowerOf(t)))
+            {
+               throw new MethodFault("The operation is not allowed in the current power state (" + PowerOf(t) + ")");
+            }
+            Power(t, to);
+            Touch(t);
+            return null;
+         });
+      }
+
+      /// <summary>A host's new connection state; rebooting or shutting it down stops its virtual machines.</summary>
+      private object HostState(MObj host, ConnectionState state, bool stopVms)
+      {
+         if (host.Folder == null)
+         {
+            throw new ManagedObjectNotFound("The host " + host.Name + " is not managed");
+         }
+         foreach (MObj vm in stopVms ? Children(host) : Enumerable.Empty<MObj>())
+         {
+            Power(vm, PowerState.poweredOff);
+            Touch(vm);
+         }
+         Connection(host, state);
+         Touch(host);
+         return null;
+      }
+
+      private static object Configure(MObj vm, Vmomi.Vm.ConfigSpec spec)
+      {
+         if (spec.NumCPUs != null)
+         {
+            Set(vm, "summary.config.numCpu", spec.NumCPUs.Value);
+         }
+         if (spec.MemoryMB != null)
+         {
+            Set(vm, "summary.config.memorySizeMB", (int)spec.MemoryMB.Value);
+         }
+         if (spec.GuestId != null)
+         {
+            Set(vm, "config.guestId", spec.GuestId);
+         }
+         Touch(vm);
+         return null;
+      }
+
+      /// <summary>Takes a host (with its virtual machines) or a virtual machine out of the inventory.</summary>
+      private object RemoveEntity(MObj o)
+      {
+         if (!o.Is<HostSystem>() && !o.Is<VirtualMachine>())
+         {
+            throw new MethodFault("The object " + o.Name + " cannot be removed");
+         }
+         if (o.Parent != null && o.Parent != _hosts)
+         {
+            Touch(o.Parent);
+         }
+         Touch(o.Is<HostSystem>() ? _hosts : _vms);
+         if (o.Is<HostSystem>())
+         {
+            Touch(_vms);
+         }
+         Remove(o);
+         return null;
+      }
+
+      private MObj FindHost(string name)
+      {
+         MObj host = Objects.FirstOrDefault(o => o.Is<HostSystem>() && string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
+         if (host == null)
+         {
+            throw new MethodFault("Cannot contact the specified host (" + name + ")");
+         }
+         return host;
+      }
+
+      private object RemoveRole(int roleId, bool failIfUsed)
+      {
+         Role role = _roles.FirstOrDefault(r => r.RoleId == roleId);
+         if (role == null || role.System)
+         {
+            throw new MethodFault(role == null ? "The role " + roleId + " does not exist" : "A system role cannot be removed");
+         }
+         if (failIfUsed && _permissions.Any(p => p.RoleId == roleId))
+         {
+            throw new MethodFault("The role " + role.Name + " is in use");
+         }
+         _permissions.RemoveAll(p => p.RoleId == roleId);
+         _roles.Remove(role);
+         return null;
+      }
+
+      private void CheckConvertible(MObj vm)
+      {
+         if (!(bool)(Get(_conversion, "converterConfigured", null) ?? false))
+         {
+            throw new Dorsalix.Converter.Fault.ConverterError("No converter is configured on the server");
+         }
+         if (!vm.Is<VirtualMachine>() || PowerOf(vm) != PowerState.poweredOn)
+         {
+            throw new Dorsalix.Converter.Fault.ConverterError("The machine " + vm.Name + " is not running");
+         }
+      }
+
+      #endregion
+   }
+}
