@@ -235,6 +235,74 @@ namespace Tests
       }
 
       [Fact]
+      public void PermissionsAreSetRetrievedWithInheritedOnesAndRemoved()
+      {
+         ServiceDetails service = Connect();
+         Vmomi.AuthorizationManager authorization = service.ExtensionSC.AuthorizationManager;
+         Vmomi.ManagedEntity web = Vm(service, "web-01").ManagedObject;
+         Vmomi.AuthorizationManager.Permission set = new Vmomi.AuthorizationManager.Permission { Principal = "operator", RoleId = 10 };
+
+         authorization.SetEntityPermissions(web, new[] { set });
+
+         Vmomi.AuthorizationManager.Permission own = authorization.RetrieveEntityPermissions(web, false).Cast<Vmomi.AuthorizationManager.Permission>().Single();
+         Assert.Equal(new object[] { "operator", 10 }, new object[] { own.Principal, own.RoleId });
+         Assert.Same(web, own.Entity);
+         Assert.Equal(new[] { "operator", "Administrator" },
+            authorization.RetrieveEntityPermissions(web, true).Cast<Vmomi.AuthorizationManager.Permission>().Select(p => p.Principal));
+         authorization.RemoveEntityPermission(web, "operator", false);
+         Assert.Equal(0, authorization.RetrieveEntityPermissions(web, false).Count);
+      }
+
+      [Fact]
+      public void OperationsTaskAndEventReachTheHostClientsCollectorsFiledUnderTheVmsNode()
+      {
+         ServiceDetails service = Connect();
+         VcService vc = service.VCService;
+         Vmomi.TaskInfoArray tasks = null;
+         Vmomi.Event.EventArray events = null;
+         Vmomi.TaskFilterSpec taskFilter = new Vmomi.TaskFilterSpec { State = new Vmomi.TaskInfo.StateArray(), Entity = new Vmomi.TaskFilterSpec.ByEntity() };
+         taskFilter.Entity.Entity = vc.Inventory.RootFolder;
+         Vmomi.Event.EventFilterSpec eventFilter = new Vmomi.Event.EventFilterSpec { Entity = new Vmomi.Event.EventFilterSpec.ByEntity() };
+         eventFilter.Entity.Entity = vc.Inventory.RootFolder;
+         WatchLatestPage(vc, vc.ServiceInstanceContent.TaskManager.CreateCollector(taskFilter, null),
+                         Meta.Vmomi.TaskHistoryCollector.PropertyPath.LatestPage, page => tasks = (Vmomi.TaskInfoArray)page);
+         WatchLatestPage(vc, vc.ServiceInstanceContent.EventManager.CreateCollector(eventFilter, null),
+                         Meta.Vmomi.Event.EventHistoryCollector.PropertyPath.LatestPage, page => events = (Vmomi.Event.EventArray)page);
+
+         Vmomi.Task task = Vm(service, "db-01").ManagedObject.PowerOn();
+
+         Until(() => tasks != null && tasks.Count == 1 && events != null && events.Count == 1);
+         Vmomi.TaskInfo info = tasks[0];
+         Assert.Equal(task.Id, info.Key);
+         Assert.Equal(Vmomi.TaskInfo.State.success, info.State_);
+         Assert.StartsWith("com.evteto.xhm", info.DescriptionId);
+         Vmomi.Event.Event e = events[0];
+         Assert.Equal(info.EventChainId, e.ChainId);
+         Assert.Equal("com.evteto.xhm\n127.0.0.1\nhost-1\nvm-2\ndb-01", e.ChangeTag);
+         Assert.Equal("info", vc.EntityDescriptions.GetEventDescription(e).Category);
+      }
+
+      /// <summary>As the plug-in's task and event cache does: a latest page of 1000 and an update filter on it.</summary>
+      private void WatchLatestPage(VcService vc, MethodInvocation created, PropertyPath latestPage, Action<object> onPage)
+      {
+         Assert.True(created.Wait(10000));
+         Vmomi.HistoryCollector collector = (Vmomi.HistoryCollector)created.ReturnValue;
+         Assert.True(collector.SetLatestPageSize(1000, null).Wait(10000));
+         PC.FilterSpec spec = PC.FilterSpec.NewInstance();
+         PC.ObjectSpec os = PC.ObjectSpec.NewInstance();
+         os.Obj = collector;
+         spec.ObjectSet.Append(os);
+         spec.PropSet = PropertyCollectorOps.ToPropSpecs(latestPage);
+         vc.UpdatesManager.CreateFilter(spec, true, updates =>
+         {
+            foreach (PC.ObjectUpdate u in updates.Cast<PC.FilterUpdate>().SelectMany(f => f.ObjectSet.Cast<PC.ObjectUpdate>()))
+            {
+               onPage(u.ChangeSet[0].Val);
+            }
+         });
+      }
+
+      [Fact]
       public void ConversionManagerPreparesConvertsAndCleansUp()
       {
          ServiceDetails service = Connect();

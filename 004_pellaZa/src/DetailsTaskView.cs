@@ -9,12 +9,12 @@ using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
 using Vmomi;
 using VmomiSupport;
-using VirtualInfrastructure.Drawing;
 using Vmomi.Event;
 using torveTia;
 using pellaZa.Common;
 using VpxClientCommon.Util;
 using pellaZa.Common.Controls;
+using ColumnStyle = System.Windows.Forms.ColumnStyle;
 namespace pellaZa
 {
     /// <summary>
@@ -317,7 +317,7 @@ namespace pellaZa
                 description.Margin = new Padding(0, 0, 0, 0);
                 // The size is computed before Dock = Fill so the auto-sized row gets the label's
                 // wrapped height.
-                VpxClientCommon.Util.Helper.CalcSize(description, false, true);
+                pellaZa.Common.Helper.CalcSize(description, false, true);
                 description.Dock = DockStyle.Fill;
                 description.TextAlign = ContentAlignment.TopLeft;
 
@@ -440,7 +440,7 @@ namespace pellaZa
 
         private static Label CreateLabel(string text, FontStyle fs)
         {
-            return new Label { Text = text, Font = VpxClientCommon.Util.Helper.CreateDefaultFont(fs), AutoSize = true };
+            return new Label { Text = text, Font = pellaZa.Common.Helper.CreateDefaultFont(fs), AutoSize = true };
         }
 
         private static Label CreateLabel(string text)
@@ -508,7 +508,7 @@ namespace pellaZa
             }
             catch (Exception e)
             {
-                Log.Trace(e);
+                VirtualInfrastructure.Utils.Log.Trace(e);
             }
             return result;
         }

@@ -15,7 +15,7 @@ using VirtualInfrastructure;
 using pellaZa.Common;
 using pellaZa.Common.Controls;
 using torveTia;
-using Vmomi.Event.EventDescription;
+using static Vmomi.Event.EventDescription;
 
 namespace pellaZa {
 	public class EventView : ViewData {
@@ -281,7 +281,7 @@ namespace pellaZa {
 				}
 				if (msg.Length > 0) {
 					//convert new line to space
-					VpxClientCommon.Util.Helper.ReplaceNewLine(ref msg, ' ');
+					pellaZa.Common.Helper.ReplaceNewLine(ref msg, ' ');
 				}
 				return msg;
 			}
@@ -297,7 +297,7 @@ namespace pellaZa {
 			}
 			if (msg.Length > 0) {
 				//convert new line to space
-				VpxClientCommon.Util.Helper.ReplaceNewLine(ref msg, ' ');
+				pellaZa.Common.Helper.ReplaceNewLine(ref msg, ' ');
 			}
 			return msg;
 		}

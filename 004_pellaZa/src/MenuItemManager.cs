@@ -93,12 +93,13 @@ namespace pellaZa
             if (contextMenuStrip != null)
             {
                 toolStripMenuItem.DropDownItems.Clear();
-                // Adding an item to another collection removes it from its own, so Items shrinks
-                // each pass and index 0 is always the next one; this moves the built items into
-                // the main menu submenu.
+                // Each built item is taken out of the built menu before it goes into the main menu
+                // submenu (Mono's Add does not take it out of its old collection).
                 while (contextMenuStrip.Items.Count > 0)
                 {
-                    toolStripMenuItem.DropDownItems.Add(contextMenuStrip.Items[0]);
+                    ToolStripItem item = contextMenuStrip.Items[0];
+                    contextMenuStrip.Items.RemoveAt(0);
+                    toolStripMenuItem.DropDownItems.Add(item);
                 }
             }
         }
@@ -186,7 +187,9 @@ namespace pellaZa
                     senderMenu.DropDownItems.Clear();
                     while (contextMenuStrip.Items.Count > 0)
                     {
-                        senderMenu.DropDownItems.Add(contextMenuStrip.Items[0]);
+                        ToolStripItem item = contextMenuStrip.Items[0];
+                        contextMenuStrip.Items.RemoveAt(0);
+                        senderMenu.DropDownItems.Add(item);
                     }
                 }
             }

@@ -136,7 +136,7 @@ namespace pellaZa
                        PluginResource.Common_Message_NameInEnglish,
                        PluginResource.Common_Util_Error);
                 mConnectionServerTextBox.Focus();
-                return PageValidationResult.Error;
+                return PageValidationResult.Fail;
             }
             if (!mConnectionServerTextBox.ValidateNetworkAddress())
             {
@@ -145,7 +145,7 @@ namespace pellaZa
                                                          MessageBoxButtons.OK,
                                                          MessageBoxDefaultButton.Button1);
                 mConnectionServerTextBox.Focus();
-                return PageValidationResult.Error;
+                return PageValidationResult.Fail;
             }
 
             AddHostFromSCVMMWizard wizard = this.mWizard as AddHostFromSCVMMWizard;
@@ -161,7 +161,7 @@ namespace pellaZa
             {
                 VpxClientCommon.Util.Dialogs.ShowError(PluginResource.AddHostFromSCVMM_NoVMMConsoleInstalled);
                 SetControlState(true);
-                return PageValidationResult.Error;
+                return PageValidationResult.Fail;
             }
 
             try
@@ -174,10 +174,10 @@ namespace pellaZa
             {
                 VpxClientCommon.Util.Dialogs.ShowException(e);
                 SetControlState(true);
-                return PageValidationResult.Error;
+                return PageValidationResult.Fail;
             }
             SetControlState(true);
-            return PageValidationResult.OK;
+            return PageValidationResult.Success;
         }
 
         private List<String> GetHosts()

@@ -48,7 +48,10 @@ namespace pellaZa {
 			TreeNode treeNode;
 			if (root != null && mNodes.TryGetValue(root, out treeNode)) {
 				Forget(treeNode);
-				treeNode.Remove();
+				// A tree already disposed with its window only stops listening.
+				if (!IsDisposed) {
+					treeNode.Remove();
+				}
 			}
 		}
 

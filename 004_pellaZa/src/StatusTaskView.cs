@@ -15,6 +15,7 @@ using pellaZa;
 using pellaZa.Common;
 using pellaZa.Common.Controls;
 using torveTia;
+using ColumnStyle = EvteTo.CustomControls.ColumnStyle;
 
 namespace pellaZa
 {
@@ -683,7 +684,7 @@ namespace pellaZa
 			this.m_statusTaskList.HeaderColumnsWidthProp = "";
 			this.m_statusTaskList.HeaderControlHeight = 17;
 			this.m_statusTaskList.HeaderControlIntegral = 1;
-			this.m_statusTaskList.HeaderDrawStyle = HeaderDrawStyle.Standard;
+			this.m_statusTaskList.HeaderDrawStyle = HeaderDrawStyle.Default;
 			this.m_statusTaskList.InitialExpandState = true;
 			this.m_statusTaskList.InsertItems = false;
 			this.m_statusTaskList.IntegralHeight = false;
@@ -726,7 +727,7 @@ namespace pellaZa
 			this.m_columnName.CollapseExpandImage = null;
 			this.m_columnName.CollapseExpandImageCount = 2;
 			this.m_columnName.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnName.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnName.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnName.ColumnImage = ((Bitmap)componentResourceManager.GetObject("m_columnName.ColumnImage"));
 			this.m_columnName.ColumnImageCount = 1;
 			this.m_columnName.ColumnImageCountEx = 1;
@@ -778,7 +779,7 @@ namespace pellaZa
 			this.m_columnTarget.CollapseExpandImage = null;
 			this.m_columnTarget.CollapseExpandImageCount = 2;
 			this.m_columnTarget.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnTarget.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnTarget.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnTarget.ColumnImage = ((Bitmap)componentResourceManager.GetObject("m_columnTarget.ColumnImage"));
 			this.m_columnTarget.ColumnImageCount = 6;
 			this.m_columnTarget.ColumnImageCountEx = 6;
@@ -830,7 +831,7 @@ namespace pellaZa
 			this.m_columnProgress.CollapseExpandImage = null;
 			this.m_columnProgress.CollapseExpandImageCount = 2;
 			this.m_columnProgress.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnProgress.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnProgress.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnProgress.ColumnImage = ((Bitmap)componentResourceManager.GetObject("m_columnProgress.ColumnImage"));
 			this.m_columnProgress.ColumnImageCount = 2;
 			this.m_columnProgress.ColumnImageCountEx = 4;
@@ -882,7 +883,7 @@ namespace pellaZa
 			this.m_columnDescription.CollapseExpandImage = null;
 			this.m_columnDescription.CollapseExpandImageCount = 2;
 			this.m_columnDescription.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnDescription.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnDescription.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnDescription.ColumnImage = null;
 			this.m_columnDescription.ColumnImageCount = 1;
 			this.m_columnDescription.ColumnImageCountEx = 1;
@@ -934,7 +935,7 @@ namespace pellaZa
 			this.m_reasonColumn.CollapseExpandImage = null;
 			this.m_reasonColumn.CollapseExpandImageCount = 2;
 			this.m_reasonColumn.CollapseExpandTransparentColor = Color.Empty;
-			this.m_reasonColumn.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_reasonColumn.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_reasonColumn.ColumnImage = null;
 			this.m_reasonColumn.ColumnImageCount = 1;
 			this.m_reasonColumn.ColumnImageCountEx = 1;
@@ -986,7 +987,7 @@ namespace pellaZa
 			this.m_columnVCenter.CollapseExpandImage = null;
 			this.m_columnVCenter.CollapseExpandImageCount = 2;
 			this.m_columnVCenter.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnVCenter.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnVCenter.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnVCenter.ColumnImage = null;
 			this.m_columnVCenter.ColumnImageCount = 1;
 			this.m_columnVCenter.ColumnImageCountEx = 1;
@@ -1038,7 +1039,7 @@ namespace pellaZa
 			this.m_columnTime.CollapseExpandImage = null;
 			this.m_columnTime.CollapseExpandImageCount = 2;
 			this.m_columnTime.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnTime.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnTime.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnTime.ColumnImage = null;
 			this.m_columnTime.ColumnImageCount = 1;
 			this.m_columnTime.ColumnImageCountEx = 1;
@@ -1090,7 +1091,7 @@ namespace pellaZa
 			this.m_columnStartTime.CollapseExpandImage = null;
 			this.m_columnStartTime.CollapseExpandImageCount = 2;
 			this.m_columnStartTime.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnStartTime.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnStartTime.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnStartTime.ColumnImage = null;
 			this.m_columnStartTime.ColumnImageCount = 1;
 			this.m_columnStartTime.ColumnImageCountEx = 1;
@@ -1142,7 +1143,7 @@ namespace pellaZa
 			this.m_columnCompleteTime.CollapseExpandImage = null;
 			this.m_columnCompleteTime.CollapseExpandImageCount = 2;
 			this.m_columnCompleteTime.CollapseExpandTransparentColor = Color.Empty;
-			this.m_columnCompleteTime.ColumnDrawStyle = HeaderDrawStyle.Standard;
+			this.m_columnCompleteTime.ColumnDrawStyle = HeaderDrawStyle.Default;
 			this.m_columnCompleteTime.ColumnImage = null;
 			this.m_columnCompleteTime.ColumnImageCount = 1;
 			this.m_columnCompleteTime.ColumnImageCountEx = 1;

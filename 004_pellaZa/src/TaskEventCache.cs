@@ -24,7 +24,7 @@ namespace pellaZa
                 collector.Remove(Common.AsyncCompletion.SilentHandler);
                 return;
             }
-            if (collector is Event.EventHistoryCollector)
+            if (collector is Vmomi.Event.EventHistoryCollector)
             {
                 mEventHistoryCollector = collector;
                 mVcService.UpdatesManager.CreateFilter(

@@ -6,6 +6,7 @@ using VirtualInfrastructure;
 using VirtualInfrastructure.Utils;
 using VmomiSupport.MetaTypes.Dorsalix;
 using torveTia;
+using VirtualMachine = VmomiSupport.MetaTypes.Dorsalix.VirtualMachine;
 using pellaZa.PropViews;
 using EvteTo.CustomControls;
 

@@ -1,22 +1,38 @@
 // Stand-in for the host client's own management server: its service content, the extensions registered with
-// it (FindExtension), its HTTP proxy port, the sessions of the users logged in, and the tasks the extension's
-// server reports to it (one per extension task, with the same id). Calls arrive through VmomiSupport.ServerEndpoints.
+// it (FindExtension), its HTTP proxy port and service endpoints, the sessions of the users logged in, the tasks
+// the extension's server reports to it (one per extension task, with the same id) with an event for each, the
+// history collectors over them, and the descriptions of tasks, events and privileges (the extension registered
+// them). Calls arrive through VmomiSupport.ServerEndpoints.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using VirtualInfrastructure;
+using VirtualInfrastructure.Utils;
 using VmomiSupport;
 using Vmomi;
+using Vmomi.Event;
+using Event = Vmomi.Event.Event;
 
 namespace ManagementServersStub
 {
    public class VcServer : ModelServer
    {
-      private readonly MObj _si, _sessionManager, _extensionManager, _proxy, _taskManager, _eventManager, _collector, _root;
+      /// <summary>What a history collector gathers, how many of the newest its latest page holds, and how many ReadNext has read.</summary>
+      private class History
+      {
+         public DynamicData Filter;
+         public int PageSize = 10, Read;
+      }
+
+      private readonly MObj _si, _sessionManager, _extensionManager, _proxy, _taskManager, _eventManager, _collector, _root,
+                            _authorization, _directory;
       private readonly AboutInfo _about;
       private readonly int _httpPort;
+      private readonly string _sslThumbprint;
+      private readonly List<Event> _events = new List<Event>();
+      private readonly Dictionary<MObj, History> _histories = new Dictionary<MObj, History>();
       private readonly Dictionary<string, string> _activeSessions = new Dictionary<string, string>();
       private readonly Dictionary<Service, UserSession> _bound = new Dictionary<Service, UserSession>();
 
@@ -27,8 +43,9 @@ namespace ManagementServersStub
       public readonly string DefaultUser;
 
       /// <summary>
-      /// Made from the data file's vc element: url, user, proxyHttpPort, about.* (paths in the about info)
-      /// and its extension elements (key, version, url).
+      /// Made from the data file's vc element: url, user, proxyHttpPort, sslThumbprint, about.* (paths in the about
+      /// info), its extension elements (key, version, url) and the descriptions: methodInfo (tasks), eventCategory,
+      /// eventInfo, privilege and privilegeGroup elements.
       /// </summary>
       public VcServer(XElement config)
       {
@@ -40,11 +57,41 @@ namespace ManagementServersStub
          _eventManager = Add(typeof(EventManager), "EventManager", null, null);
          _collector = Add(typeof(Vmomi.Core.PropertyCollector), "propertyCollector", null, null);
          _root = Add(typeof(Folder), "group-d1", null, null);
+         _authorization = Add(typeof(AuthorizationManager), "AuthorizationManager", null, null);
+         _directory = Add(typeof(ServiceDirectory), "ServiceDirectory", null, null);
          _about = (AboutInfo)Item(typeof(AboutInfo), new XElement("about", config.Attributes()
             .Where(a => a.Name.LocalName.StartsWith("about.", StringComparison.Ordinal))
             .Select(a => new XAttribute(a.Name.LocalName.Substring(6), a.Value))));
          _httpPort = (int?)config.Attribute("proxyHttpPort") ?? 80;
          DefaultUser = (string)config.Attribute("user");
+         _sslThumbprint = (string)config.Attribute("sslThumbprint");
+         TaskDescription tasks = TaskDescription.NewInstance();
+         EventDescription events = (EventDescription)DataObject.New(typeof(EventDescription));
+         AuthorizationDescription privileges = AuthorizationDescription.NewInstance();
+         _taskManager.Props["description"] = tasks;
+         _eventManager.Props["description"] = events;
+         _authorization.Props["description"] = privileges;
+         foreach (XElement e in config.Elements())
+         {
+            switch (e.Name.LocalName)
+            {
+               case "methodInfo":
+                  tasks.MethodInfo.Append((ElementDescription)Item(typeof(ElementDescription), e));
+                  break;
+               case "eventCategory":
+                  events.Category.Append((ElementDescription)Item(typeof(ElementDescription), e));
+                  break;
+               case "eventInfo":
+                  events.EventInfo.Append((EventDescription.EventDetail)Item(typeof(EventDescription.EventDetail), e));
+                  break;
+               case "privilege":
+                  privileges.Privilege.Append((ElementDescription)Item(typeof(ElementDescription), e));
+                  break;
+               case "privilegeGroup":
+                  privileges.PrivilegeGroup.Append((ElementDescription)Item(typeof(ElementDescription), e));
+                  break;
+            }
+         }
          foreach (XElement e in config.Elements("extension"))
          {
             Extension ext = Extension.NewInstance();
@@ -62,7 +109,36 @@ namespace ManagementServersStub
          {
             InternalServiceInstanceContent ic = InternalServiceInstanceContent.NewInstance();
             ic.ProxyService = (ProxyService)_proxy.Ref;
+            ic.ServiceDirectory = (ServiceDirectory)_directory.Ref;
             return ic;
+         };
+         Ops["QueryServiceEndpointList"] = (c, t) =>
+         {
+            ServiceDirectory.ServiceEndpoint endpoint = ServiceDirectory.ServiceEndpoint.NewInstance();
+            endpoint.Protocol = TypeOps.ServerGivenEnumName(Url.Scheme == Uri.UriSchemeHttps ? ServiceDirectory.ServiceProtocol.HTTPS
+                                                                                              : ServiceDirectory.ServiceProtocol.HTTP);
+            endpoint.SslThumbprint = _sslThumbprint;
+            return new ServiceDirectory.ServiceEndpointArray(new[] { endpoint });
+         };
+         Ops["CreateCollectorForTasks"] = (c, t) => NewCollector(typeof(TaskHistoryCollector), c);
+         Ops["CreateCollectorForEvents"] = (c, t) => NewCollector(typeof(EventHistoryCollector), c);
+         Ops["SetCollectorPageSize"] = (c, t) =>
+         {
+            _histories[t].PageSize = (int)c.Args[0];
+            return null;
+         };
+         Ops["ReadNextEvents"] = (c, t) =>
+         {
+            History history = _histories[t];
+            Event[] next = Matching(history).Skip(history.Read).Take((int)c.Args[0]).Cast<Event>().ToArray();
+            history.Read += next.Length;
+            return new EventArray(next);
+         };
+         Ops["DestroyCollector"] = (c, t) =>
+         {
+            _histories.Remove(t);
+            Remove(t);
+            return null;
          };
          Ops["FindExtension"] = (c, t) => Extensions.FirstOrDefault(x => x.Key == (string)c.Args[0]);
          Ops["GetHttpPort"] = (c, t) => _httpPort;
@@ -80,6 +156,7 @@ namespace ManagementServersStub
          content.ExtensionManager = (ExtensionManager)_extensionManager.Ref;
          content.TaskManager = (TaskManager)_taskManager.Ref;
          content.EventManager = (EventManager)_eventManager.Ref;
+         content.AuthorizationManager = (AuthorizationManager)_authorization.Ref;
          return content;
       }
 
@@ -90,7 +167,44 @@ namespace ManagementServersStub
          {
             return _bound.TryGetValue(call.Service, out session) ? session : null;
          }
+         History history;
+         if (name == "latestPage" && _histories.TryGetValue(o, out history))
+         {
+            DynamicData[] page = Matching(history).Reverse().Take(history.PageSize).Reverse().ToArray();
+            return o.Is<TaskHistoryCollector>() ? (object)new TaskInfoArray(page.Cast<TaskInfo>().ToArray())
+                                                : new EventArray(page.Cast<Event>().ToArray());
+         }
          return base.Top(o, name, call);
+      }
+
+      private ManagedObject NewCollector(Type type, ServerCall call)
+      {
+         MObj collector = Add(type, null, null, null);
+         _histories[collector] = new History { Filter = (DynamicData)Copy(call.Args[0], mo => mo) };
+         return collector.Ref;
+      }
+
+      /// <summary>
+      /// The task infos or events, oldest first, that the collector's filter takes: those in its states or in its
+      /// event chain. All of them are filed under the root folder (the extension's inventory is not this server's),
+      /// so a filter on another entity takes none.
+      /// </summary>
+      private IEnumerable<DynamicData> Matching(History history)
+      {
+         TaskFilterSpec tasks = history.Filter as TaskFilterSpec;
+         EventFilterSpec events = history.Filter as EventFilterSpec;
+         ManagedEntity entity = tasks != null ? (tasks.Entity == null ? null : tasks.Entity.Entity)
+                                              : (events.Entity == null ? null : events.Entity.Entity);
+         if (entity != null && entity.Id != _root.Id)
+         {
+            return Enumerable.Empty<DynamicData>();
+         }
+         if (tasks != null)
+         {
+            return Objects.Where(o => o.Is<Task>()).Select(o => (TaskInfo)o.Props["info"])
+                          .Where(i => tasks.State == null || tasks.State.Count == 0 || tasks.State.Contains(i.State_));
+         }
+         return _events.Where(e => events.EventChainId == null || e.ChainId == events.EventChainId);
       }
 
       /// <summary>Logs a client in as the user (the host's own login): a new session key, its current session.</summary>
@@ -124,15 +238,32 @@ namespace ManagementServersStub
          }
       }
 
-      /// <summary>Records a task of the extension's server under the same id.</summary>
-      public void ReportTask(TaskInfo info)
+      /// <summary>
+      /// Records a task of the extension's server under the same id, once it is done, and an event of its outcome
+      /// filed under changeTag, in the task's event chain (which starts at the task's first event).
+      /// </summary>
+      public void ReportTask(TaskInfo info, string changeTag)
       {
          lock (Lock)
          {
             MObj task = Find(info.Key) ?? Add(typeof(Task), info.Key, null, null);
             TaskInfo mine = (TaskInfo)Copy(info, mo => mo);
             mine.Entity = null;
+            object old;
+            EventEx e = EventEx.NewInstance();
+            e.Key = _events.Count + 1;
+            e.ChainId = mine.EventChainId = task.Props.TryGetValue("info", out old) ? ((TaskInfo)old).EventChainId : e.Key;
+            e.ChangeTag = changeTag;
+            e.CreatedTime = mine.CompleteTime ?? DateTime.Now;
+            e.UserName = mine.Reason is TaskReasonUser ? ((TaskReasonUser)mine.Reason).UserName : null;
+            bool failed = mine.State_ == TaskInfo.State.error;
+            e.EventTypeId = failed ? "com.evteto.xhm.TaskFailed" : "com.evteto.xhm.TaskCompleted";
+            ElementDescription label = ((TaskDescription)_taskManager.Props["description"]).MethodInfo.Cast<ElementDescription>()
+                                          .FirstOrDefault(d => d.Key == mine.DescriptionId);
+            e.FullFormattedMessage = (label != null ? label.Label : mine.DescriptionId) +
+                                     (failed ? " failed: " + mine.Error.Message : " completed");
             task.Props["info"] = mine;
+            _events.Add(e);
             Monitor.PulseAll(Lock);
          }
       }

@@ -1,7 +1,8 @@
 // Stand-in for the extension's management server (the Xhm/Dorsalix service that commands the Hyper-V hosts): its
 // service content for the API versions it speaks, login with a session of the host client's server, the hosts and
 // virtual machines of its inventory and the operations on them (each changes the model and returns a task that the
-// host client's server gets too), roles, permissions and effective roles, and the conversion manager. Calls arrive
+// host client's server gets too, with an event filed under the entity's node path), roles, privileges, permissions
+// and effective roles, the directory of its users and groups, and the conversion manager. Calls arrive
 // through VmomiSupport.ServerEndpoints at its URL; a plain HTTP listener at the same URL answers the client's pings.
 using System;
 using System.Collections.Generic;
@@ -27,7 +28,7 @@ namespace ManagementServersStub
       {
          public string Entity, Principal;
          public int RoleId;
-         public bool Propagate;
+         public bool Group, Propagate;
       }
 
       private static readonly string[] Anonymous = { "XhmRetrieveServiceContent", "XhmLoginByVCSession" };
@@ -37,13 +38,14 @@ namespace ManagementServersStub
       private readonly MObj _si, _root, _hosts, _vms, _authorization, _sessionManager, _users, _collector, _conversion;
       private readonly List<Role> _roles = new List<Role>();
       private readonly List<Permission> _permissions = new List<Permission>();
+      private readonly List<Vmomi.UserSearchResult> _principals = new List<Vmomi.UserSearchResult>();
       private readonly HashSet<string> _prepared = new HashSet<string>();
 
       /// <summary>The API versions the server takes ("1.1", "1.0").</summary>
       public readonly List<string> Versions;
 
       /// <summary>
-      /// Made from the data file's xhm element (address, port, path, versions, about.*; role, permission,
+      /// Made from the data file's xhm element (address, port, path, versions, about.*; role, permission, user,
       /// conversionManager and host elements); checks logins with the host client's server vc.
       /// </summary>
       public XhmServer(XElement config, VcServer vc)
@@ -76,8 +78,12 @@ namespace ManagementServersStub
                   _permissions.Add(new Permission
                   {
                      Entity = (string)e.Attribute("entity"), Principal = (string)e.Attribute("principal"),
-                     RoleId = (int)e.Attribute("roleId"), Propagate = (bool?)e.Attribute("propagate") ?? true
+                     RoleId = (int)e.Attribute("roleId"), Group = (bool?)e.Attribute("group") ?? false,
+                     Propagate = (bool?)e.Attribute("propagate") ?? true
                   });
+                  break;
+               case "user":
+                  _principals.Add((Vmomi.UserSearchResult)Item(typeof(Vmomi.UserSearchResult), e));
                   break;
                case "conversionManager":
                   Load(_conversion, e);
@@ -196,6 +202,16 @@ namespace ManagementServersStub
          {
             return new Vmomi.AuthorizationManager.RoleArray(_roles.ToArray());
          }
+         if (o == _authorization && name == "privilegeList")
+         {
+            return new Vmomi.AuthorizationManager.PrivilegeArray(_roles.SelectMany(r => r.Privilege.Cast<string>()).Distinct().Select(id =>
+            {
+               Vmomi.AuthorizationManager.Privilege p = Vmomi.AuthorizationManager.Privilege.NewInstance();
+               p.PrivId = id;
+               p.PrivGroupName = id.Substring(0, Math.Max(0, id.LastIndexOf('.')));
+               return p;
+            }).ToArray());
+         }
          if (name == "vm" && o.Is<HostSystem>())
          {
             return RefArray<VirtualMachineArray>(Children(o));
@@ -233,7 +249,7 @@ namespace ManagementServersStub
       {
          for (MObj e = o; e != null; e = e.Parent)
          {
-            int[] roles = _permissions.Where(p => p.Entity == e.Id && p.Principal == user && (e == o || p.Propagate))
+            int[] roles = _permissions.Where(p => p.Entity == e.Id && !p.Group && p.Principal == user && (e == o || p.Propagate))
                                       .Select(p => p.RoleId).ToArray();
             if (roles.Length > 0)
             {
@@ -299,6 +315,32 @@ namespace ManagementServersStub
          Ops["XhmLogout"] = (c, t) => SessionOf(c).User = null;
          Ops["Ping"] = (c, t) => DateTime.UtcNow.ToString("o");
          Ops["RemoveRole"] = (c, t) => RemoveRole((int)c.Args[0], (bool)c.Args[1]);
+         Ops["RetrieveEntityPermissions"] = (c, t) => EntityPermissions(Arg(c, 0), (bool)c.Args[1]);
+         Ops["SetEntityPermissions"] = (c, t) =>
+         {
+            MObj entity = Arg(c, 0);
+            foreach (Vmomi.AuthorizationManager.Permission p in (Vmomi.AuthorizationManager.PermissionArray)c.Args[1])
+            {
+               _permissions.RemoveAll(q => q.Entity == entity.Id && q.Principal == p.Principal && q.Group == p.Group);
+               _permissions.Add(new Permission { Entity = entity.Id, Principal = p.Principal, Group = p.Group, RoleId = p.RoleId, Propagate = p.Propagate });
+            }
+            return null;
+         };
+         Ops["RemoveEntityPermission"] = (c, t) =>
+         {
+            MObj entity = Arg(c, 0);
+            _permissions.RemoveAll(q => q.Entity == entity.Id && q.Principal == (string)c.Args[1] && q.Group == (bool)c.Args[2]);
+            return null;
+         };
+         // The directory has one domain: the domain and membership arguments are not looked at.
+         Ops["RetrieveUserGroups"] = (c, t) =>
+         {
+            string search = (string)c.Args[1];
+            bool exact = (bool)c.Args[4], users = (bool)c.Args[5], groups = (bool)c.Args[6];
+            return new Vmomi.UserSearchResultArray(_principals.Where(p => (p.Group ? groups : users) &&
+               (exact ? string.Equals(p.Principal, search, StringComparison.OrdinalIgnoreCase)
+                      : p.Principal.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0)).ToArray());
+         };
          Ops["XhmQueryConnectionInfo"] = (c, t) =>
          {
             MObj host = FindHost((string)c.Args[0]);
@@ -398,16 +440,25 @@ namespace ManagementServersStub
          Ops["XhmCleanupAfterConversion"] = (c, t) => _prepared.Remove(Arg(c, 0).Id);
       }
 
-      /// <summary>Runs an operation as a task: its result or fault goes into the task's info, which the host client's server gets too.</summary>
+      /// <summary>
+      /// Runs an operation as a task for the session's user: its result or fault goes into the task's info, which
+      /// the host client's server gets too, with the target's node path to file the task's event under.
+      /// </summary>
       private ManagedObject RunTask(ServerCall call, MObj target, Func<object> work)
       {
          MObj task = Add(typeof(Vmomi.Task), NewId("task"), null, null);
          Vmomi.TaskInfo info = Vmomi.TaskInfo.NewInstance();
          info.Key = task.Id;
          info.Task = (Vmomi.Task)task.Ref;
-         info.DescriptionId = call.WireMethod;
+         info.DescriptionId = "com.evteto.xhm." + call.WireMethod;
          info.Entity = target.Is<Vmomi.ManagedEntity>() ? (Vmomi.ManagedEntity)target.Ref : null;
          info.EntityName = target.Name;
+         Vmomi.TaskReasonUser reason = Vmomi.TaskReasonUser.NewInstance();
+         reason.UserName = SessionOf(call).User;
+         info.Reason = reason;
+         info.QueueTime = DateTime.Now;
+         info.StartTime = info.QueueTime;
+         string changeTag = ChangeTag(target);
          try
          {
             info.Result = work();
@@ -419,9 +470,29 @@ namespace ManagementServersStub
             info.State_ = Vmomi.TaskInfo.State.error;
          }
          info.Progress = 100;
+         info.CompleteTime = DateTime.Now;
          task.Props["info"] = info;
-         _vc.ReportTask(info);
+         _vc.ReportTask(info, changeTag);
          return task.Ref;
+      }
+
+      /// <summary>
+      /// The node path the plug-in files an entity's tasks and events under, a line each: "com.evteto.xhm" and the
+      /// root (the host client's server address); for a host its id and name; for a VM its host's id, its id and name.
+      /// </summary>
+      private string ChangeTag(MObj o)
+      {
+         List<string> path = new List<string> { "com.evteto.xhm", _vc.Url.Host };
+         if (o.Is<VirtualMachine>())
+         {
+            path.Add(o.Parent.Id);
+         }
+         if (o.Is<VirtualMachine>() || o.Is<HostSystem>())
+         {
+            path.Add(o.Id);
+            path.Add(o.Name);
+         }
+         return string.Join("\n", path);
       }
 
       private Op PowerOp(PowerState to, params PowerState[] from)
@@ -491,6 +562,26 @@ namespace ManagementServersStub
          }
          Remove(o);
          return null;
+      }
+
+      /// <summary>The permissions set on the entity and, with inherited, the propagating ones of the entities above it.</summary>
+      private Vmomi.AuthorizationManager.PermissionArray EntityPermissions(MObj o, bool inherited)
+      {
+         Vmomi.AuthorizationManager.PermissionArray result = new Vmomi.AuthorizationManager.PermissionArray();
+         for (MObj e = o; e != null && (e == o || inherited); e = e.Parent)
+         {
+            foreach (Permission p in _permissions.Where(q => q.Entity == e.Id && (e == o || q.Propagate)))
+            {
+               Vmomi.AuthorizationManager.Permission perm = Vmomi.AuthorizationManager.Permission.NewInstance();
+               perm.Entity = (Vmomi.ManagedEntity)e.Ref;
+               perm.Principal = p.Principal;
+               perm.Group = p.Group;
+               perm.RoleId = p.RoleId;
+               perm.Propagate = p.Propagate;
+               result.Append(perm);
+            }
+         }
+         return result;
       }
 
       private MObj FindHost(string name)

@@ -685,7 +685,7 @@ namespace pellaZa.PropViews
             this.mHostNameColumnHeader.SortOrder = System.Windows.Forms.SortOrder.None;
             this.mHostNameColumnHeader.TagEx = null;
             resources.ApplyResources(this.mHostNameColumnHeader, "mHostNameColumnHeader");
-            this.mHostNameColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+            this.mHostNameColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
             this.mHostNameColumnHeader.TextEx = "";
             this.mHostNameColumnHeader.TextWrap = false;
             this.mHostNameColumnHeader.ToolTip = null;
@@ -739,7 +739,7 @@ namespace pellaZa.PropViews
             this.mStateColumnHeader.SortOrder = System.Windows.Forms.SortOrder.None;
             this.mStateColumnHeader.TagEx = null;
             resources.ApplyResources(this.mStateColumnHeader, "mStateColumnHeader");
-            this.mStateColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+            this.mStateColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
             this.mStateColumnHeader.TextEx = "";
             this.mStateColumnHeader.TextWrap = false;
             this.mStateColumnHeader.ToolTip = null;
@@ -793,7 +793,7 @@ namespace pellaZa.PropViews
             this.mCpuUsageColumnHeader.SortOrder = System.Windows.Forms.SortOrder.None;
             this.mCpuUsageColumnHeader.TagEx = null;
             resources.ApplyResources(this.mCpuUsageColumnHeader, "mCpuUsageColumnHeader");
-            this.mCpuUsageColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+            this.mCpuUsageColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
             this.mCpuUsageColumnHeader.TextEx = "";
             this.mCpuUsageColumnHeader.TextWrap = false;
             this.mCpuUsageColumnHeader.ToolTip = null;
@@ -847,7 +847,7 @@ namespace pellaZa.PropViews
             this.mMemUsageColumnHeader.SortOrder = System.Windows.Forms.SortOrder.None;
             this.mMemUsageColumnHeader.TagEx = null;
             resources.ApplyResources(this.mMemUsageColumnHeader, "mMemUsageColumnHeader");
-            this.mMemUsageColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+            this.mMemUsageColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
             this.mMemUsageColumnHeader.TextEx = "";
             this.mMemUsageColumnHeader.TextWrap = false;
             this.mMemUsageColumnHeader.ToolTip = null;
@@ -879,7 +879,7 @@ namespace pellaZa.PropViews
             this.mMemSizeColumnHeader.ColumnImageCount = 1;
             this.mMemSizeColumnHeader.ColumnImageCountEx = 1;
             this.mMemSizeColumnHeader.ColumnImageEx = null;
-            this.mMemSizeColumnHeader.ColumnStyle = EvteTo.CustomControls.ColumnStyle.Number;
+            this.mMemSizeColumnHeader.ColumnStyle = EvteTo.CustomControls.ColumnStyle.Integer;
             this.mMemSizeColumnHeader.Custom = false;
             this.mMemSizeColumnHeader.Disabled = false;
             this.mMemSizeColumnHeader.HasCheckBox = false;
@@ -901,7 +901,7 @@ namespace pellaZa.PropViews
             this.mMemSizeColumnHeader.SortOrder = System.Windows.Forms.SortOrder.None;
             this.mMemSizeColumnHeader.TagEx = null;
             resources.ApplyResources(this.mMemSizeColumnHeader, "mMemSizeColumnHeader");
-            this.mMemSizeColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+            this.mMemSizeColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
             this.mMemSizeColumnHeader.TextEx = "";
             this.mMemSizeColumnHeader.TextWrap = false;
             this.mMemSizeColumnHeader.ToolTip = null;
@@ -955,7 +955,7 @@ namespace pellaZa.PropViews
             this.mCpuCountColumnHeader.SortOrder = System.Windows.Forms.SortOrder.None;
             this.mCpuCountColumnHeader.TagEx = null;
             resources.ApplyResources(this.mCpuCountColumnHeader, "mCpuCountColumnHeader");
-            this.mCpuCountColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+            this.mCpuCountColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
             this.mCpuCountColumnHeader.TextEx = "";
             this.mCpuCountColumnHeader.TextWrap = false;
             this.mCpuCountColumnHeader.ToolTip = null;
@@ -1009,7 +1009,7 @@ namespace pellaZa.PropViews
             this.mNicCountColumnHeader.SortOrder = System.Windows.Forms.SortOrder.None;
             this.mNicCountColumnHeader.TagEx = null;
             resources.ApplyResources(this.mNicCountColumnHeader, "mNicCountColumnHeader");
-            this.mNicCountColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+            this.mNicCountColumnHeader.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
             this.mNicCountColumnHeader.TextEx = "";
             this.mNicCountColumnHeader.TextWrap = false;
             this.mNicCountColumnHeader.ToolTip = null;

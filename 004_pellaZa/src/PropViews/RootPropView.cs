@@ -130,6 +130,7 @@ namespace pellaZa.PropViews
 
             string a = PluginResource.RootPropView_AddTabs_GettingStarted;
             RemoveTab(a);
+            RemoveTab(PluginResource.RootPropView_AddTabs_VmList);
             a = PluginResource.RootPropView_AddTabs_HostList;
             RemoveTab(a);
             a = PluginResource.RootPropView_AddTabs_TasksEvents;

@@ -68,6 +68,7 @@ namespace pellaZa.PropViews
                         RemoveTabButtons();
                         mInitialized = false;
                     }
+                    return;
                 }
                 else
                 {

@@ -26,6 +26,9 @@ namespace VirtualInfrastructure
          }
       }
 
+      /// <summary>The same uuid as Suid.</summary>
+      public string Guid { get { return Suid; } }
+
       public VmomiSupport.Service Service { get; internal set; }
 
       /// <summary>The instance uuid of the server the object lives on.</summary>

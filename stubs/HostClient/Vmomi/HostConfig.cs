@@ -319,6 +319,7 @@ namespace Vmomi.Host
    [Serializable]
    public class FileSystemVolume : DynamicData
    {
+      public string Type { get; set; }
    }
 
    [Serializable]

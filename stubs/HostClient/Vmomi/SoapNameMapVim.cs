@@ -29,7 +29,10 @@ namespace Vmomi
          map.AddTypeMap(typeof(AuthorizationManager), "AuthorizationManager");
          map.AddTypeMap(typeof(UserDirectory), "UserDirectory");
          map.AddTypeMap(typeof(TaskManager), "TaskManager");
-         map.AddTypeMap(typeof(EventManager), "EventManager");
+         map.AddTypeMap(typeof(Event.EventManager), "EventManager");
+         map.AddTypeMap(typeof(HistoryCollector), "HistoryCollector");
+         map.AddTypeMap(typeof(TaskHistoryCollector), "TaskHistoryCollector");
+         map.AddTypeMap(typeof(Event.EventHistoryCollector), "EventHistoryCollector");
          map.AddTypeMap(typeof(EnvironmentBrowser), "EnvironmentBrowser");
          map.AddTypeMap(typeof(CustomFieldsManager), "CustomFieldsManager");
          map.AddTypeMap(typeof(ProxyService), "ProxyService");
@@ -60,6 +63,11 @@ namespace Vmomi
          map.AddMethod("AuthorizationManager.RemoveEntityPermission", "RemoveEntityPermission");
          map.AddMethod("UserDirectory.RetrieveUserGroups", "RetrieveUserGroups");
          map.AddMethod("ServiceDirectory.QueryServiceEndpointList", "QueryServiceEndpointList");
+         map.AddMethod("TaskManager.CreateCollector", "CreateCollectorForTasks");
+         map.AddMethod("EventManager.CreateCollector", "CreateCollectorForEvents");
+         map.AddMethod("HistoryCollector.SetLatestPageSize", "SetCollectorPageSize");
+         map.AddMethod("HistoryCollector.Remove", "DestroyCollector");
+         map.AddMethod("EventHistoryCollector.ReadNext", "ReadNextEvents");
          map.AddMethod("PropertyCollector.RetrieveContents", "RetrieveContents");
          map.AddMethod("PropertyCollector.CreateFilter", "CreateFilter");
          map.AddMethod("PropertyCollector.WaitForUpdates", "WaitForUpdates");

@@ -272,6 +272,21 @@ namespace Vmomi
       public object Result { get; set; }
       public MethodFault Error { get; set; }
       public int Progress { get; set; }
+      public TaskReason Reason { get; set; }
+      public DateTime QueueTime { get; set; }
+      public DateTime? StartTime { get; set; }
+      public DateTime? CompleteTime { get; set; }
+      /// <summary>The chain of the events the task posted (Event.ChainId).</summary>
+      public int EventChainId { get; set; }
+
+      [Serializable]
+      public class StateArray : ArrayObject
+      {
+         public StateArray() { }
+         public StateArray(State[] c) : base(c) { }
+         public new State this[int index] { get { return (State)GetElement(index); } }
+         public void Append(State item) { base.Append(item); }
+      }
    }
 
    [Serializable]
@@ -319,7 +334,7 @@ namespace Vmomi
       public AuthorizationManager AuthorizationManager { get; set; }
       public UserDirectory UserDirectory { get; set; }
       public TaskManager TaskManager { get; set; }
-      public EventManager EventManager { get; set; }
+      public Event.EventManager EventManager { get; set; }
       public CustomFieldsManager CustomFieldsManager { get; set; }
    }
 
@@ -582,6 +597,7 @@ namespace Vmomi
    {
       public static UserSearchResult NewInstance() { return (UserSearchResult)DataObject.New(typeof(UserSearchResult)); }
       public string Principal { get; set; }
+      public bool Group { get; set; }
    }
 
    [Serializable]
@@ -598,12 +614,12 @@ namespace Vmomi
    public class TaskManager : ManagedObject
    {
       protected internal TaskManager() { }
-   }
 
-   [Serializable]
-   public class EventManager : ManagedObject
-   {
-      protected internal EventManager() { }
+      /// <summary>A collector of the server's tasks that match the filter (a TaskHistoryCollector).</summary>
+      public MethodInvocation CreateCollector(TaskFilterSpec filter, MethodInvocationReturnHandler h)
+      {
+         return InvokeMethod(h, Meta.TaskManager.CreateCollector, new object[] { filter });
+      }
    }
 
    [Serializable]

@@ -23,7 +23,7 @@ namespace EvteTo.CustomControls
 
       public string ID { get; set; }
 
-      public string GroupID { get; set; }
+      public int GroupID { get; set; }
 
       public ButtonTextOptions ButtonTextOptions { get; set; }
 
@@ -97,7 +97,7 @@ namespace EvteTo.CustomControls
       {
       }
 
-      public string Id { get; set; }
+      public int Id { get; set; }
    }
 
    public class ContextMenuStripEx : ContextMenuStrip

@@ -1,6 +1,6 @@
 // Stand-in for small parts of the host client's common UI library (VpxClientCommon): debug
 // assertions, the wait cursor, cancelable background processes, window-message constants and the
-// settings enums of the navigation view, a message banner and the task monitor.
+// settings enums of the navigation view, a message banner, the task monitor and the fault text.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -301,7 +301,7 @@ namespace pellaZa.Common.Controls
          this.mListViewExDatastores.HeaderColumnsWidthProp = "";
          this.mListViewExDatastores.HeaderControlHeight = 17;
          this.mListViewExDatastores.HeaderControlIntegral = 1;
-         this.mListViewExDatastores.HeaderDrawStyle = EvteTo.CustomControls.HeaderDrawStyle.Normal;
+         this.mListViewExDatastores.HeaderDrawStyle = EvteTo.CustomControls.HeaderDrawStyle.Default;
          this.mListViewExDatastores.InitialExpandState = true;
          this.mListViewExDatastores.InsertItems = false;
          this.mListViewExDatastores.IntegralHeight = false;
@@ -330,9 +330,9 @@ namespace pellaZa.Common.Controls
          // columns
          //
          InitializeColumnHeader(resources, this.mColumnHeaderExName, "mColumnHeaderExName", 1, EvteTo.CustomControls.ColumnStyle.Text, 94);
-         InitializeColumnHeader(resources, this.mColumnHeaderExCapacity, "mColumnHeaderExCapacity", 1, EvteTo.CustomControls.ColumnStyle.Numeric, 82);
-         InitializeColumnHeader(resources, this.mColumnHeaderProvisioned, "mColumnHeaderProvisioned", 2, EvteTo.CustomControls.ColumnStyle.Numeric, 71);
-         InitializeColumnHeader(resources, this.mColumnHeaderExFree, "mColumnHeaderExFree", 1, EvteTo.CustomControls.ColumnStyle.Numeric, 72);
+         InitializeColumnHeader(resources, this.mColumnHeaderExCapacity, "mColumnHeaderExCapacity", 1, EvteTo.CustomControls.ColumnStyle.Integer, 82);
+         InitializeColumnHeader(resources, this.mColumnHeaderProvisioned, "mColumnHeaderProvisioned", 2, EvteTo.CustomControls.ColumnStyle.Integer, 71);
+         InitializeColumnHeader(resources, this.mColumnHeaderExFree, "mColumnHeaderExFree", 1, EvteTo.CustomControls.ColumnStyle.Integer, 72);
          InitializeColumnHeader(resources, this.mColumnHeaderExType, "mColumnHeaderExType", 1, EvteTo.CustomControls.ColumnStyle.Text, 60);
          InitializeColumnHeader(resources, this.mColumnHeaderExThinProv, "mColumnHeaderExThinProv", 2, EvteTo.CustomControls.ColumnStyle.Text, 101);
          InitializeColumnHeader(resources, this.mColumnHeaderExAccess, "mColumnHeaderExAccess", 1, EvteTo.CustomControls.ColumnStyle.Text, 83);
@@ -371,7 +371,7 @@ namespace pellaZa.Common.Controls
          // and 2 for Provisioned, ThinProv and HardwareAcceleration.
          column.CollapseExpandImageCount = collapseExpandImageCount;
          column.CollapseExpandTransparentColor = System.Drawing.Color.Empty;
-         column.ColumnDrawStyle = EvteTo.CustomControls.HeaderDrawStyle.Normal;
+         column.ColumnDrawStyle = EvteTo.CustomControls.HeaderDrawStyle.Default;
          column.ColumnImage = null;
          column.ColumnImageCount = 1;
          column.ColumnImageCountEx = 1;
@@ -401,7 +401,7 @@ namespace pellaZa.Common.Controls
          // properties set after this call, such as TextEx and WidthEx, override any resource value
          // for the same property.
          resources.ApplyResources(column, resourceName);
-         column.TextBoxType = EvteTo.CustomControls.TextBoxType.Normal;
+         column.TextBoxType = EvteTo.CustomControls.TextBoxType.Default;
          column.TextEx = "";
          column.TextWrap = false;
          column.ToolTip = null;

@@ -168,6 +168,31 @@ namespace VmomiSupport.MetaTypes.Vmomi
       protected override System.Type GetMyType() { return MirroredType; }
       public static new ServiceDirectory PropertyPath { get { return new ServiceDirectory(MirroredType, ""); } }
    }
+   public class TaskManager : VmomiSupport.PropertyContainer
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.TaskManager);
+      public static readonly VirtualInfrastructure.MethodName CreateCollector = new VirtualInfrastructure.MethodNameProvider(MirroredType)["CreateCollector", "createCollectorForTasks"];
+      public TaskManager(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new TaskManager PropertyPath { get { return new TaskManager(MirroredType, ""); } }
+   }
+   public class HistoryCollector : VmomiSupport.PropertyContainer
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.HistoryCollector);
+      public static readonly VirtualInfrastructure.MethodName SetLatestPageSize = new VirtualInfrastructure.MethodNameProvider(MirroredType)["SetLatestPageSize", "setCollectorPageSize"];
+      public static readonly VirtualInfrastructure.MethodName Remove = new VirtualInfrastructure.MethodNameProvider(MirroredType)["Remove", "destroyCollector"];
+      public HistoryCollector(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new HistoryCollector PropertyPath { get { return new HistoryCollector(MirroredType, ""); } }
+   }
+   public class TaskHistoryCollector : HistoryCollector
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.TaskHistoryCollector);
+      public TaskHistoryCollector(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new TaskHistoryCollector PropertyPath { get { return new TaskHistoryCollector(MirroredType, ""); } }
+      public VirtualInfrastructure.PropertyPath LatestPage { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "latestPage", typeof(global::Vmomi.TaskInfoArray)); } }
+   }
    public class ProxyService : VmomiSupport.PropertyContainer
    {
       private static System.Type MirroredType = typeof(global::Vmomi.ProxyService);
@@ -224,6 +249,27 @@ namespace VmomiSupport.MetaTypes.Vmomi
       protected override System.Type GetMyType() { return typeof(global::Vmomi.ManagedEntityArray); }
       public ManagedEntity this[global::Vmomi.ManagedEntity key] { get { return new ManagedEntity(_Provider, _Path + QK(key)); } }
       public VirtualInfrastructure.PropertyPath Length { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "length"); } }
+   }
+}
+
+namespace VmomiSupport.MetaTypes.Vmomi.Event
+{
+   public class EventManager : VmomiSupport.PropertyContainer
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.Event.EventManager);
+      public static readonly VirtualInfrastructure.MethodName CreateCollector = new VirtualInfrastructure.MethodNameProvider(MirroredType)["CreateCollector", "createCollectorForEvents"];
+      public EventManager(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new EventManager PropertyPath { get { return new EventManager(MirroredType, ""); } }
+   }
+   public class EventHistoryCollector : VmomiSupport.MetaTypes.Vmomi.HistoryCollector
+   {
+      private static System.Type MirroredType = typeof(global::Vmomi.Event.EventHistoryCollector);
+      public static readonly VirtualInfrastructure.MethodName ReadNext = new VirtualInfrastructure.MethodNameProvider(MirroredType)["ReadNext", "readNextEvents"];
+      public EventHistoryCollector(System.Type pt, string pp) : base(pt, pp) { }
+      protected override System.Type GetMyType() { return MirroredType; }
+      public static new EventHistoryCollector PropertyPath { get { return new EventHistoryCollector(MirroredType, ""); } }
+      public VirtualInfrastructure.PropertyPath LatestPage { get { return new VirtualInfrastructure.PropertyPath(_Provider, _Path + _Resolver + "latestPage", typeof(global::Vmomi.Event.EventArray)); } }
    }
 }
 
