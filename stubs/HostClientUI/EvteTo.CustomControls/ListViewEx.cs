@@ -164,11 +164,18 @@ namespace EvteTo.CustomControls
       public Color TransparentColor { get; set; }
       public bool ValidateValue { get; set; }
 
+      /// <summary>A second text, shown as the header only while the header has no text of its own.</summary>
       public string TextEx
       {
-         get { return Text; }
-         set { if (!string.IsNullOrEmpty(value)) Text = value; }
+         get { return mTextEx; }
+         set
+         {
+            mTextEx = value;
+            if (string.IsNullOrEmpty(Text)) Text = value;
+         }
       }
+
+      private string mTextEx;
 
       public int WidthEx
       {

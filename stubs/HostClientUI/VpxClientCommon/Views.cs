@@ -208,9 +208,17 @@ namespace VpxClientCommon
 
       #region Life cycle
 
+      /// <summary>
+      /// Places the view in its parent: one anchored to the parent's top, bottom and left is its
+      /// left pane; any other fills the space left.
+      /// </summary>
       public virtual void Init(Form main, Control parent, long styleEx)
       {
          StyleEx = styleEx;
+         if (parent != null && Dock == DockStyle.None)
+         {
+            Dock = Anchor == (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left) ? DockStyle.Left : DockStyle.Fill;
+         }
       }
 
       public virtual void PostInit()
