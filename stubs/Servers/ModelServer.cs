@@ -377,26 +377,74 @@ namespace ManagementServersStub
          }
       }
 
+      /// <summary>An item of the array at the path the element names ("datastoreSummary", "config.hardware.device").</summary>
       protected virtual void LoadChild(MObj o, XElement c)
       {
          string name = c.Name.LocalName;
-         object array;
-         if (!o.Props.TryGetValue(name, out array) || array == null)
+         object array = Stored(o, name);
+         if (array == null)
          {
-            o.Props[name] = array = Activator.CreateInstance(TopType(o.Type, name));
+            Set(o, name, array = Activator.CreateInstance(PathType(o.Type, name, true)));
          }
          ((ArrayObject)array).Append(Item(ArrayObject.GetElementType(array.GetType()), c));
       }
 
-      /// <summary>A data object of the type, with the element's attributes as paths in it.</summary>
+      /// <summary>The stored value at the path, or null.</summary>
+      protected static object Stored(MObj o, string path)
+      {
+         string[] segs = path.Split('.');
+         object v;
+         o.Props.TryGetValue(segs[0], out v);
+         for (int i = 1; i < segs.Length && v != null; i++)
+         {
+            v = Member(v.GetType(), segs[i], true).GetValue(v, null);
+         }
+         return v;
+      }
+
+      /// <summary>
+      /// A data object of the type, or of its subtype the "class" attribute names ("VirtualDisk",
+      /// "VirtualCdrom.IsoBackingInfo"), with the other attributes as paths in it and each child element
+      /// as the data object (or an item of the array) of the property it names.
+      /// </summary>
       protected static DataObject Item(Type type, XElement e)
       {
-         DataObject item = DataObject.New(type);
-         foreach (XAttribute a in e.Attributes())
+         string sub = (string)e.Attribute("class");
+         DataObject item = DataObject.New(sub == null ? type : SubType(type, sub));
+         foreach (XAttribute a in e.Attributes().Where(a => a.Name != "class"))
          {
-            SetOn(item, a.Name.LocalName, Parse(a.Value, PathType(type, a.Name.LocalName, false)));
+            SetOn(item, a.Name.LocalName, Parse(a.Value, PathType(item.GetType(), a.Name.LocalName, false)));
+         }
+         foreach (XElement c in e.Elements())
+         {
+            PropertyInfo p = Member(item.GetType(), c.Name.LocalName, true);
+            if (typeof(ArrayObject).IsAssignableFrom(p.PropertyType))
+            {
+               ArrayObject a = (ArrayObject)p.GetValue(item, null) ?? (ArrayObject)Activator.CreateInstance(p.PropertyType);
+               a.Append(Item(ArrayObject.GetElementType(p.PropertyType), c));
+               p.SetValue(item, a, null);
+            }
+            else
+            {
+               p.SetValue(item, Item(p.PropertyType, c), null);
+            }
          }
          return item;
+      }
+
+      /// <summary>The loaded type derived from baseType whose full name (nested types joined by '.') ends in name.</summary>
+      protected static Type SubType(Type baseType, string name)
+      {
+         Type t = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a =>
+         {
+            try { return a.GetTypes(); }
+            catch (ReflectionTypeLoadException x) { return x.Types.Where(y => y != null).ToArray(); }
+         }).FirstOrDefault(c => baseType.IsAssignableFrom(c) && ("." + c.FullName.Replace('+', '.')).EndsWith("." + name, StringComparison.Ordinal));
+         if (t == null)
+         {
+            throw new ArgumentException("No type " + name + " derives from " + baseType.Name);
+         }
+         return t;
       }
 
       /// <summary>A deep copy; managed-object references are mapped.</summary>

@@ -1,8 +1,8 @@
 // Stand-in for the host client's own management server: its service content, the extensions registered with
-// it (FindExtension), its HTTP proxy port and service endpoints, the sessions of the users logged in, the tasks
-// the extension's server reports to it (one per extension task, with the same id) with an event for each, the
-// history collectors over them, and the descriptions of tasks, events and privileges (the extension registered
-// them). Calls arrive through VmomiSupport.ServerEndpoints.
+// it (FindExtension), its HTTP proxy port and service endpoints, its inventory of datacenters, hosts and datastores,
+// the sessions of the users logged in, the tasks the extension's server reports to it (one per extension task, with
+// the same id) with an event for each, the history collectors over them, and the descriptions of tasks, events and
+// privileges (the extension registered them). Calls arrive through VmomiSupport.ServerEndpoints.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,7 +45,7 @@ namespace ManagementServersStub
       /// <summary>
       /// Made from the data file's vc element: url, user, proxyHttpPort, sslThumbprint, about.* (paths in the about
       /// info), its extension elements (key, version, url) and the descriptions: methodInfo (tasks), eventCategory,
-      /// eventInfo, privilege and privilegeGroup elements.
+      /// eventInfo, privilege and privilegeGroup elements; its inventory: datacenter elements.
       /// </summary>
       public VcServer(XElement config)
       {
@@ -57,6 +57,7 @@ namespace ManagementServersStub
          _eventManager = Add(typeof(EventManager), "EventManager", null, null);
          _collector = Add(typeof(Vmomi.Core.PropertyCollector), "propertyCollector", null, null);
          _root = Add(typeof(Folder), "group-d1", null, null);
+         _root.Props["name"] = "Datacenters";
          _authorization = Add(typeof(AuthorizationManager), "AuthorizationManager", null, null);
          _directory = Add(typeof(ServiceDirectory), "ServiceDirectory", null, null);
          _about = (AboutInfo)Item(typeof(AboutInfo), new XElement("about", config.Attributes()
@@ -89,6 +90,9 @@ namespace ManagementServersStub
                   break;
                case "privilegeGroup":
                   privileges.PrivilegeGroup.Append((ElementDescription)Item(typeof(ElementDescription), e));
+                  break;
+               case "datacenter":
+                  LoadDatacenter(e);
                   break;
             }
          }
@@ -144,6 +148,39 @@ namespace ManagementServersStub
          Ops["GetHttpPort"] = (c, t) => _httpPort;
          Ops["SessionIsActive"] = (c, t) => SessionIsActive((string)c.Args[0], (string)c.Args[1]);
          Listen(new Uri((string)config.Attribute("url")));
+      }
+
+      /// <summary>
+      /// A datacenter under the root folder, with its VM folder and host folder; each host element a standalone
+      /// host (in a compute resource of its own in the host folder) whose datastores are its datastore elements
+      /// (attributes are paths in the datastore's summary: name, capacity...).
+      /// </summary>
+      private void LoadDatacenter(XElement e)
+      {
+         MObj dc = Add(typeof(Datacenter), (string)e.Attribute("id"), _root, _root);
+         MObj vmFolder = Add(typeof(Folder), null, dc, null), hostFolder = Add(typeof(Folder), null, dc, null);
+         dc.Props["name"] = (string)e.Attribute("name");
+         vmFolder.Props["name"] = "vm";
+         hostFolder.Props["name"] = "host";
+         dc.Props["vmFolder"] = vmFolder.Ref;
+         dc.Props["hostFolder"] = hostFolder.Ref;
+         foreach (XElement h in e.Elements("host"))
+         {
+            MObj cr = Add(typeof(ComputeResource), null, hostFolder, hostFolder);
+            MObj host = Add(typeof(HostSystem), (string)h.Attribute("id"), cr, null);
+            cr.Props["name"] = host.Props["name"] = (string)h.Attribute("name");
+            cr.Props["host"] = RefArray<ManagedObjectArray>(new[] { host });
+            host.Props["datastore"] = RefArray<ManagedObjectArray>(h.Elements("datastore").Select(d =>
+            {
+               MObj ds = Add(typeof(Datastore), (string)d.Attribute("id"), dc, null);
+               Datastore.Summary summary = (Datastore.Summary)Item(typeof(Datastore.Summary), new XElement(d.Name, d.Attributes().Where(a => a.Name != "id")));
+               summary.Datastore = (Datastore)ds.Ref;
+               ds.Props["summary"] = summary;
+               ds.Props["capability"] = DataObject.New(typeof(Datastore.Capability));
+               ds.Props["name"] = summary.Name;
+               return ds;
+            }).ToList());
+         }
       }
 
       private ServiceInstanceContent Content()
@@ -205,6 +242,23 @@ namespace ManagementServersStub
                           .Where(i => tasks.State == null || tasks.State.Count == 0 || tasks.State.Contains(i.State_));
          }
          return _events.Where(e => events.EventChainId == null || e.ChainId == events.EventChainId);
+      }
+
+      /// <summary>Registers a virtual machine made on one of its hosts from elsewhere (a conversion's target), in a VM folder.</summary>
+      public void AddVm(string name, string folderId, string hostId)
+      {
+         lock (Lock)
+         {
+            MObj folder = Find(folderId), host = Find(hostId);
+            if (folder == null || host == null)
+            {
+               throw new MethodFault("No folder " + folderId + " or host " + hostId);
+            }
+            MObj vm = Add(typeof(VirtualMachine), null, folder, folder);
+            vm.Props["name"] = name;
+            Set(vm, "runtime.host", host.Ref);
+            Monitor.PulseAll(Lock);
+         }
       }
 
       /// <summary>Logs a client in as the user (the host's own login): a new session key, its current session.</summary>

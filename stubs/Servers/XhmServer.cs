@@ -2,13 +2,16 @@
 // service content for the API versions it speaks, login with a session of the host client's server, the hosts and
 // virtual machines of its inventory and the operations on them (each changes the model and returns a task that the
 // host client's server gets too, with an event filed under the entity's node path), roles, privileges, permissions
-// and effective roles, the directory of its users and groups, and the conversion manager. Calls arrive
-// through VmomiSupport.ServerEndpoints at its URL; a plain HTTP listener at the same URL answers the client's pings.
+// and effective roles, the directory of its users and groups, and the conversion manager (a converted machine
+// appears in the host client's inventory). Hosts may have a certificate that a client must accept before it connects
+// to them, and network systems. Calls arrive through VmomiSupport.ServerEndpoints at its URL; a plain HTTP listener
+// at the same URL answers the client's pings.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
@@ -22,7 +25,7 @@ using ConnectionState = Vmomi.HostSystem.ConnectionState;
 
 namespace ManagementServersStub
 {
-   public class XhmServer : ModelServer
+   public partial class XhmServer : ModelServer
    {
       private class Permission
       {
@@ -40,13 +43,14 @@ namespace ManagementServersStub
       private readonly List<Permission> _permissions = new List<Permission>();
       private readonly List<Vmomi.UserSearchResult> _principals = new List<Vmomi.UserSearchResult>();
       private readonly HashSet<string> _prepared = new HashSet<string>();
+      private readonly Dictionary<string, X509Certificate2> _certificates = new Dictionary<string, X509Certificate2>();
 
       /// <summary>The API versions the server takes ("1.1", "1.0").</summary>
       public readonly List<string> Versions;
 
       /// <summary>
       /// Made from the data file's xhm element (address, port, path, versions, about.*; role, permission, user,
-      /// conversionManager and host elements); checks logins with the host client's server vc.
+      /// conversionManager, host and networkSystem elements); checks logins with the host client's server vc.
       /// </summary>
       public XhmServer(XElement config, VcServer vc)
       {
@@ -91,10 +95,17 @@ namespace ManagementServersStub
                case "host":
                   LoadChild(_root, e);
                   break;
+               case "networkSystem":
+                  Load(Add(typeof(Vmomi.Host.NetworkSystem), (string)e.Attribute("id"), null, null), e);
+                  break;
             }
          }
          foreach (MObj o in Objects.Where(o => o.Is<Folder>() || o.Is<HostSystem>() || o.Is<VirtualMachine>()).ToList())
          {
+            if (o.Is<VirtualMachine>())
+            {
+               ChangeDevices(o, null);
+            }
             Touch(o);
          }
          RegisterOps();
@@ -161,6 +172,10 @@ namespace ManagementServersStub
          {
             case "managed":
                break;
+            case "certificate":
+               _certificates[o.Id] = new X509Certificate2(Convert.FromBase64String(value));
+               Set(o, "summary.config.sslThumbprint", _certificates[o.Id].Thumbprint);
+               break;
             case "name":
                Name(o, value);
                break;
@@ -216,9 +231,18 @@ namespace ManagementServersStub
          {
             return RefArray<VirtualMachineArray>(Children(o));
          }
+         if ((name == "configOption" || name == "configTarget") && (o.Is<HostSystem>() || o.Is<VirtualMachine>()))
+         {
+            MObj host = o.Is<HostSystem>() ? o : o.Parent;
+            return name == "configOption" ? (object)ConfigOption(host) : ConfigTarget(host);
+         }
          if (name == "effectiveRole" && o.Is<Vmomi.ManagedEntity>())
          {
             return EffectiveRole(o, SessionOf(call).User);
+         }
+         if (name == "permission" && o.Is<Vmomi.ManagedEntity>())
+         {
+            return EntityPermissions(o, false);
          }
          return base.Top(o, name, call);
       }
@@ -344,13 +368,30 @@ namespace ManagementServersStub
          Ops["XhmQueryConnectionInfo"] = (c, t) =>
          {
             MObj host = FindHost((string)c.Args[0]);
+            CheckCertificate(host, (string)c.Args[4]);
             Vmomi.Host.ConnectInfo info = Vmomi.Host.ConnectInfo.NewInstance();
             info.Host = (Vmomi.Host.Summary)host.Props["summary"];
+            info.Vm = new Vmomi.Vm.SummaryArray(Children(host).Select(vm => (Vmomi.Vm.Summary)vm.Props["summary"]).ToArray());
+            info.Network = new Vmomi.Host.ConnectInfo.NetworkInfoArray();
+            foreach (Vmomi.Vm.NetworkInfo n in ConfigTarget(host).Network ?? new Vmomi.Vm.NetworkInfoArray())
+            {
+               Vmomi.Host.ConnectInfo.NetworkInfo ni = Vmomi.Host.ConnectInfo.NetworkInfo.NewInstance();
+               ni.Summary = n.Network;
+               info.Network.Append(ni);
+            }
+            info.Datastore = new Vmomi.Host.ConnectInfo.DatastoreInfoArray();
+            foreach (Vmomi.Datastore.Summary ds in (ArrayObject)Stored(host, "datastoreSummary") ?? new Vmomi.Datastore.SummaryArray())
+            {
+               Vmomi.Host.ConnectInfo.DatastoreInfo di = Vmomi.Host.ConnectInfo.DatastoreInfo.NewInstance();
+               di.Summary = ds;
+               info.Datastore.Append(di);
+            }
             return info;
          };
          Ops["XhmAddStandaloneHostDeprecated_Task"] = Ops["XhmAddStandaloneHost_Task"] = (c, t) => RunTask(c, t, () =>
          {
             MObj host = FindHost(((Vmomi.Host.ConnectSpec)c.Args[0]).HostName);
+            CheckCertificate(host, ((Vmomi.Host.ConnectSpec)c.Args[0]).SslThumbprint);
             if (host.Folder != null)
             {
                throw new MethodFault("The host " + host.Name + " is already managed");
@@ -428,6 +469,14 @@ namespace ManagementServersStub
                if (!_prepared.Remove(vm.Id))
                {
                   throw new Dorsalix.Converter.Fault.ConverterError("The machine " + vm.Name + " was not prepared for conversion");
+               }
+               // The converted machine appears in the host client's inventory, where the job's managed target names.
+               Dorsalix.Converter.ConversionParams conversion = ((Dorsalix.Converter.ConversionJobSpec)c.Args[1]).ConversionParams;
+               Dorsalix.Converter.TargetVmSpec target = conversion == null || conversion.CloningParams == null ? null : conversion.CloningParams.Target;
+               var location = target == null ? null : target.Location as Dorsalix.Converter.TargetVmSpec.ManagedVmLocation;
+               if (location != null)
+               {
+                  _vc.AddVm(target.Name, location.VmFolder.Id, location.Host.Id);
                }
                if (((Dorsalix.Converter.ConversionJobSpec)c.Args[1]).ShutdownSource == true)
                {
@@ -528,17 +577,28 @@ namespace ManagementServersStub
 
       private static object Configure(MObj vm, Vmomi.Vm.ConfigSpec spec)
       {
+         ChangeDevices(vm, spec.DeviceChange);
          if (spec.NumCPUs != null)
          {
             Set(vm, "summary.config.numCpu", spec.NumCPUs.Value);
+            Set(vm, "config.hardware.numCPU", spec.NumCPUs.Value);
          }
          if (spec.MemoryMB != null)
          {
             Set(vm, "summary.config.memorySizeMB", (int)spec.MemoryMB.Value);
+            Set(vm, "config.hardware.memoryMB", (int)spec.MemoryMB.Value);
          }
          if (spec.GuestId != null)
          {
             Set(vm, "config.guestId", spec.GuestId);
+         }
+         if (spec.CpuAllocation != null)
+         {
+            Set(vm, "config.cpuAllocation", Copy(spec.CpuAllocation, mo => mo));
+         }
+         if (spec.Files != null)
+         {
+            Set(vm, "config.files", Copy(spec.Files, mo => mo));
          }
          Touch(vm);
          return null;
@@ -582,6 +642,24 @@ namespace ManagementServersStub
             }
          }
          return result;
+      }
+
+      /// <summary>
+      /// Refuses to talk to a host with a certificate unless the client names it: by the certificate itself, as the
+      /// SSLVerifyFault carries it (PEM), or by its thumbprint.
+      /// </summary>
+      private void CheckCertificate(MObj host, string thumbprint)
+      {
+         X509Certificate2 cert;
+         if (!_certificates.TryGetValue(host.Id, out cert))
+         {
+            return;
+         }
+         string pem = "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(cert.RawData) + "\n-----END CERTIFICATE-----";
+         if (thumbprint != pem && !string.Equals(thumbprint, cert.Thumbprint, StringComparison.OrdinalIgnoreCase))
+         {
+            throw new SSLVerifyFault("The certificate of " + host.Name + " is not trusted") { Thumbprint = pem };
+         }
       }
 
       private MObj FindHost(string name)

@@ -646,12 +646,13 @@ namespace torveTia
 
         public void RefreshData()
         {
-
+            AsyncRefresh(null);
         }
 
+        /// <summary>The node's refresh fetches all its properties, so the paths asked for come along.</summary>
         public void RefreshData(PropertyPath[] path)
         {
-
+            AsyncRefresh(null);
         }
 
         public void SubscribePropertyListener(PropertyPath path, XhmUpdatesHandler handler)

@@ -80,6 +80,13 @@ namespace EvteTo.CustomControls
    public class LabelEx : Label
    {
       public bool AntiAliasedText { get; set; }
+
+      /// <summary>Draws its own text: Mono's Label draws none when it is no higher than its font's height.</summary>
+      protected override void OnPaint(PaintEventArgs e)
+      {
+         TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                               TextFormatFlags.EndEllipsis);
+      }
    }
 
    public class LinkLabelEx : LinkLabel

@@ -482,6 +482,19 @@ namespace EvteTo.CustomControls
 
       #region Events
 
+      /// <summary>
+      /// A single-selection list keeps one of the items selected before it was shown (Mono keeps them all), the
+      /// last, as the native control does.
+      /// </summary>
+      protected override void OnSelectedIndexChanged(EventArgs e)
+      {
+         for (int i = SelectedItems.Count - 2; i >= 0 && !MultiSelect; i--)
+         {
+            SelectedItems[i].Selected = false;
+         }
+         base.OnSelectedIndexChanged(e);
+      }
+
       protected override void OnItemSelectionChanged(ListViewItemSelectionChangedEventArgs e)
       {
          base.OnItemSelectionChanged(e);

@@ -380,6 +380,7 @@ namespace VpxClientCommon
          ButtonEx button = new ButtonEx();
          button.ID = text;
          button.Text = text;
+         button.UseMnemonic = false;
          button.AutoSize = true;
          button.Tag = viewId;
          button.Click += delegate { SetActiveVimView((ViewID)button.Tag); };

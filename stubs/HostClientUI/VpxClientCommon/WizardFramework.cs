@@ -156,9 +156,9 @@ namespace VpxClientCommon.WizardFramework
          mSummaryList.View = View.Details;
          mSummaryList.Dock = DockStyle.Fill;
          mSummaryList.FullRowSelect = true;
-         mOptionsColumn = new ColumnHeader();
+         mOptionsColumn = new ColumnHeader { Text = "Setting" };
          mOptionsColumn.Width = 150;
-         mValuesColumn = new ColumnHeader();
+         mValuesColumn = new ColumnHeader { Text = "Value" };
          mValuesColumn.Width = 250;
          mSummaryList.Columns.AddRange(new ColumnHeader[] { mOptionsColumn, mValuesColumn });
          Controls.Add(mSummaryList);
@@ -341,7 +341,7 @@ namespace VpxClientCommon.WizardFramework
          picWatermark = new PictureBox { Dock = DockStyle.Right, Width = 60 };
          pnlHeading.Controls.AddRange(new Control[] { picWatermark, lblTitle, lblSubtitle });
 
-         pnlButtons = new Panel { Dock = DockStyle.Bottom, Height = 45 };
+         pnlButtons = new Panel { Dock = DockStyle.Bottom, Height = 45, Width = ClientSize.Width };
          mHelpButton = new Button { Text = "Help", Location = new Point(10, 10) };
          mGrayText = new Label { Location = new Point(95, 15), AutoSize = true, ForeColor = SystemColors.GrayText };
          mThrobber = new Panel { Location = new Point(95, 10), Size = new Size(30, 24), Visible = false };

@@ -219,6 +219,7 @@ namespace pellaZa.Converter.WzInternals {
          // Only the datastore name is sent, not the datastore object.
          cloning.StorageParams.VmxDatastoreName = this.Datastore.Value.GetName();
 
+         job.ConversionParams = ConversionParams.NewInstance();
          job.ConversionParams.CloningParams = cloning;
          return job;
       }
