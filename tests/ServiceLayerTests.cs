@@ -385,15 +385,14 @@ namespace Tests
          Until(() => test.Name == "test-02");
 
          // The next change reaches the client, and the object is gone before the node's refresh asks for it.
-         using (ManualResetEventSlim gate = new ManualResetEventSlim())
-         {
-            _ui.Post(_ => gate.Wait(), null);
-            test.ManagedObject.Rename("test-03");
-            DateTime end = DateTime.UtcNow.AddSeconds(10);
-            while (_ui.Pending == 0 && DateTime.UtcNow < end) Thread.Sleep(20);
-            _servers.Xhm.Forget("vm-3");
-            gate.Set();
-         }
+         ManualResetEventSlim blocked = new ManualResetEventSlim(), gate = new ManualResetEventSlim();
+         _ui.Post(_ => { blocked.Set(); gate.Wait(); }, null);
+         blocked.Wait();
+         test.ManagedObject.Rename("test-03");
+         DateTime end = DateTime.UtcNow.AddSeconds(10);
+         while (_ui.Pending == 0 && DateTime.UtcNow < end) Thread.Sleep(20);
+         _servers.Xhm.Forget("vm-3");
+         gate.Set();
 
          Until(() => removed);
          Assert.Null(_ui.Get(() => service.Inventory.GetNode(test.ManagedObject)));

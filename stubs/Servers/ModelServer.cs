@@ -50,6 +50,8 @@ namespace ManagementServersStub
          public PC.FilterSpec Spec;
          /// <summary>What the client was last told, per object id.</summary>
          public readonly Dictionary<string, Snapshot> Last = new Dictionary<string, Snapshot>();
+         /// <summary>The objects the filter covered when it was made, not yet reported as entering.</summary>
+         public readonly List<string> Unreported = new List<string>();
       }
 
       protected class Snapshot
@@ -611,6 +613,13 @@ namespace ManagementServersStub
       private ManagedObject CreateFilter(PC.FilterSpec spec, ServerCall call)
       {
          Filter f = new Filter { Id = "filter-" + ++_nextId, Spec = (PC.FilterSpec)Copy(spec, mo => mo) };
+         // The filter starts from the model as it is now: the first wait reports these objects as entering
+         // with these values, and what changes after as modified.
+         foreach (Snapshot s in Collect(f.Spec, call, false))
+         {
+            f.Last[s.Obj.Id] = s;
+            f.Unreported.Add(s.Obj.Id);
+         }
          SessionOf(call).Filters.Add(f);
          return Ref(typeof(PC.PropertyFilter), f.Id);
       }
@@ -651,6 +660,16 @@ namespace ManagementServersStub
       {
          PC.ObjectUpdateArray objs = new PC.ObjectUpdateArray();
          HashSet<string> present = new HashSet<string>();
+         foreach (string id in f.Unreported)
+         {
+            PC.ObjectUpdate u = NewUpdate(f.Last[id].Obj, PC.ObjectUpdate.Kind.enter);
+            foreach (KeyValuePair<PropertyPath, object> p in f.Last[id].Props)
+            {
+               u.ChangeSet.Append(Assign(p.Key, p.Value));
+            }
+            objs.Append(u);
+         }
+         f.Unreported.Clear();
          foreach (Snapshot cur in Collect(f.Spec, call, false))
          {
             present.Add(cur.Obj.Id);

@@ -43,13 +43,14 @@ namespace VmomiSupport
 
       public PC.PropertyFilter CreateFilter(PC.FilterSpec spec, bool partialUpdates, UpdatesHandler handler)
       {
-         PC.PropertyFilter filter = PropertyCollector.CreateFilter(spec, partialUpdates);
+         // Made under the lock, so that its first updates, should the loop have them at once, wait for its handler.
          lock (_lock)
          {
+            PC.PropertyFilter filter = PropertyCollector.CreateFilter(spec, partialUpdates);
             _filters.Add(new KeyValuePair<PC.PropertyFilter, UpdatesHandler>(filter, handler));
             StartLoopIfNeeded();
+            return filter;
          }
-         return filter;
       }
 
       /// <summary>Destroys every filter made for the handler.</summary>
