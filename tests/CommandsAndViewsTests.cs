@@ -50,7 +50,9 @@ namespace Tests
       private T Tab<T>(string text) where T : Control
       {
          _host.Run(() => PluginHost.All<ButtonEx>(_view).First(b => b.Text == text && b.Visible).PerformClick());
-         return _host.Get(() => PluginHost.All<T>(_view).First(v => v.Visible));
+         T view = null;
+         _host.Until(() => (view = PluginHost.All<T>(_view).FirstOrDefault(v => v.Visible)) != null);
+         return view;
       }
 
       private void Click(string text) { _host.Run(() => PluginHost.All<Button>(_view).First(b => b.Text == text && b.Visible).PerformClick()); }
