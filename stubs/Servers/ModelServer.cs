@@ -50,8 +50,8 @@ namespace ManagementServersStub
          public PC.FilterSpec Spec;
          /// <summary>What the client was last told, per object id.</summary>
          public readonly Dictionary<string, Snapshot> Last = new Dictionary<string, Snapshot>();
-         /// <summary>The objects the filter covered when it was made, not yet reported as entering.</summary>
-         public readonly List<string> Unreported = new List<string>();
+         /// <summary>Whether the objects the filter covered when it was made have been reported as entering.</summary>
+         public bool EnteredReported;
       }
 
       protected class Snapshot
@@ -618,7 +618,6 @@ namespace ManagementServersStub
          foreach (Snapshot s in Collect(f.Spec, call, false))
          {
             f.Last[s.Obj.Id] = s;
-            f.Unreported.Add(s.Obj.Id);
          }
          SessionOf(call).Filters.Add(f);
          return Ref(typeof(PC.PropertyFilter), f.Id);
@@ -660,16 +659,19 @@ namespace ManagementServersStub
       {
          PC.ObjectUpdateArray objs = new PC.ObjectUpdateArray();
          HashSet<string> present = new HashSet<string>();
-         foreach (string id in f.Unreported)
+         if (!f.EnteredReported)
          {
-            PC.ObjectUpdate u = NewUpdate(f.Last[id].Obj, PC.ObjectUpdate.Kind.enter);
-            foreach (KeyValuePair<PropertyPath, object> p in f.Last[id].Props)
+            foreach (Snapshot s in f.Last.Values)
             {
-               u.ChangeSet.Append(Assign(p.Key, p.Value));
+               PC.ObjectUpdate u = NewUpdate(s.Obj, PC.ObjectUpdate.Kind.enter);
+               foreach (KeyValuePair<PropertyPath, object> p in s.Props)
+               {
+                  u.ChangeSet.Append(Assign(p.Key, p.Value));
+               }
+               objs.Append(u);
             }
-            objs.Append(u);
+            f.EnteredReported = true;
          }
-         f.Unreported.Clear();
          foreach (Snapshot cur in Collect(f.Spec, call, false))
          {
             present.Add(cur.Obj.Id);
