@@ -88,11 +88,11 @@ namespace Tests
          }
       }
 
-      /// <summary>A key pressed in the inventory view.</summary>
+      /// <summary>A key pressed in the inventory view's tree, handled from the tree up, as the message loop hands it on.</summary>
       private void Key(Keys keys)
       {
-         Message msg = Message.Create(_view.Handle, 0x100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero);
-         typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_view, new object[] { msg, keys });
+         Message msg = Message.Create(_tree.Handle, 0x100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero);
+         typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_tree, new object[] { msg, keys });
       }
 
       /// <summary>Starts a on the UI thread, answers the message box it shows and returns the box's text.</summary>
@@ -160,7 +160,7 @@ namespace Tests
          Select("hv-02.lab.test");
          Assert.Equal("Remove host hv-02.lab.test from the inventory?", Answer(() => Key(Keys.Control | Keys.R), DialogResult.Yes));
          _host.Until(() => Node("hv-02.lab.test") == null && Node("test-01") == null);
-         Select("127.0.0.1");
+         // The removed host's page leaves with it: the root's page is shown.
          ListViewEx hosts = _host.Get(() => PluginHost.All<ListViewEx>(Tab<pellaZa.PropViews.HostListView>("Hosts")).Single());
          Assert.Equal(new[] { "hv-01.lab.test" }, _host.Get(() => hosts.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
       }
@@ -188,6 +188,19 @@ namespace Tests
          Assert.Equal("Shut down the guest operating system of web-01?", Answer(() => Click("Power Off"), DialogResult.Yes));
          _host.Until(() => Inv<VirtualMachineNode>("web-01").PowerState == PowerState.poweredOff);
          Assert.Equal(1, Calls("XhmShutdownVM_Task"));
+      }
+
+      [Fact]
+      public void AShortcutActsOnTheNodeSelectedNow()
+      {
+         Select("web-01");
+         Answer(() => Key(Keys.Control | Keys.E), DialogResult.Yes);
+         _host.Until(() => Inv<VirtualMachineNode>("web-01").PowerState == PowerState.poweredOff);
+         Select("db-01");
+         Select("web-01");
+         Key(Keys.Control | Keys.B);
+         _host.Until(() => Inv<VirtualMachineNode>("web-01").PowerState == PowerState.poweredOn);
+         Assert.Equal(PowerState.poweredOff, Inv<VirtualMachineNode>("db-01").PowerState);
       }
 
       [Fact]
@@ -262,9 +275,14 @@ namespace Tests
       [Fact]
       public void F5ReloadsTheTreeFromTheServer()
       {
+         Select("test-01");
          _host.Servers.Xhm.Forget("vm-3");
          _host.Run(() => typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_tree, new object[] { new KeyEventArgs(Keys.F5) }));
          _host.Until(() => Node("hv-02.lab.test") != null && Node("test-01") == null && Nodes().Count() == 5);
+         // The selection, the page and the menu are on the root again.
+         Assert.Equal("127.0.0.1", _host.Get(() => _tree.SelectedNode.Text));
+         Tab<pellaZa.PropViews.HostListView>("Hosts");
+         Assert.Contains("Add Host...", MenuItems().Select(i => i.Text));
       }
 
       [Fact]

@@ -16,11 +16,12 @@ namespace Tests
    /// <summary>
    /// The host client's part for the plug-in's tests, as example/Host does it: one WinForms UI thread
    /// with the host's main window for the whole run, the servers, a VIApp listing the host client's
-   /// server, and the plug-in loaded on the UI thread.
+   /// server, its main menu in the window's menu strip, and the plug-in loaded on the UI thread.
    /// </summary>
    internal sealed class PluginHost : IDisposable
    {
       private static ClientApp sWindow;
+      private static MenuStrip sMenu;
       private static WindowsFormsSynchronizationContext sContext;
       private static Exception sError;
 
@@ -36,6 +37,7 @@ namespace Tests
          Servers = ManagementServers.Start(data ?? XElement.Load(ManagementServers.DefaultDataFile));
          Servers.LogIn();
          App.AddServers(true, new ServerInfo(Servers.VcUrl));
+         App.ExtensionAdded += (point, ext) => { if (point == ExtensionPoints.Menus.Main.Inventory) sMenu.Items.Add((ToolStripItem)ext.Content); };
          Run(() => { _plugin = new torveTiaPlugin(); _plugin.Load(App); });
          Until(() => App.Extensions.Count == 2);
       }
@@ -55,6 +57,9 @@ namespace Tests
                SynchronizationContext.SetSynchronizationContext(sContext);
                ClientApp window = new ClientApp { Width = 1024, Height = 720 };
                window.Shown += (s, e) => shown.Set();
+               sMenu = new MenuStrip();
+               window.Controls.Add(sMenu);
+               window.MainMenuStrip = sMenu;
                sWindow = Globals.TheApp = window;
                Application.Run(window);
             }) { IsBackground = true, Name = "UI" };
@@ -114,7 +119,8 @@ namespace Tests
       {
          Run(() =>
          {
-            foreach (Control c in sWindow.Controls.Cast<Control>().ToList()) sWindow.Controls.Remove(c);
+            foreach (Control c in sWindow.Controls.Cast<Control>().Where(c => c != sMenu).ToList()) sWindow.Controls.Remove(c);
+            sMenu.Items.Clear();
             _plugin.Unload();
          });
          Servers.Dispose();

@@ -92,7 +92,7 @@ namespace pellaZa
 
             if (contextMenuStrip != null)
             {
-                toolStripMenuItem.DropDownItems.Clear();
+                DropItems(toolStripMenuItem);
                 // Each built item is taken out of the built menu before it goes into the main menu
                 // submenu (Mono's Add does not take it out of its old collection).
                 while (contextMenuStrip.Items.Count > 0)
@@ -184,7 +184,7 @@ namespace pellaZa
 
                 if (contextMenuStrip != null)
                 {
-                    senderMenu.DropDownItems.Clear();
+                    DropItems(senderMenu);
                     while (contextMenuStrip.Items.Count > 0)
                     {
                         ToolStripItem item = contextMenuStrip.Items[0];
@@ -205,12 +205,30 @@ namespace pellaZa
             {
                 if (menuItem != null && menuItem != skipMenu)
                 {
-                    menuItem.DropDownItems.Clear();
+                    DropItems(menuItem);
                     // Each cleared submenu gets one empty item so it still shows its drop-down
                     // arrow.
                     menuItem.DropDownItems.Add(new ToolStripMenuItem());
                 }
             }
+        }
+
+        /// <summary>
+        /// Empties a submenu. Mono keeps a dropped item's shortcut working, bound to the node the item
+        /// was built for, so the dropped items, and those of their submenus, lose their shortcuts.
+        /// </summary>
+        static private void DropItems(ToolStripMenuItem menu)
+        {
+            foreach (ToolStripItem item in menu.DropDownItems)
+            {
+                ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+                if (menuItem != null)
+                {
+                    menuItem.ShortcutKeys = Keys.None;
+                    DropItems(menuItem);
+                }
+            }
+            menu.DropDownItems.Clear();
         }
         #endregion
     }

@@ -50,7 +50,7 @@ namespace pellaZa {
 				Forget(treeNode);
 				// A tree already disposed with its window only stops listening.
 				if (!IsDisposed) {
-					treeNode.Remove();
+					RemoveNode(treeNode);
 				}
 			}
 		}
@@ -93,6 +93,21 @@ namespace pellaZa {
 				}
 				mNodes.Remove(node);
 			}
+		}
+
+		/// <summary>
+		/// Takes a subtree out of the tree. When it holds the selection, its parent is selected (none for
+		/// a root), so that what follows the selection leaves the removed node too; Mono would keep the
+		/// selection on a removed node without telling.
+		/// </summary>
+		private void RemoveNode(TreeNode treeNode) {
+			for (TreeNode selected = SelectedNode; selected != null; selected = selected.Parent) {
+				if (selected == treeNode) {
+					SelectedNode = treeNode.Parent;
+					break;
+				}
+			}
+			treeNode.Remove();
 		}
 
 		/// <summary>
@@ -169,7 +184,7 @@ namespace pellaZa {
 					case ObjectUpdate.Kind.leave:
 						if (mNodes.TryGetValue(node, out treeNode) && !(node is RootNode)) {
 							Forget(treeNode);
-							treeNode.Remove();
+							RemoveNode(treeNode);
 						}
 						break;
 					default:
