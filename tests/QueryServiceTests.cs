@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Xml.Linq;
 using QueryService = EvteTo.VimServices.QueryService;
 using EvteTo.VimServices.Query;
@@ -17,6 +18,8 @@ namespace Tests
          public string Ticket;
          public string Next() { return Ticket; }
       }
+
+      private const string VmQuery = "for $d in /doc[@type=\"VirtualMachine\"] return <item>{$d/@*}</item>";
 
       private readonly QueryServiceStandIn _server = new QueryServiceStandIn();
       private readonly Tickets _tickets = new Tickets { Ticket = "ticket-1" };
@@ -60,14 +63,12 @@ namespace Tests
       public void TicketLoginThenXQueryReturnsMatchingItems()
       {
          QueryService service = Open();
-         string query = "for $d in /doc[@type=\"VirtualMachine\"] return $d";
-
-         string[] ids = Ids(service.Query(query, 10, LanguageId.OptimizedXQuery));
+         string[] ids = Ids(service.Query(VmQuery, 10, LanguageId.OptimizedXQuery));
 
          Assert.Equal(new[] { "VirtualMachine:vm-1", "VirtualMachine:vm-2" }, ids);
-         Assert.Equal(query, _server.ReceivedQueries.Single());
+         Assert.Equal(VmQuery, _server.ReceivedQueries.Single());
          Assert.Contains("GET /Query/Login?action=loginByTicket&ticket=ticket-1", _server.Requests);
-         Assert.Equal(1, Ids(service.Query(query, 1, LanguageId.NaiveXQuery)).Length);
+         Assert.Equal(1, Ids(service.Query(VmQuery, 1, LanguageId.NaiveXQuery)).Length);
          Assert.Contains(ServiceEventType.ServerPinged, _events);
          Assert.NotNull(service.SessionCookie);
       }
@@ -77,10 +78,10 @@ namespace Tests
       {
          QueryService service = Open();
 
-         string[] ids = Ids(service.Query("HostSystem?name=host", 5, LanguageId.Url));
+         string[] ids = Ids(service.Query("VirtualMachine?name=vm-2-name", 5, LanguageId.Url));
 
-         Assert.Equal(new[] { "HostSystem:host-1" }, ids);
-         Assert.Contains("GET /Query/Query/HostSystem?name=host&max=5", _server.Requests);
+         Assert.Equal(new[] { "VirtualMachine:vm-2" }, ids);
+         Assert.Contains("GET /Query/Query/VirtualMachine?name=vm-2-name&max=5", _server.Requests);
       }
 
       [Fact]
@@ -90,13 +91,20 @@ namespace Tests
       }
 
       [Fact]
+      public void RefusedQueryIsReported()
+      {
+         WebException e = Assert.Throws<WebException>(() => Open().Query("for $d in /doc[", 10, LanguageId.NaiveXQuery));
+         Assert.Equal(HttpStatusCode.BadRequest, ((HttpWebResponse)e.Response).StatusCode);
+      }
+
+      [Fact]
       public void ExpiredSessionLogsInAgainAndRetries()
       {
          QueryService service = Open();
-         Ids(service.Query("VirtualMachine", 10, LanguageId.NaiveXQuery));
+         Ids(service.Query(VmQuery, 10, LanguageId.NaiveXQuery));
          _server.ExpireSessions();
 
-         Assert.Equal(2, Ids(service.Query("VirtualMachine", 10, LanguageId.NaiveXQuery)).Length);
+         Assert.Equal(2, Ids(service.Query(VmQuery, 10, LanguageId.NaiveXQuery)).Length);
          Assert.Equal(2, _server.Requests.Count(r => r.Contains("loginByTicket")));
          Assert.Contains(ServiceEventType.SessionCookieUpdated, _events);
       }
@@ -111,8 +119,8 @@ namespace Tests
             _server.RedirectTo = other.Url;
             QueryService service = Open();
 
-            Assert.Equal(new[] { "VirtualMachine:vm-9" }, Ids(service.Query("VirtualMachine", 10, LanguageId.NaiveXQuery)));
-            Assert.Equal(new[] { "VirtualMachine:vm-9" }, Ids(service.Query("VirtualMachine", 10, LanguageId.NaiveXQuery)));
+            Assert.Equal(new[] { "VirtualMachine:vm-9" }, Ids(service.Query(VmQuery, 10, LanguageId.NaiveXQuery)));
+            Assert.Equal(new[] { "VirtualMachine:vm-9" }, Ids(service.Query(VmQuery, 10, LanguageId.NaiveXQuery)));
             Assert.Empty(_server.ReceivedQueries);
          }
       }
@@ -123,7 +131,7 @@ namespace Tests
          QueryService service = Factory.NewQueryService(_server.Url);
          service.LoginSpec.LoginMethod = LoginMethod.SspiNegotiate;
 
-         Assert.Equal(2, Ids(service.Query("VirtualMachine", 10, LanguageId.NaiveXQuery)).Length);
+         Assert.Equal(2, Ids(service.Query(VmQuery, 10, LanguageId.NaiveXQuery)).Length);
          Assert.Equal(2, _server.Requests.Count(r => r.Contains("loginBySSPI")));
       }
 

@@ -43,8 +43,12 @@ namespace Tests
       public SearchTests()
       {
          _server.ValidTickets.Add("ticket-1");
-         _server.Items.Add(Vm("vm-1", "web-01", "poweredOn", "vc-1"));
-         _server.Items.Add(Vm("vm-2", "db-01", "poweredOff", "vc-2"));
+         _server.Items.Add(Vm("vm-1", "web-01", "poweredOn", "host-1", "vc-1"));
+         _server.Items.Add(Vm("vm-2", "db-01", "poweredOff", "host-1", "vc-1"));
+         _server.Items.Add(Vm("vm-3", "web-03", "poweredOn", "host-2", "vc-1"));
+         _server.Items.Add(Vm("vm-4", "web-01", "poweredOn", "host-9", "vc-2"));
+         _server.Items.Add(new XElement("item", new XAttribute("type", "HostSystem"), new XAttribute("id", "host-1"), new XAttribute("sourceId", "vc-1"),
+                                        new XElement("name", "esx-01")));
          _search = SearchUtils.NewSearchService(_host, new LoginSpec { WebServicesUrl = _server.Url, AuthenticationTicketSource = new Tickets() });
          _factory = _search.Factory;
       }
@@ -55,10 +59,10 @@ namespace Tests
          _server.Dispose();
       }
 
-      private static XElement Vm(string id, string name, string powerState, string sourceId)
+      private static XElement Vm(string id, string name, string powerState, string host, string sourceId)
       {
          return new XElement("item", new XAttribute("type", "VirtualMachine"), new XAttribute("id", id), new XAttribute("sourceId", sourceId),
-                             new XElement("name", name), new XElement("powerState", powerState));
+                             new XElement("name", name), new XElement("runtime", new XElement("powerState", powerState), new XElement("host", host)));
       }
 
       private SimplePropertyConstraint NameIs(Type type, string name)
@@ -106,7 +110,7 @@ namespace Tests
          Assert.Contains("<name>{data($target/name)}</name>", Sent);
          Assert.Equal(2, results.AvailablePageCount);
          Assert.Equal(new[] { "VirtualMachine:vm-1*" }, Matches(first));
-         Assert.Equal(new[] { "VirtualMachine:vm-2" }, Matches(results.RetrievePage(null)));
+         Assert.Equal(new[] { "VirtualMachine:vm-4*" }, Matches(results.RetrievePage(null)));
          Assert.Single(_server.ReceivedQueries);
          // Objects of a known server come from its service; the others are detached.
          Assert.Same(_host, ((ManagedObject)first.ResultsPage.Results[0].MatchedObject).Service);
@@ -121,7 +125,7 @@ namespace Tests
          onHost.TypeRelationSpec.Add(_search.ConstraintSpace.RelationshipDescriptorFor(host));
          onHost.NestedConstraint = NameIs(typeof(Vmomi.HostSystem), "esx-01");
 
-         Assert.Equal(2, Matches(Search(onHost, null).RetrievePage(0)).Length);
+         Assert.Equal(new[] { "VirtualMachine:vm-1", "VirtualMachine:vm-2" }, Matches(Search(onHost, null).RetrievePage(0)));
          Assert.Contains("let $hostSet := /doc[@type=\"HostSystem\" and name=\"esx-01\"]", Sent);
          Assert.Contains("let $hostVmSet := /doc[@type=\"VirtualMachine\" and runtime/host=$hostSet/@id]", Sent);
          Assert.Contains("let $targetSet := $hostVmSet", Sent);
@@ -135,7 +139,7 @@ namespace Tests
 
          Results results = Search(SearchUtils.QuerySpecForPoweredOnVMs(_search, host), null, VmMeta.PropertyPath.Runtime.PowerState);
 
-         Assert.Equal(new[] { "VirtualMachine:vm-1*", "VirtualMachine:vm-2" }, Matches(results.RetrievePage(0)));
+         Assert.Equal(new[] { "VirtualMachine:vm-1*" }, Matches(results.RetrievePage(0)));
          Assert.Contains("let $hostSet := /doc[@type=\"HostSystem\" and @id=\"host-1\" and @sourceId=\"vc-1\"]", Sent);
          Assert.Contains("let $targetSet := ($hostVmSet) intersect (/doc[@type=\"VirtualMachine\" and runtime/powerState=\"poweredOn\"])", Sent);
       }
@@ -152,7 +156,7 @@ namespace Tests
          }
 
          Assert.Contains("let $targetSet := /doc[@type=\"VirtualMachine\" and xhive:fts(name, '*web*')]", Sent);
-         Assert.Equal(new[] { "VirtualMachine:vm-1*", "VirtualMachine:vm-2" }, Matches(received));
+         Assert.Equal(new[] { "VirtualMachine:vm-1*", "VirtualMachine:vm-3*", "VirtualMachine:vm-4*" }, Matches(received));
       }
 
       [Theory]

@@ -1,19 +1,26 @@
 // Stand-in for the query web service that the query library (001) talks to: a loopback HTTP
-// listener on 127.0.0.1. Nothing available evaluates XQuery, so a query is answered plainly: the
-// items whose type is named in the query text, up to the limit (404 when there is none).
+// listener on 127.0.0.1. An XQuery is evaluated by Debian's BaseX (`basex`), one call per query: a
+// main-memory database holds each item as one document whose element is `doc` (the item's
+// attributes and child elements), and the query runs on it after a prolog that declares the
+// server's full-text function xhive:fts(node, 'pattern'). The `item` elements it returns are the
+// answer, up to the limit (404 when there is none; 400 with BaseX's message when BaseX refuses the
+// query). A naming query (Type?property=value&max=N) is answered here: the items of that type
+// whose properties have those values.
 // Login by ticket or by the two-step SSPI exchange hands out a session cookie; every query
 // needs a live session.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Web;
 using System.Xml.Linq;
+using System.Xml.XPath;
 
 namespace QueryServiceStub
 {
@@ -103,7 +110,7 @@ namespace QueryServiceStub
             }
             else if (path.Contains("/Query/"))
             {
-               Query(ctx.Request, response, path.Substring(path.IndexOf("/Query/") + 7));
+               Query(ctx.Request, response, path.Substring(path.LastIndexOf("/Query/") + 7));
             }
             else
             {
@@ -216,11 +223,27 @@ namespace QueryServiceStub
          lock (_lock) { ReceivedQueries.Add(query); }
 
          List<XElement> matches;
-         lock (_lock)
+         if (request.HttpMethod == "POST")
          {
-            matches = Items.Where(i => Regex.IsMatch(query, @"\b" + Regex.Escape((string)i.Attribute("type")) + @"\b"))
-                           .Take(max).ToList();
+            string error;
+            matches = Evaluate(query, out error);
+            if (matches == null)
+            {
+               response.StatusCode = 400;
+               Write(response, error);
+               return;
+            }
          }
+         else
+         {
+            lock (_lock)
+            {
+               matches = Items.Where(i => (string)i.Attribute("type") == rest &&
+                                          request.QueryString.AllKeys.All(k => k == "max" || i.XPathSelectElements(k).Any(e => e.Value == request.QueryString[k])))
+                              .ToList();
+            }
+         }
+         matches = matches.Take(max).ToList();
          if (matches.Count == 0)
          {
             response.StatusCode = 404;
@@ -228,6 +251,61 @@ namespace QueryServiceStub
          }
          response.ContentType = "text/xml; charset=utf-8";
          Write(response, new XElement("resultset", matches).ToString());
+      }
+
+      /// <summary>The full-text function of the server, put before every XQuery: the pattern's words
+      /// (ORed, '*' a wildcard, '\' escaping the next character) or its quoted phrase, in any case.</summary>
+      private const string FtsProlog =
+         "declare namespace xhive = \"urn:query-service-stand-in:xhive\";\n" +
+         "declare function xhive:fts($node, $pattern as xs:string) as xs:boolean {\n" +
+         "  let $text := replace(replace(replace($pattern, '\\\\(.)', '$1'), '([\\\\.])', '\\\\$1'), '\\*', '.*')\n" +
+         "  let $words := if (starts-with($text, '\"')) then replace($text, '\"', '') else tokenize($text, '\\s+')[. != 'OR']\n" +
+         "  return $node contains text { $words } any using wildcards\n" +
+         "};\n";
+
+      /// <summary>Runs the query in one basex call on a main-memory database of the items; gives the
+      /// items it returns, or null with BaseX's message when BaseX refuses it.</summary>
+      private List<XElement> Evaluate(string query, out string error)
+      {
+         XElement commands;
+         lock (_lock)
+         {
+            commands = new XElement("commands",
+               new XElement("set", new XAttribute("option", "mainmem"), "true"),
+               new XElement("set", new XAttribute("option", "serializer"), "indent=no"),
+               new XElement("create-db", new XAttribute("name", "items")),
+               Items.Select((item, n) => new XElement("add", new XAttribute("path", n + ".xml"),
+                                                      new XElement("doc", item.Attributes(), item.Elements()))),
+               new XElement("xquery", FtsProlog + query));
+         }
+         string script = Path.GetTempFileName();
+         try
+         {
+            File.WriteAllText(script, commands.ToString(SaveOptions.DisableFormatting));
+            ProcessStartInfo start = new ProcessStartInfo("basex", "-c \"" + script + "\"")
+            {
+               UseShellExecute = false,
+               RedirectStandardOutput = true,
+               RedirectStandardError = true,
+               StandardOutputEncoding = Encoding.UTF8
+            };
+            using (Process basex = Process.Start(start))
+            {
+               Task<string> errors = basex.StandardError.ReadToEndAsync();
+               string output = basex.StandardOutput.ReadToEnd();
+               basex.WaitForExit();
+               error = errors.Result;
+               if (basex.ExitCode != 0)
+               {
+                  return null;
+               }
+               return XElement.Parse("<answer>" + output + "</answer>").Elements("item").ToList();
+            }
+         }
+         finally
+         {
+            File.Delete(script);
+         }
       }
 
       private static void Write(HttpListenerResponse response, string text)
