@@ -145,6 +145,18 @@ namespace Tests
       }
 
       [Fact]
+      public void EitherOfTwoConstraintsIsTheirUnion()
+      {
+         CompositeConstraint either = _factory.NewCompositeConstraint();
+         either.Conjoiner = ConstraintConjoiner.Or;
+         either.Add(NameIs(typeof(Vmomi.VirtualMachine), "db-01"));
+         either.Add(NameIs(typeof(Vmomi.VirtualMachine), "web-03"));
+
+         Assert.Equal(new[] { "VirtualMachine:vm-2", "VirtualMachine:vm-3" }, Matches(Search(either, null).RetrievePage(0)));
+         Assert.Contains("distinct-nodes(", Sent);
+      }
+
+      [Fact]
       public void KeywordSearchArrivesThroughTheListener()
       {
          Constraint keyword = _factory.NewConstraint(typeof(Vmomi.VirtualMachine), "web");

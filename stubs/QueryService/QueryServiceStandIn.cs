@@ -2,7 +2,7 @@
 // listener on 127.0.0.1. An XQuery is evaluated by Debian's BaseX (`basex`), one call per query: a
 // main-memory database holds each item as one document whose element is `doc` (the item's
 // attributes and child elements), and the query runs on it after a prolog that declares the
-// server's full-text function xhive:fts(node, 'pattern'). The `item` elements it returns are the
+// server's full-text function xhive:fts(node, 'pattern') and its distinct-nodes. The `item` elements it returns are the
 // answer, up to the limit (404 when there is none; 400 with BaseX's message when BaseX refuses the
 // query). A naming query (Type?property=value&max=N) is answered here: the items of that type
 // whose properties have those values.
@@ -254,9 +254,12 @@ namespace QueryServiceStub
       }
 
       /// <summary>The full-text function of the server, put before every XQuery: the pattern's words
-      /// (ORed, '*' a wildcard, '\' escaping the next character) or its quoted phrase, in any case.</summary>
+      /// (ORed, '*' a wildcard, '\' escaping the next character) or its quoted phrase, in any case; and
+      /// the server's distinct-nodes (a draft XQuery function that BaseX lacks), which the queries call
+      /// as local:distinct-nodes.</summary>
       private const string FtsProlog =
          "declare namespace xhive = \"urn:query-service-stand-in:xhive\";\n" +
+         "declare function local:distinct-nodes($nodes) { $nodes/. };\n" +
          "declare function xhive:fts($node, $pattern as xs:string) as xs:boolean {\n" +
          "  let $text := replace(replace(replace($pattern, '\\\\(.)', '$1'), '([\\\\.])', '\\\\$1'), '\\*', '.*')\n" +
          "  let $words := if (starts-with($text, '\"')) then replace($text, '\"', '') else tokenize($text, '\\s+')[. != 'OR']\n" +
@@ -276,7 +279,7 @@ namespace QueryServiceStub
                new XElement("create-db", new XAttribute("name", "items")),
                Items.Select((item, n) => new XElement("add", new XAttribute("path", n + ".xml"),
                                                       new XElement("doc", item.Attributes(), item.Elements()))),
-               new XElement("xquery", FtsProlog + query));
+               new XElement("xquery", FtsProlog + query.Replace("distinct-nodes(", "local:distinct-nodes(")));
          }
          string script = Path.GetTempFileName();
          try
