@@ -256,6 +256,14 @@ namespace Tests
 
          Select("web-01");
          Assert.Contains("Windows Server 2008 R2|CPU:|2|Memory:|2.00 GB|State:|Powered on|Host:|hv-01.lab.test", Texts(Tab<VMSummaryView>("Summary")));
+         Assert.Contains("|10.0.0.21|", Texts(Tab<VMSummaryView>("Summary")));
+
+         // A VM with no guest data shows no address of the VM shown before.
+         Select("db-01");
+         VMSummaryView summary = Tab<VMSummaryView>("Summary");
+         _host.Until(() => Texts(summary).Contains("|8.00 GB|"));
+         Assert.DoesNotContain("10.0.0.21", Texts(summary));
+         Assert.DoesNotContain("web-01.lab.test", Texts(summary));
       }
 
       [Fact]

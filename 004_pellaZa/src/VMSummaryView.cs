@@ -144,11 +144,8 @@ namespace pellaZa
                 mCpus.Text = summary.Config.NumCpu.ToString();
                 mMemory.Text = Format.Storage(summary.Config.MemorySizeMB, 2, "m", null, "B", 1024);
             }
-            if (summary.Guest != null)
-            {
-                mIpAddress.Text = summary.Guest.IpAddress;
-                mDnsName.Text = summary.Guest.HostName;
-            }
+            mIpAddress.Text = summary.Guest != null ? summary.Guest.IpAddress : "";
+            mDnsName.Text = summary.Guest != null ? summary.Guest.HostName : "";
         }
     }
 }
