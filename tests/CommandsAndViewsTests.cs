@@ -172,6 +172,9 @@ namespace Tests
          VirtualMachineNode vm = Inv<VirtualMachineNode>("db-01");
          Click("Power On");
          _host.Until(() => vm.PowerState == PowerState.poweredOn);
+         // The button of the state the VM is in stands pressed and sends nothing.
+         _host.Until(() => PluginHost.All<ButtonEx>(_view).First(b => b.Text == "Power On" && b.Visible).State == EvteTo.CustomControls.ButtonState.Selected);
+         Click("Power On");
 
          Assert.Equal("Suspend virtual machine db-01?", Answer(() => Click("Suspend"), DialogResult.Yes));
          _host.Until(() => vm.PowerState == PowerState.suspended);
@@ -180,6 +183,7 @@ namespace Tests
          _host.Until(() => vm.PowerState == PowerState.poweredOn);
          Assert.Equal("Reset virtual machine db-01?", Answer(() => Menu("Reset"), DialogResult.Yes));
          _host.Until(() => Calls("XhmResetVM_Task") == 1);
+         Assert.Equal(2, Calls("XhmPowerOnVM_Task"));
          Assert.Equal("Power off virtual machine db-01?", Answer(() => Menu("Power Off"), DialogResult.Yes));
          _host.Until(() => vm.PowerState == PowerState.poweredOff);
 

@@ -13,7 +13,8 @@ namespace EvteTo.CustomControls
 {
    /// <summary>
    /// A button with an id and a state. With BackgroundImageEx (a strip of ImageCount images) it
-   /// shows the image of its state: normal, pressed/selected, then disabled.
+   /// shows the image of its state: normal, pressed/selected, then disabled. Only a normal button
+   /// answers a click.
    /// </summary>
    public class ButtonEx : Button
    {
@@ -37,6 +38,15 @@ namespace EvteTo.CustomControls
             mState = value;
             Enabled = value != ButtonState.Disabled;
             ShowStateImage();
+         }
+      }
+
+      /// <summary>A selected button stands pressed: clicking it does nothing.</summary>
+      protected override void OnClick(EventArgs e)
+      {
+         if (mState != ButtonState.Selected)
+         {
+            base.OnClick(e);
          }
       }
 
