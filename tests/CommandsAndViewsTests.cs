@@ -99,15 +99,7 @@ namespace Tests
       private string Answer(Action a, DialogResult answer)
       {
          _host.Window.BeginInvoke(a);
-         Form box = null;
-         _host.Until(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);
-         return _host.Get(() =>
-         {
-            Type t = box.GetType();
-            string text = (string)t.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-            ((Button[])t.GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box)).First(b => b != null && b.Text.Replace("&", "") == answer.ToString()).PerformClick();
-            return text;
-         });
+         return _host.Box(answer.ToString());
       }
 
       /// <summary>The rows of the list in the view, a row's cells joined by "|".</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -102,6 +103,19 @@ namespace Tests
             sWindow.Controls.Add(view);
             sWindow.MainView.ActiveView = view;
             return view;
+         });
+      }
+
+      /// <summary>Answers the message box shown with the button of that name and returns its text.</summary>
+      public string Box(string answer)
+      {
+         Form box = null;
+         Until(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible)) != null);
+         return Get(() =>
+         {
+            Type t = box.GetType();
+            ((Button[])t.GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box)).First(b => b != null && b.Text.Replace("&", "") == answer).PerformClick();
+            return (string)t.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
          });
       }
 

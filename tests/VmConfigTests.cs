@@ -105,6 +105,28 @@ namespace Tests
       }
 
       [Fact]
+      public void ARefusedMemorySizeKeepsItsPageAndIsNotSaved()
+      {
+         using (PluginHost host = new PluginHost())
+         {
+            VirtualMachineNode db = Node<VirtualMachineNode>(host, Tree(host), "db-01");
+            ConfigEditor ce = Open<ConfigEditor>(host, () => UiCommands.VirtualMachine.Edit(db, null));
+            Control page = Show(host, ce, "Memory");
+            host.Run(() => Field<EvteTo.CustomControls.MemoryControl>(page, "mMemoryControl").ValueMB = 10241);
+            ListView list = Field<ListView>(ce, "mListViewHardware");
+            host.Window.BeginInvoke((Action)(() => list.Items.Cast<ListViewItem>().Single(i => i.Text.StartsWith("CPUs")).Selected = true));
+            Assert.StartsWith("Memory must be a multiple of 2 MB", host.Box("OK"));
+            host.Until(() => list.SelectedItems.Count == 1 && list.SelectedItems[0].Text.StartsWith("Memory") && Field<Panel>(ce, "pnlHardware").Controls.Contains(page));
+
+            host.Window.BeginInvoke((Action)Field<Button>(ce, "btnOK").PerformClick);
+            Assert.StartsWith("Memory must be a multiple of 2 MB", host.Box("OK"));
+            Assert.True(host.Get(() => ce.Visible));
+            Assert.DoesNotContain("XhmVirtualMachine.XhmReconfigVM_Task", host.Servers.Xhm.Calls());
+            Assert.Equal(8192, db.ManagedObject.GetConfig().Hardware.MemoryMB);
+         }
+      }
+
+      [Fact]
       public void AddHardwareWizardAddsCdDiskAndNicThatReconfigureSends()
       {
          using (PluginHost host = new PluginHost())

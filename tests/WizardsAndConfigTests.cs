@@ -65,16 +65,6 @@ namespace Tests
          return form;
       }
 
-      /// <summary>Answers the message box shown with the button of that name and returns its text.</summary>
-      private string Box(string answer)
-      {
-         Form box = null;
-         _host.Until(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible)) != null);
-         string text = _host.Get(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
-         Click(box, answer);
-         return text;
-      }
-
       private void Type(Control root, string name, string text)
       {
          _host.Run(() => PluginHost.All<Control>(root).First(c => c.Name == name).Text = text);
@@ -208,7 +198,7 @@ namespace Tests
 
          _host.Run(() => list.Items[1].Selected = true);
          _host.Window.BeginInvoke((Func<bool>)view.DoRemove);
-         Assert.Equal("Remove the selected permission from this object?", Box("Yes"));
+         Assert.Equal("Remove the selected permission from this object?", _host.Box("Yes"));
          _host.Until(() => Rows(list) == "Administrator,Administrator,This object");
       }
 
@@ -227,7 +217,7 @@ namespace Tests
 
          PropViewBase tabs = _host.Get(() => (PropViewBase)page.Parent);
          _host.Window.BeginInvoke((Action)page.CloseTab);
-         Box("OK");
+         _host.Box("OK");
          _host.Until(() => tabs.TabDisabledInRegistry("Getting Started") && !PluginHost.All<ButtonEx>(_view).Any(b => b.Text == "Getting Started" && b.Visible));
          _host.Run(() => tabs.PutTabBack("Getting Started"));
       }

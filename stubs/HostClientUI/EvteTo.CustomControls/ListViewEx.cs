@@ -189,6 +189,8 @@ namespace EvteTo.CustomControls
       private int mSortedColumn = -1;
       private readonly List<ColumnHeaderEx> mColumnsEx = new List<ColumnHeaderEx>();
       private ItemSelectionChangedEventArgs mLastSelectionArgs;
+      private ListViewItem mDeselected;
+      private bool mRestoring;
       private bool mEnableSetRedraw = true;
 
       public event ItemSelectionChangedExEventHandler ItemSelectionChangedEx;
@@ -495,16 +497,32 @@ namespace EvteTo.CustomControls
          base.OnSelectedIndexChanged(e);
       }
 
+      /// <summary>
+      /// A selection that BeforeSelect cancels leaves the selection as it was: Mono has already taken it
+      /// off the item selected before, which is selected again.
+      /// </summary>
       protected override void OnItemSelectionChanged(ListViewItemSelectionChangedEventArgs e)
       {
          base.OnItemSelectionChanged(e);
+         if (mRestoring)
+         {
+            return;
+         }
+         ListViewItem deselected = mDeselected;
+         mDeselected = e.IsSelected ? null : e.Item;
          if (BeforeSelect != null && e.IsSelected)
          {
             ListViewCancelEventArgs before = new ListViewCancelEventArgs(e.Item);
             BeforeSelect(this, before);
             if (before.Cancel)
             {
+               mRestoring = true;
                e.Item.Selected = false;
+               if (deselected != null && deselected.ListView == this)
+               {
+                  deselected.Selected = true;
+               }
+               mRestoring = false;
                return;
             }
          }
