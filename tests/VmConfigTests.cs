@@ -123,6 +123,7 @@ namespace Tests
             Assert.True(host.Get(() => ce.Visible));
             Assert.DoesNotContain("XhmVirtualMachine.XhmReconfigVM_Task", host.Servers.Xhm.Calls());
             Assert.Equal(8192, db.ManagedObject.GetConfig().Hardware.MemoryMB);
+            host.Run(() => ce.Close());
          }
       }
 
@@ -157,6 +158,24 @@ namespace Tests
             Vmomi.Vm.ConfigInfo config = db.ManagedObject.GetConfig();
             Assert.Equal(new[] { @"VirtualDisk 200:1 D:\VHDs\db-01.vhd 10485760", @"VirtualCdrom 201:1 D:\ISO\tools.iso", "VirtualSyntheticCard External" },
                          Devices(config).Skip(5));
+         }
+      }
+
+      [Fact]
+      public void TheFirstHostDrivePickedForANewCdDriveEnablesNext()
+      {
+         using (PluginHost host = new PluginHost())
+         {
+            VirtualMachineNode db = Node<VirtualMachineNode>(host, Tree(host), "db-01");
+            ConfigEditor ce = Open<ConfigEditor>(host, () => UiCommands.VirtualMachine.Edit(db, null));
+            TocWzPage page = AddHardware(host, ce, "CD/DVD Drive");
+            host.Run(() => Field<RadioButton>(page, "mRadioButtonPhysicalDrive").Checked = true);
+            page = Next<CdRomDevicePage>(host, page.ParentForm);
+            Button next = (Button)page.ParentForm.AcceptButton;
+            Assert.False(host.Get(() => next.Enabled));
+            host.Run(() => Field<ComboBox>(page, "mComboBoxDrives").SelectedIndex = 0);
+            Assert.True(host.Get(() => next.Enabled));
+            host.Run(() => { page.ParentForm.Close(); ce.Close(); });
          }
       }
 

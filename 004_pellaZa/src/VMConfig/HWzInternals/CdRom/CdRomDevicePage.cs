@@ -79,6 +79,8 @@ namespace pellaZa.VMConfig.HWzInternals.CdRom
 
             //Bind data to the controls
             mDiskDrivesBinder = this.GuiMediator.Bind(this.CdRom.HostCdromDrives, this.mComboBoxDrives);
+            // After the binder, so that the drive picked is stored when the page reads it.
+            this.mComboBoxDrives.SelectedIndexChanged += new System.EventHandler(this.mComboBoxDrives_SelectedIndexChanged);
 
         }
         #endregion
@@ -141,7 +143,6 @@ namespace pellaZa.VMConfig.HWzInternals.CdRom
             // 
             resources.ApplyResources(this.mComboBoxDrives, "mComboBoxDrives");
             this.mComboBoxDrives.Name = "mComboBoxDrives";
-            this.mComboBoxDrives.SelectedIndexChanged += new System.EventHandler(this.mComboBoxDrives_SelectedIndexChanged);
             this.mComboBoxDrives.DropDown += new System.EventHandler(this.AdjustDropdownWidth);
             // 
             // staticLabelDrive
