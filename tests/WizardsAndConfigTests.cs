@@ -239,6 +239,13 @@ namespace Tests
             Assert.True(headers[0].Bottom <= switches[0].Top && switches[0].Bottom < headers[1].Top && headers[1].Bottom <= switches[1].Top);
          });
 
+         // The info button of the Internal switch's port group pops up its name and VLAN.
+         _host.Run(() => PluginHost.All<InfoButton>(PluginHost.All<VSwitchControl>(config).Last()).First().PerformClick());
+         VpxClientCommon.Util.FormPopup popup = null;
+         _host.Until(() => (popup = Application.OpenForms.OfType<VpxClientCommon.Util.FormPopup>().FirstOrDefault(f => f.Visible)) != null);
+         Assert.Equal("Internal|20|Internal", _host.Get(() => popup.HeaderText + "|" + string.Join("|", PluginHost.All<EvteTo.CustomControls.LabelEx>(popup).Select(l => l.Text))));
+         _host.Run(popup.Close);
+
          Press(config, "Network Adapters");
          ListView adapters = PluginHost.All<ListView>(config).Single();
          _host.Until(() => Rows(adapters).Contains("NIC1,1000 Mb, full duplex,Negotiate,External,00:1A:64:11:22:01,Yes"));

@@ -180,7 +180,7 @@ namespace VpxClientCommon.Util
       {
          Point below = anchor.PointToScreen(new Point(0, anchor.Height));
          Location = below;
-         Show(anchor.FindForm());
+         base.Show(anchor.FindForm());
       }
 
       protected override void OnDeactivate(EventArgs e)
