@@ -178,6 +178,7 @@ namespace Tests
          Assert.Equal(2, Calls("XhmPowerOnVM_Task"));
          Assert.Equal("Power off virtual machine db-01?", Answer(() => Menu("Power Off"), DialogResult.Yes));
          _host.Until(() => vm.PowerState == PowerState.poweredOff);
+         Assert.Equal("Only a running virtual machine can be converted. Power it on first.", Answer(() => Menu("Convert Virtual Machine..."), DialogResult.OK));
 
          // The toolbar's power-off button shuts the guest down.
          Select("web-01");

@@ -76,6 +76,7 @@ namespace Tests
             page = Show(host, ce, "Memory");
             host.Run(() => Field<EvteTo.CustomControls.MemoryControl>(page, "mMemoryControl").ValueMB = 4096);
             page = Show(host, ce, "Hard Disk 1");
+            Assert.Equal("80.00 GB", host.Get(() => Field<Label>(page, "lblDiskMax").Text));
             host.Run(() => Field<ComboBox>(page, "cmbDeviceNode").SelectedIndex = 1);
             page = Show(host, ce, "CD/DVD Drive 1");
             host.Run(() =>
