@@ -135,6 +135,7 @@ namespace Tests
             Vmomi.Vm.ConfigInfo config = db.ManagedObject.GetConfig();
             Assert.Equal(new[] { @"VirtualDisk 200:1 D:\VHDs\db-01.vhd 10485760", @"VirtualCdrom 201:1 D:\ISO\tools.iso", "VirtualSyntheticCard External" },
                          Devices(config).Skip(5));
+            host.Until(() => Networks(db) == "Internal,External");
          }
       }
 
@@ -155,6 +156,7 @@ namespace Tests
 
             Vmomi.Vm.ConfigInfo config = db.ManagedObject.GetConfig();
             Assert.Equal(new[] { @"VirtualDisk 200:0 D:\VMs\db-01\db-01.vhd 83886080", "VirtualCdrom 201:0 E:", "VirtualFloppy " }, Devices(config));
+            host.Until(() => Networks(db) == "");
          }
       }
 
@@ -275,6 +277,12 @@ namespace Tests
             return d.GetType().Name + (d.ControllerKey != null ? " " + d.ControllerKey + ":" + d.UnitNumber : "") +
                    (file != null ? " " + file.GetValue(b, null) : "") + (d is Dev.VirtualDisk ? " " + ((Dev.VirtualDisk)d).CapacityInKB : "");
          }).ToArray();
+      }
+
+      /// <summary>The networks the VM's node lists (its summary's Networks), joined by ','.</summary>
+      private static string Networks(VirtualMachineNode vm)
+      {
+         return string.Join(",", vm.Network.Cast<Vmomi.Network.Summary>().Select(n => n.Name));
       }
 
       private static T Field<T>(object o, string name)

@@ -177,6 +177,23 @@ namespace Tests
       }
 
       [Fact]
+      public void ConvertWizardOpensOnARunningVmWhoseGuestReportsNothing()
+      {
+         Select("db-01");
+         VirtualMachineNode vm = _host.Get(() => (VirtualMachineNode)NavTree.InventoryNodeFromNode(_tree.SelectedNode));
+         Click(_view, "Power On");
+         _host.Until(() => vm.PowerState == Vmomi.VirtualMachine.PowerState.poweredOn);
+         Click(_view, "Convert Virtual Machine");
+         ConvertWz wizard = Form<ConvertWz>();
+         Assert.Equal(new object[] { "", true }, _host.Get(() => new object[]
+         {
+            PluginHost.All<TextBox>(wizard).Single(t => t.Name == "tbAddress").Text, PluginHost.All<RadioButton>(wizard).Single(r => r.Name == "rbWindows").Checked
+         }));
+         Click(wizard, "Cancel");
+         _host.Until(() => !wizard.Visible);
+      }
+
+      [Fact]
       public void ConvertWizardCancelledAfterThePrepareCleansUp()
       {
          Click(ConvertWebVm(), "Cancel");
@@ -229,6 +246,9 @@ namespace Tests
          _host.Window.BeginInvoke((Action)page.CloseTab);
          Box("OK");
          _host.Until(() => tabs.TabDisabledInRegistry("Getting Started") && !PluginHost.All<ButtonEx>(_view).Any(b => b.Text == "Getting Started" && b.Visible));
+         // Closed for the virtual machines only: the root's page keeps its tab.
+         Select("127.0.0.1");
+         Tab<RootHtmlView>("Getting Started");
          _host.Run(() => tabs.PutTabBack("Getting Started"));
       }
 

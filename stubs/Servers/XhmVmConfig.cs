@@ -4,7 +4,7 @@
 // the networks, drives and default folders of the data file ("configTarget.*" elements); a virtual machine
 // answers its host's. Creating and reconfiguring a virtual machine applies the spec's device changes to its
 // devices (config.hardware.device): added devices get free keys, units, labels and generated MAC addresses,
-// and each controller lists the devices on it.
+// each controller lists the devices on it, and the VM's networks are those its network adapters are on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -161,8 +161,10 @@ namespace ManagementServersStub
       /// added device gets a free key when its own is negative or taken (devices of the spec on that key follow
       /// it), a free unit on its controller and a MAC address unless it is manual; an edited device replaces the
       /// one with its key; a removed one goes. A device gets a label, a connectable one the status ok and a disk
-      /// file the sizes where they are missing. Counts and names missing from the configuration are taken from
-      /// the summary; the guest, the files' path and the processor allocation have defaults.
+      /// file the sizes where they are missing. The VM's networks (networkSummary) are those of its network adapters,
+      /// as its host's config target describes them. Counts and names missing from the configuration are taken from
+      /// the summary; the guest, the files' path and the processor allocation have defaults, and the summary has
+      /// its guest part (empty where the guest reports nothing).
       /// </summary>
       private static void ChangeDevices(MObj vm, Dev.VirtualDeviceSpecArray changes)
       {
@@ -246,6 +248,17 @@ namespace ManagementServersStub
             c.Device = new IntArray(list.Where(x => x.ControllerKey == c.Key).Select(x => x.Key).ToArray());
          }
          Set(vm, "config.hardware.device", new Dev.VirtualDeviceArray(list.ToArray()));
+         Vm.NetworkInfoArray offered = (Vm.NetworkInfoArray)Stored(vm.Parent, "configTarget.network") ?? new Vm.NetworkInfoArray();
+         Vmomi.Network.SummaryArray networks = new Vmomi.Network.SummaryArray();
+         foreach (string name in list.OfType<Dev.VirtualEthernetCard>().Select(n => n.Backing as Dev.VirtualDevice.DeviceBackingInfo)
+                                     .Where(b => b != null && b.DeviceName != null).Select(b => b.DeviceName).Distinct())
+         {
+            Vm.NetworkInfo info = offered.Cast<Vm.NetworkInfo>().FirstOrDefault(n => n.Network != null && n.Network.Name == name);
+            Vmomi.Network.Summary network = info != null ? (Vmomi.Network.Summary)Copy(info.Network, mo => mo) : Vmomi.Network.Summary.NewInstance();
+            network.Name = name;
+            networks.Append(network);
+         }
+         Set(vm, "networkSummary", networks);
          if (((int?)Stored(vm, "config.hardware.numCPU") ?? 0) == 0)
          {
             int cpus = Math.Max(1, (int?)Stored(vm, "summary.config.numCpu") ?? 0);
@@ -261,6 +274,10 @@ namespace ManagementServersStub
             Vm.DatastoreInfo root = ((ArrayObject)Stored(vm.Parent, "configTarget.datastore") ?? new Vm.DatastoreInfoArray())
                .Cast<Vm.DatastoreInfo>().FirstOrDefault(d => d.Name == "DefaultExternalDataRoot");
             Set(vm, "config.files.vmPathName", (root != null ? root.Mode : "C:") + "\\" + vm.Name);
+         }
+         if (Stored(vm, "summary.guest") == null)
+         {
+            Set(vm, "summary.guest", DataObject.New(typeof(Vm.Summary.GuestSummary)));
          }
          if (Stored(vm, "config.guestId") == null)
          {

@@ -344,8 +344,8 @@ namespace VpxClientCommon
 
    /// <summary>
    /// A property page: a header, a row of tab buttons and the tab views under them, one shown at
-   /// a time. Tabs the user closed stay closed (kept for the session, as the host keeps them in
-   /// its settings) until put back.
+   /// a time. Tabs the user closed stay closed on every page of the same kind (kept for the session by
+   /// the page's type and the tab's label, as the host keeps them in its settings) until put back.
    /// </summary>
    public class PropViewBase : ViewData
    {
@@ -460,7 +460,7 @@ namespace VpxClientCommon
          {
             return;
          }
-         sClosedTabs.Add(button.ID);
+         sClosedTabs.Add(ClosedKey(button.ID));
          mClosed.Add(button);
          button.Visible = false;
          ViewEx view;
@@ -494,7 +494,7 @@ namespace VpxClientCommon
 
       public void PutTabBack(string text)
       {
-         sClosedTabs.Remove(text);
+         sClosedTabs.Remove(ClosedKey(text));
          ButtonEx button = FindButton(text);
          ViewEx view;
          if (button == null || !mClosed.Remove(button) || !mTabViews.TryGetValue(button, out view))
@@ -507,7 +507,12 @@ namespace VpxClientCommon
 
       public bool TabDisabledInRegistry(string text)
       {
-         return sClosedTabs.Contains(text);
+         return sClosedTabs.Contains(ClosedKey(text));
+      }
+
+      private string ClosedKey(string text)
+      {
+         return GetType().FullName + "/" + text;
       }
 
       /// <summary>Puts the tab buttons back in the order they were added.</summary>
