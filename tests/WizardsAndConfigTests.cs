@@ -141,29 +141,69 @@ namespace Tests
       #endregion
 
       [Fact]
-      public void AddHostWizardAcceptsTheCertificateAndAddsTheHost()
+      public void AddHostWizardAcceptsTheCertificateRefusesAWrongPasswordAndAddsTheHostWithItsData()
       {
          Select("127.0.0.1");
          Click(_view, "Add Host");
          NWz wizard = Form<NWz>();
          Type(wizard, "mNetworkAddressHost", "hv-03.lab.test");
          Type(wizard, "mTextUsername", "admin");
-         Type(wizard, "mTextPassword", "secret");
+         Type(wizard, "mTextPassword", "wrong");
          Click(wizard, "Next >");
          Form ssl = Form<SSLInfoForm>();
          Assert.Contains("58EBAE4130481D0066B1CB9AECBA91154FD2189C", _host.Get(() => PluginHost.All<TextBox>(ssl).Single().Text));
          Click(ssl, "Connect");
+         Assert.Equal(PluginResource.AddHostWizard_NWzConnectionSettings_InvalidCredential, Box("OK"));
+         Type(wizard, "mTextPassword", "secret");
+         Click(wizard, "Next >");
          _host.Until(() => wizard.Controls.Find("mPanelInfo", true).Any(p => p.Controls.Count > 0));
          Assert.Equal("Name:|hv-03.lab.test", _host.Get(() => string.Join("|", wizard.Controls.Find("mPanelInfo", true)[0].Controls.Cast<Control>().Take(2).Select(c => c.Text))));
          Click(wizard, "Next >");
          Click(wizard, "Finish");
          _host.Until(() => Nodes().Any(n => n.Text == "hv-03.lab.test"));
+
+         // The added host's configuration shows its processors (the page divides by its CPU packages).
+         Select("hv-03.lab.test");
+         Control config = Tab<pellaZa.HostConfig.HostConfig>("Configuration");
+         _host.Until(() => PluginHost.All<ConfigSummaryRow>(config).Any(r => r.Visible && r.RowValue == "Xeon E5506"));
+      }
+
+      [Fact]
+      public void ConnectingAHostTheServerKeepsNoAccountForAsksForItInTheAddHostWizard()
+      {
+         Select("hv-01.lab.test");
+         HostSystemNode host = _host.Get(() => (HostSystemNode)NavTree.InventoryNodeFromNode(_tree.SelectedNode));
+         host.ManagedObject.Disconnect();
+         _host.Until(() => host.ConnectionState == Vmomi.HostSystem.ConnectionState.disconnected);
+
+         _host.Window.BeginInvoke((Action)(() => pellaZa.Common.UiCommands.Host.Connect(host)));
+         Assert.Equal("Incorrect user name or password for hv-01.lab.test", Box("OK"));
+         NWz wizard = Form<NWz>();
+         Assert.Equal(new object[] { "hv-01.lab.test", false },
+                      _host.Get(() => wizard.Controls.Find("mNetworkAddressHost", true).Select(c => new object[] { c.Text, c.Enabled }).Single()));
+         Type(wizard, "mTextUsername", "administrator");
+         Type(wizard, "mTextPassword", "secret");
+         Click(wizard, "Next >");
+         Box("OK"); // the host has no certificate: connect unencrypted
+         Page<NWzHostSummary>(wizard);
+         Click(wizard, "Next >");
+         Click(wizard, "Finish");
+         _host.Until(() => host.ConnectionState == Vmomi.HostSystem.ConnectionState.connected);
       }
 
       [Fact]
       public void ConvertWizardPreparesTheSourceAndConvertsIt()
       {
-         ConvertWz wizard = ConvertWebVm();
+         Select("web-01");
+         Click(_view, "Convert Virtual Machine");
+         ConvertWz wizard = Form<ConvertWz>();
+         Type(wizard, "tbUser", "administrator");
+         Type(wizard, "tbPassword", "wrong");
+         Click(wizard, "Next >");
+         Assert.Equal("Incorrect user name or password for hv-01.lab.test", Box("OK"));
+         Type(wizard, "tbPassword", "secret");
+         Click(wizard, "Next >");
+         Page<CWzNamePage>(wizard);
          Click(wizard, "Next >");
          Page<CWzTargetHostPage>(wizard);
          Click(wizard, "Next >");

@@ -3,9 +3,10 @@
 // virtual machines of its inventory and the operations on them (each changes the model and returns a task that the
 // host client's server gets too, with an event filed under the entity's node path), roles, privileges, permissions
 // and effective roles, the directory of its users and groups, and the conversion manager (a converted machine
-// appears in the host client's inventory). Hosts may have a certificate that a client must accept before it connects
-// to them, and network systems. Calls arrive through VmomiSupport.ServerEndpoints at its URL; a plain HTTP listener
-// at the same URL answers the client's pings.
+// appears in the host client's inventory). Hosts may have a certificate that a client
+// must accept before it connects to them, and network systems. A host may accept one account only: adding or
+// connecting it and preparing one of its VMs for conversion refuse others. Calls arrive through
+// VmomiSupport.ServerEndpoints at its URL; a plain HTTP listener at the same URL answers the client's pings.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,6 +45,8 @@ namespace ManagementServersStub
       private readonly List<Vmomi.UserSearchResult> _principals = new List<Vmomi.UserSearchResult>();
       private readonly HashSet<string> _prepared = new HashSet<string>();
       private readonly Dictionary<string, X509Certificate2> _certificates = new Dictionary<string, X509Certificate2>();
+      /// <summary>The user and password a host accepts, and those the server keeps for it (last added or connected with).</summary>
+      private readonly Dictionary<string, string[]> _accounts = new Dictionary<string, string[]>(), _kept = new Dictionary<string, string[]>();
 
       /// <summary>The API versions the server takes ("1.1", "1.0").</summary>
       public readonly List<string> Versions;
@@ -171,6 +174,8 @@ namespace ManagementServersStub
          switch (path)
          {
             case "managed":
+            case "user":
+            case "password":
                break;
             case "certificate":
                _certificates[o.Id] = new X509Certificate2(Convert.FromBase64String(value));
@@ -199,7 +204,12 @@ namespace ManagementServersStub
             bool host = e.Name == "host";
             bool managed = host ? (bool?)e.Attribute("managed") ?? true : o.Folder != null;
             MObj folder = managed ? (host ? _hosts : _vms) : null;
-            Load(Add(host ? typeof(HostSystem) : typeof(VirtualMachine), (string)e.Attribute("id"), host ? folder : o, folder), e);
+            MObj added = Add(host ? typeof(HostSystem) : typeof(VirtualMachine), (string)e.Attribute("id"), host ? folder : o, folder);
+            Load(added, e);
+            if (host && e.Attribute("password") != null)
+            {
+               _accounts[added.Id] = new[] { (string)e.Attribute("user"), (string)e.Attribute("password") };
+            }
          }
          else
          {
@@ -369,6 +379,7 @@ namespace ManagementServersStub
          {
             MObj host = FindHost((string)c.Args[0]);
             CheckCertificate(host, (string)c.Args[4]);
+            CheckLogin(host, (string)c.Args[2], (string)c.Args[3]);
             Vmomi.Host.ConnectInfo info = Vmomi.Host.ConnectInfo.NewInstance();
             info.Host = (Vmomi.Host.Summary)host.Props["summary"];
             info.Vm = new Vmomi.Vm.SummaryArray(Children(host).Select(vm => (Vmomi.Vm.Summary)vm.Props["summary"]).ToArray());
@@ -390,12 +401,15 @@ namespace ManagementServersStub
          };
          Ops["XhmAddStandaloneHostDeprecated_Task"] = Ops["XhmAddStandaloneHost_Task"] = (c, t) => RunTask(c, t, () =>
          {
-            MObj host = FindHost(((Vmomi.Host.ConnectSpec)c.Args[0]).HostName);
-            CheckCertificate(host, ((Vmomi.Host.ConnectSpec)c.Args[0]).SslThumbprint);
+            Vmomi.Host.ConnectSpec spec = (Vmomi.Host.ConnectSpec)c.Args[0];
+            MObj host = FindHost(spec.HostName);
+            CheckCertificate(host, spec.SslThumbprint);
             if (host.Folder != null)
             {
                throw new MethodFault("The host " + host.Name + " is already managed");
             }
+            CheckLogin(host, spec.UserName, spec.Password);
+            _kept[host.Id] = new[] { spec.UserName, spec.Password };
             host.Parent = host.Folder = _hosts;
             foreach (MObj vm in Children(host))
             {
@@ -408,7 +422,24 @@ namespace ManagementServersStub
             Touch(_vms);
             return host.Ref;
          });
-         Ops["XhmReconnectHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.connected, false));
+         Ops["XhmReconnectHost_Task"] = (c, t) => RunTask(c, t, () =>
+         {
+            // Without a spec the server connects with the account it kept for the host.
+            Vmomi.Host.ConnectSpec spec = (Vmomi.Host.ConnectSpec)c.Args[0];
+            string[] account;
+            if (spec != null)
+            {
+               account = new[] { spec.UserName, spec.Password };
+            }
+            else if (!_kept.TryGetValue(t.Id, out account))
+            {
+               account = new string[2];
+            }
+            CheckLogin(t, account[0], account[1]);
+            HostState(t, ConnectionState.connected, false);
+            _kept[t.Id] = account;
+            return null;
+         });
          Ops["XhmDisconnectHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.disconnected, false));
          Ops["XhmRebootHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.connected, true));
          Ops["XhmShutdownHost_Task"] = (c, t) => RunTask(c, t, () => HostState(t, ConnectionState.notResponding, true));
@@ -453,6 +484,11 @@ namespace ManagementServersStub
          {
             MObj vm = Arg(c, 0);
             CheckConvertible(vm);
+            var live = ((Dorsalix.Converter.ComputerSpec)c.Args[1]).Location as Dorsalix.Converter.ComputerSpec.LiveComputerLocation;
+            if (live != null)
+            {
+               CheckLogin(vm.Parent, live.Username, live.Password);
+            }
             _prepared.Add(vm.Id);
             using (SHA1 sha = SHA1.Create())
             {
@@ -659,6 +695,17 @@ namespace ManagementServersStub
          if (thumbprint != pem && !string.Equals(thumbprint, cert.Thumbprint, StringComparison.OrdinalIgnoreCase))
          {
             throw new SSLVerifyFault("The certificate of " + host.Name + " is not trusted") { Thumbprint = pem };
+         }
+      }
+
+      /// <summary>Refuses an account other than the one the host accepts, if it names one.</summary>
+      private void CheckLogin(MObj host, string user, string password)
+      {
+         string[] account;
+         if (_accounts.TryGetValue(host.Id, out account) &&
+             !(string.Equals(user, account[0], StringComparison.OrdinalIgnoreCase) && password == account[1]))
+         {
+            throw new InvalidLogin("Incorrect user name or password for " + host.Name);
          }
       }
 
