@@ -192,7 +192,7 @@ namespace Tests
       }
 
       [Fact]
-      public void ConvertWizardPreparesTheSourceAndConvertsIt()
+      public void ConvertWizardChecksTheAccountPreparesTheSourceAndConvertsItOntoTheChosenDatastore()
       {
          Select("web-01");
          Click(_view, "Convert Virtual Machine");
@@ -207,13 +207,21 @@ namespace Tests
          Click(wizard, "Next >");
          Page<CWzTargetHostPage>(wizard);
          Click(wizard, "Next >");
+         // The inaccessible old-lun is not offered; the types are the volumes'.
          ListView datastores = PluginHost.All<ListView>(Page<CWzDatastorePage>(wizard)).Single();
          _host.Until(() => datastores.Items.Count == 2);
+         Assert.Equal(new[] { "[datastore1] VMFS3", "[nfs-iso] NFS" },
+                      _host.Get(() => datastores.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[4].Text).ToArray()));
+         _host.Run(() => datastores.Items[1].Selected = true);
          Click(wizard, "Next >");
          Page<CWzSummaryPage>(wizard);
          Click(wizard, "Finish");
          Vmomi.Folder folder = (Vmomi.Folder)(object)wizard.Model.NameAndLoc.Value.Location;
-         _host.Until(() => folder.GetChildEntity().Cast<Vmomi.ManagedEntity>().Any(vm => vm.GetName() == "web-01"));
+         Vmomi.ManagedEntity converted = null;
+         _host.Until(() => (converted = folder.GetChildEntity().Cast<Vmomi.ManagedEntity>().FirstOrDefault(vm => vm.GetName() == "web-01")) != null);
+         Vmomi.ManagedEntity datastore = (Vmomi.ManagedEntity)_host.Get(() =>
+            ((VirtualInfrastructure.ArrayObject)converted.InvokePropertyGet(new VirtualInfrastructure.PropertyPath(typeof(Vmomi.VirtualMachine), "datastore"))).Cast<object>().Single());
+         Assert.Equal("nfs-iso", _host.Get(datastore.GetName));
       }
 
       [Fact]

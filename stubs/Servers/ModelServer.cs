@@ -208,16 +208,32 @@ namespace ManagementServersStub
          _byId.Remove(o.Id);
       }
 
+      /// <summary>The value at the path; a member with a key (host["host-9"]) names the item of its array with that key.</summary>
       protected object Get(MObj o, string path, ServerCall call)
       {
          string[] segs = path.Split('.');
-         object v = Top(o, segs[0], call);
-         for (int i = 1; i < segs.Length && v != null; i++)
+         object v = null;
+         for (int i = 0; i < segs.Length && (i == 0 || v != null); i++)
          {
-            PropertyInfo p = Member(v.GetType(), segs[i], false);
-            v = p == null ? null : p.GetValue(v, null);
+            int bracket = segs[i].IndexOf('[');
+            string name = bracket < 0 ? segs[i] : segs[i].Substring(0, bracket);
+            PropertyInfo p = i == 0 ? null : Member(v.GetType(), name, false);
+            v = i == 0 ? Top(o, name, call) : p == null ? null : p.GetValue(v, null);
+            if (bracket >= 0 && v is ArrayObject)
+            {
+               string key = segs[i].Substring(bracket + 1).TrimEnd(']').Trim('"');
+               v = ((ArrayObject)v).Cast<object>().FirstOrDefault(item => KeyOf(item) == key);
+            }
          }
          return v;
+      }
+
+      /// <summary>An array item's key: its Key property (a managed object by its id).</summary>
+      private static string KeyOf(object item)
+      {
+         PropertyInfo p = item.GetType().GetProperty("Key");
+         object key = p == null ? null : p.GetValue(item, null);
+         return key is ManagedObject ? ((ManagedObject)key).Id : Convert.ToString(key, CultureInfo.InvariantCulture);
       }
 
       /// <summary>A top-level property: one the server computes, or the stored one.</summary>

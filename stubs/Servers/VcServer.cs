@@ -1,8 +1,9 @@
 // Stand-in for the host client's own management server: its service content, the extensions registered with
-// it (FindExtension), its HTTP proxy port and service endpoints, its inventory of datacenters, hosts and datastores,
-// the sessions of the users logged in, the tasks the extension's server reports to it (one per extension task, with
-// the same id) with an event for each, the history collectors over them, and the descriptions of tasks, events and
-// privileges (the extension registered them). Calls arrive through VmomiSupport.ServerEndpoints.
+// it (FindExtension), its HTTP proxy port and service endpoints, its inventory of datacenters, hosts and datastores
+// (with the hosts' mounts of them and their storage systems), the sessions of the users logged in, the tasks the
+// extension's server reports to it (one per extension task, with the same id) with an event for each, the history
+// collectors over them, and the descriptions of tasks, events and privileges (the extension registered them). Calls
+// arrive through VmomiSupport.ServerEndpoints.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -153,7 +154,10 @@ namespace ManagementServersStub
       /// <summary>
       /// A datacenter under the root folder, with its VM folder and host folder; each host element a standalone
       /// host (in a compute resource of its own in the host folder) whose datastores are its datastore elements
-      /// (attributes are paths in the datastore's summary: name, capacity...).
+      /// (attributes are paths in the datastore's summary: name, capacity..., or in its capability, "capability.*").
+      /// The host mounts each at its url (else its name), accessible as its summary says, in the accessMode the
+      /// element gives (else readWrite); its storage system lists the mounts with their volumes (the summary's
+      /// type; a VMFS volume of the element's majorVersion).
       /// </summary>
       private void LoadDatacenter(XElement e)
       {
@@ -170,14 +174,42 @@ namespace ManagementServersStub
             MObj host = Add(typeof(HostSystem), (string)h.Attribute("id"), cr, null);
             cr.Props["name"] = host.Props["name"] = (string)h.Attribute("name");
             cr.Props["host"] = RefArray<ManagedObjectArray>(new[] { host });
+            MObj storage = Add(typeof(Vmomi.Host.StorageSystem), null, host, null);
+            Vmomi.Host.ConfigManager managers = (Vmomi.Host.ConfigManager)DataObject.New(typeof(Vmomi.Host.ConfigManager));
+            managers.StorageSystem = (Vmomi.Host.StorageSystem)storage.Ref;
+            host.Props["configManager"] = managers;
+            Vmomi.Host.FileSystemVolumeInfo volumes = Vmomi.Host.FileSystemVolumeInfo.NewInstance();
+            volumes.MountInfo = new Vmomi.Host.FileSystemMountInfoArray();
+            storage.Props["fileSystemVolumeInfo"] = volumes;
             host.Props["datastore"] = RefArray<ManagedObjectArray>(h.Elements("datastore").Select(d =>
             {
                MObj ds = Add(typeof(Datastore), (string)d.Attribute("id"), dc, null);
-               Datastore.Summary summary = (Datastore.Summary)Item(typeof(Datastore.Summary), new XElement(d.Name, d.Attributes().Where(a => a.Name != "id")));
+               string[] own = { "id", "accessMode", "majorVersion" };
+               Datastore.Summary summary = (Datastore.Summary)Item(typeof(Datastore.Summary), new XElement(d.Name,
+                  d.Attributes().Where(a => !own.Contains(a.Name.LocalName) && !a.Name.LocalName.StartsWith("capability.", StringComparison.Ordinal))));
                summary.Datastore = (Datastore)ds.Ref;
                ds.Props["summary"] = summary;
-               ds.Props["capability"] = DataObject.New(typeof(Datastore.Capability));
+               ds.Props["capability"] = Item(typeof(Datastore.Capability), new XElement(d.Name, d.Attributes()
+                  .Where(a => a.Name.LocalName.StartsWith("capability.", StringComparison.Ordinal))
+                  .Select(a => new XAttribute(a.Name.LocalName.Substring(11), a.Value))));
                ds.Props["name"] = summary.Name;
+               Vmomi.Host.FileSystemMountInfo mount = Vmomi.Host.FileSystemMountInfo.NewInstance();
+               mount.MountInfo = Vmomi.Host.MountInfo.NewInstance();
+               mount.MountInfo.Path = summary.Url ?? summary.Name;
+               mount.MountInfo.AccessMode_ = (string)d.Attribute("accessMode") ?? "readWrite";
+               mount.MountInfo.Accessible = summary.Accessible;
+               mount.Volume = summary.Type == "VMFS" ? Vmomi.Host.VmfsVolume.NewInstance()
+                                                     : (Vmomi.Host.FileSystemVolume)DataObject.New(typeof(Vmomi.Host.FileSystemVolume));
+               mount.Volume.Type = summary.Type;
+               if (mount.Volume is Vmomi.Host.VmfsVolume)
+               {
+                  ((Vmomi.Host.VmfsVolume)mount.Volume).MajorVersion = (int?)d.Attribute("majorVersion") ?? 0;
+               }
+               volumes.MountInfo.Append(mount);
+               Datastore.HostMount hostMount = Datastore.HostMount.NewInstance();
+               hostMount.Key = (HostSystem)host.Ref;
+               hostMount.MountInfo = mount.MountInfo;
+               ds.Props["host"] = new ArrayObject(new[] { hostMount });
                return ds;
             }).ToList());
          }
@@ -244,19 +276,25 @@ namespace ManagementServersStub
          return _events.Where(e => events.EventChainId == null || e.ChainId == events.EventChainId);
       }
 
-      /// <summary>Registers a virtual machine made on one of its hosts from elsewhere (a conversion's target), in a VM folder.</summary>
-      public void AddVm(string name, string folderId, string hostId)
+      /// <summary>
+      /// Registers a virtual machine made on one of its hosts from elsewhere (a conversion's target), in a VM folder,
+      /// on the host's datastore of that name.
+      /// </summary>
+      public void AddVm(string name, string folderId, string hostId, string datastore)
       {
          lock (Lock)
          {
             MObj folder = Find(folderId), host = Find(hostId);
-            if (folder == null || host == null)
+            MObj ds = host == null ? null : ((ManagedObjectArray)host.Props["datastore"]).Cast<ManagedObject>().Select(d => Find(d.Id))
+                                                .FirstOrDefault(d => d.Name == datastore);
+            if (folder == null || ds == null)
             {
-               throw new MethodFault("No folder " + folderId + " or host " + hostId);
+               throw new MethodFault("No folder " + folderId + ", or no datastore " + datastore + " on host " + hostId);
             }
             MObj vm = Add(typeof(VirtualMachine), null, folder, folder);
             vm.Props["name"] = name;
             Set(vm, "runtime.host", host.Ref);
+            vm.Props["datastore"] = RefArray<ManagedObjectArray>(new[] { ds });
             Monitor.PulseAll(Lock);
          }
       }

@@ -3,7 +3,7 @@
 // virtual machines of its inventory and the operations on them (each changes the model and returns a task that the
 // host client's server gets too, with an event filed under the entity's node path), roles, privileges, permissions
 // and effective roles, the directory of its users and groups, and the conversion manager (a converted machine
-// appears in the host client's inventory). Hosts may have a certificate that a client
+// appears in the host client's inventory, on the datastore the job names). Hosts may have a certificate that a client
 // must accept before it connects to them, and network systems. A host may accept one account only: adding or
 // connecting it and preparing one of its VMs for conversion refuse others. Calls arrive through
 // VmomiSupport.ServerEndpoints at its URL; a plain HTTP listener at the same URL answers the client's pings.
@@ -506,13 +506,13 @@ namespace ManagementServersStub
                {
                   throw new Dorsalix.Converter.Fault.ConverterError("The machine " + vm.Name + " was not prepared for conversion");
                }
-               // The converted machine appears in the host client's inventory, where the job's managed target names.
+               // The converted machine appears in the host client's inventory, where the job's target and storage params name.
                Dorsalix.Converter.ConversionParams conversion = ((Dorsalix.Converter.ConversionJobSpec)c.Args[1]).ConversionParams;
                Dorsalix.Converter.TargetVmSpec target = conversion == null || conversion.CloningParams == null ? null : conversion.CloningParams.Target;
                var location = target == null ? null : target.Location as Dorsalix.Converter.TargetVmSpec.ManagedVmLocation;
                if (location != null)
                {
-                  _vc.AddVm(target.Name, location.VmFolder.Id, location.Host.Id);
+                  _vc.AddVm(target.Name, location.VmFolder.Id, location.Host.Id, conversion.CloningParams.StorageParams.VmxDatastoreName);
                }
                if (((Dorsalix.Converter.ConversionJobSpec)c.Args[1]).ShutdownSource == true)
                {

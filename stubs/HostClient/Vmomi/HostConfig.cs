@@ -1,6 +1,7 @@
 // Stand-in for the host API's data types and managed objects (Vmomi.Host): a host's network configuration
 // (physical and virtual NICs, virtual and proxy switches, port groups), its hardware (BIOS, PCI devices) and
-// storage (file-system mounts, the storage system, the datastore browser's queries and results).
+// storage (file-system mounts, the storage system among its configuration managers, the datastore browser's
+// queries and results).
 using System;
 using VirtualInfrastructure;
 
@@ -300,6 +301,13 @@ namespace Vmomi.Host
    public class StorageSystem : ManagedObject
    {
       protected internal StorageSystem() { }
+   }
+
+   /// <summary>A host's configuration managers (its configManager property).</summary>
+   [Serializable]
+   public class ConfigManager : DynamicData
+   {
+      public StorageSystem StorageSystem { get; set; }
    }
 
    /// <summary>How and where a volume is mounted on a host.</summary>

@@ -116,7 +116,7 @@ namespace pellaZa.Converter.WzInternals
             if (reqv)
             {
                lstDatastores.Loading = false;
-               lstDatastores.Initialize(data.Result);       // show unfiltered data
+               lstDatastores.Initialize(filteredList);
             }
          }
          else
