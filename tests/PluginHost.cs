@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -16,7 +18,7 @@ namespace Tests
    /// <summary>
    /// The host client's part for the plug-in's tests, as example/Host does it: one WinForms UI thread
    /// with the host's main window for the whole run, the servers, a VIApp listing the host client's
-   /// server, and the plug-in loaded on the UI thread.
+   /// server, and the plug-in loaded on the UI thread with the plug-ins installed under plugins/.
    /// </summary>
    internal sealed class PluginHost : IDisposable
    {
@@ -26,7 +28,7 @@ namespace Tests
 
       public readonly ManagementServers Servers;
       public readonly VIApp App = new VIApp();
-      private torveTiaPlugin _plugin;
+      private List<Plugin> _plugins;
 
       public PluginHost(XElement data = null)
       {
@@ -36,7 +38,14 @@ namespace Tests
          Servers = ManagementServers.Start(data ?? XElement.Load(ManagementServers.DefaultDataFile));
          Servers.LogIn();
          App.AddServers(true, new ServerInfo(Servers.VcUrl));
-         Run(() => { _plugin = new torveTiaPlugin(); _plugin.Load(App); });
+         Run(() =>
+         {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
+            _plugins = new List<Plugin> { new torveTiaPlugin() };
+            _plugins.AddRange(Directory.GetFiles(folder, "*.dll", SearchOption.AllDirectories).SelectMany(f => Assembly.LoadFrom(f).GetTypes())
+               .Where(t => typeof(Plugin).IsAssignableFrom(t) && !t.IsAbstract).Select(t => (Plugin)Activator.CreateInstance(t)));
+            _plugins.ForEach(p => p.Load(App));
+         });
          Until(() => App.Extensions.Count == 2);
       }
 
@@ -115,7 +124,7 @@ namespace Tests
          Run(() =>
          {
             foreach (Control c in sWindow.Controls.Cast<Control>().ToList()) sWindow.Controls.Remove(c);
-            _plugin.Unload();
+            _plugins.ForEach(p => p.Unload());
          });
          Servers.Dispose();
          ServiceManager.SyncContext = null;

@@ -301,6 +301,28 @@ namespace Tests
       }
 
       [Fact]
+      public void RootAndHostConvertLinksHandTheSessionToTheConverterPlugIn()
+      {
+         System.IO.StringWriter console = new System.IO.StringWriter();
+         System.IO.TextWriter stdout = Console.Out;
+         Console.SetOut(console);
+         try
+         {
+            Select("127.0.0.1");
+            Link(Tab<RootHtmlView>("Getting Started"), "http://exportvm/");
+            Select("hv-02.lab.test");
+            Link(Tab<HostHtmlView>("Getting Started"), "http://exportvm/");
+            string import = "Converter plug-in: import of a machine the user chooses for Administrator on " + _host.Servers.VcUrl +
+                            ", converter server https://127.0.0.1:9089/converter";
+            _host.Until(() => console.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Count(l => l == import) == 2);
+         }
+         finally
+         {
+            Console.SetOut(stdout);
+         }
+      }
+
+      [Fact]
       public void HostConfigurationShowsProcessorsSwitchesAndAdapters()
       {
          Select("hv-01.lab.test");

@@ -1,8 +1,12 @@
 // The host client's part, and no more: a main window with the home view and main menu that the
 // plug-in adds, a VIApp listing one management server (the in-process stand-ins of stubs/Servers),
-// and the plug-in loaded on the UI thread. Activating the plug-in's home icon shows its content.
+// and the plug-in loaded on the UI thread, with the plug-ins installed under plugins/ beside the program
+// (stubs/ConverterPlugin). Activating the plug-in's home icon shows its content.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using EvteTo.VIClient.Plugins2;
@@ -67,6 +71,15 @@ namespace PluginHost
 
    internal static class Program
    {
+      /// <summary>The installed plug-ins, as the host client loads them: each plug-in class of each assembly under plugins/.</summary>
+      private static IEnumerable<Plugin> InstalledPlugins()
+      {
+         string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
+         return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.dll", SearchOption.AllDirectories)
+            .SelectMany(f => Assembly.LoadFrom(f).GetTypes()).Where(t => typeof(Plugin).IsAssignableFrom(t) && !t.IsAbstract)
+            .Select(t => (Plugin)Activator.CreateInstance(t)).ToList() : new List<Plugin>();
+      }
+
       [STAThread]
       private static void Main(string[] args)
       {
@@ -82,10 +95,11 @@ namespace PluginHost
             app.AddServers(true, new ServerInfo(servers.VcUrl));
             HostWindow window = new HostWindow(app);
             Globals.TheApp = window;
-            torveTiaPlugin plugin = new torveTiaPlugin();
-            plugin.Load(app);
+            List<Plugin> plugins = new List<Plugin> { new torveTiaPlugin() };
+            plugins.AddRange(InstalledPlugins());
+            plugins.ForEach(p => p.Load(app));
             Application.Run(window);
-            plugin.Unload();
+            plugins.ForEach(p => p.Unload());
          }
       }
    }

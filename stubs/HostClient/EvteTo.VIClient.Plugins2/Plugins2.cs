@@ -1,5 +1,6 @@
 // Stand-in for the host client's plug-in SDK (EvteTo.VIClient.Plugins2): the application a plug-in is loaded
-// into, its servers, and the extensions (home-view icons, menus) a plug-in adds. The host (or an example) drives it.
+// into, its servers, the extensions (home-view icons, menus) a plug-in adds, and the attribute naming the extension
+// a plug-in belongs to. The host (or an example) drives it.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -10,6 +11,14 @@ namespace EvteTo.VIClient.Plugins2
    {
       void Load(VIApp viApp);
       void Unload();
+   }
+
+   /// <summary>Names the extension (registered with the host client's server) that a plug-in's assembly belongs to.</summary>
+   [AttributeUsage(AttributeTargets.Assembly)]
+   public class ExtensionKeyAttribute : Attribute
+   {
+      public ExtensionKeyAttribute(string key) { Key = key; }
+      public string Key { get; private set; }
    }
 
    /// <summary>A management server the host is logged in to.</summary>
