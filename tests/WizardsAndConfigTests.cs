@@ -125,6 +125,28 @@ namespace Tests
          return page;
       }
 
+      /// <summary>
+      /// Clicks the wizard's Next until its page of type T shows, one click at a time: after the page was refused, a
+      /// click that comes while the wizard still ends that validation (its message box closing) is ignored.
+      /// </summary>
+      private T NextUntil<T>(Form wizard) where T : Control
+      {
+         T page = null;
+         bool clicking = false;
+         _host.Until(() =>
+         {
+            page = PluginHost.All<T>(wizard).FirstOrDefault(p => p.Visible);
+            Button next = PluginHost.All<Button>(wizard).FirstOrDefault(b => b.Text == "Next >" && b.Visible && b.Enabled);
+            if (page == null && next != null && !clicking)
+            {
+               clicking = true;
+               wizard.BeginInvoke((Action)(() => { next.PerformClick(); clicking = false; }));
+            }
+            return page != null;
+         });
+         return page;
+      }
+
       /// <summary>Opens the convert wizard on web-01 from its toolbar and passes the credentials page (the source is prepared).</summary>
       private ConvertWz ConvertWebVm()
       {
@@ -155,7 +177,7 @@ namespace Tests
          Click(ssl, "Connect");
          Assert.Equal(PluginResource.AddHostWizard_NWzConnectionSettings_InvalidCredential, Box("OK"));
          Type(wizard, "mTextPassword", "secret");
-         Click(wizard, "Next >");
+         NextUntil<NWzHostSummary>(wizard);
          _host.Until(() => wizard.Controls.Find("mPanelInfo", true).Any(p => p.Controls.Count > 0));
          Assert.Equal("Name:|hv-03.lab.test", _host.Get(() => string.Join("|", wizard.Controls.Find("mPanelInfo", true)[0].Controls.Cast<Control>().Take(2).Select(c => c.Text))));
          Click(wizard, "Next >");
@@ -202,8 +224,7 @@ namespace Tests
          Click(wizard, "Next >");
          Assert.Equal("Incorrect user name or password for hv-01.lab.test", Box("OK"));
          Type(wizard, "tbPassword", "secret");
-         Click(wizard, "Next >");
-         Page<CWzNamePage>(wizard);
+         NextUntil<CWzNamePage>(wizard);
          Click(wizard, "Next >");
          Page<CWzTargetHostPage>(wizard);
          Click(wizard, "Next >");
