@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -17,7 +18,8 @@ namespace Tests
    /// <summary>
    /// The host client's part for the plug-in's tests, as example/Host does it: one WinForms UI thread
    /// with the host's main window for the whole run, the servers, a VIApp listing the host client's
-   /// server, its main menu in the window's menu strip, and the plug-in loaded on the UI thread.
+   /// server, its main menu in the window's menu strip, and the plug-in loaded on the UI thread with the
+   /// plug-ins installed under plugins/.
    /// </summary>
    internal sealed class PluginHost : IDisposable
    {
@@ -28,7 +30,7 @@ namespace Tests
 
       public readonly ManagementServers Servers;
       public readonly VIApp App = new VIApp();
-      private torveTiaPlugin _plugin;
+      private List<Plugin> _plugins;
 
       public PluginHost(XElement data = null)
       {
@@ -39,7 +41,14 @@ namespace Tests
          Servers.LogIn();
          App.AddServers(true, new ServerInfo(Servers.VcUrl));
          App.ExtensionAdded += (point, ext) => { if (point == ExtensionPoints.Menus.Main.Inventory) sMenu.Items.Add((ToolStripItem)ext.Content); };
-         Run(() => { _plugin = new torveTiaPlugin(); _plugin.Load(App); });
+         Run(() =>
+         {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
+            _plugins = new List<Plugin> { new torveTiaPlugin() };
+            _plugins.AddRange(Directory.GetFiles(folder, "*.dll", SearchOption.AllDirectories).SelectMany(f => Assembly.LoadFrom(f).GetTypes())
+               .Where(t => typeof(Plugin).IsAssignableFrom(t) && !t.IsAbstract).Select(t => (Plugin)Activator.CreateInstance(t)));
+            _plugins.ForEach(p => p.Load(App));
+         });
          Until(() => App.Extensions.Count == 2);
       }
 
@@ -135,7 +144,7 @@ namespace Tests
          {
             foreach (Control c in sWindow.Controls.Cast<Control>().Where(c => c != sMenu).ToList()) sWindow.Controls.Remove(c);
             sMenu.Items.Clear();
-            _plugin.Unload();
+            _plugins.ForEach(p => p.Unload());
          });
          Servers.Dispose();
          ServiceManager.SyncContext = null;

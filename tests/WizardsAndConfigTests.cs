@@ -115,6 +115,28 @@ namespace Tests
          return page;
       }
 
+      /// <summary>
+      /// Clicks the wizard's Next until its page of type T shows, one click at a time: after the page was refused, a
+      /// click that comes while the wizard still ends that validation (its message box closing) is ignored.
+      /// </summary>
+      private T NextUntil<T>(Form wizard) where T : Control
+      {
+         T page = null;
+         bool clicking = false;
+         _host.Until(() =>
+         {
+            page = PluginHost.All<T>(wizard).FirstOrDefault(p => p.Visible);
+            Button next = PluginHost.All<Button>(wizard).FirstOrDefault(b => b.Text == "Next >" && b.Visible && b.Enabled);
+            if (page == null && next != null && !clicking)
+            {
+               clicking = true;
+               wizard.BeginInvoke((Action)(() => { next.PerformClick(); clicking = false; }));
+            }
+            return page != null;
+         });
+         return page;
+      }
+
       /// <summary>Opens the convert wizard on web-01 from its toolbar and passes the credentials page (the source is prepared).</summary>
       private ConvertWz ConvertWebVm()
       {
@@ -131,39 +153,103 @@ namespace Tests
       #endregion
 
       [Fact]
-      public void AddHostWizardAcceptsTheCertificateAndAddsTheHost()
+      public void AddHostWizardAcceptsTheCertificateRefusesAWrongPasswordAndAddsTheHostWithItsData()
       {
          Select("127.0.0.1");
          Click(_view, "Add Host");
          NWz wizard = Form<NWz>();
          Type(wizard, "mNetworkAddressHost", "hv-03.lab.test");
          Type(wizard, "mTextUsername", "admin");
-         Type(wizard, "mTextPassword", "secret");
+         Type(wizard, "mTextPassword", "wrong");
          Click(wizard, "Next >");
          Form ssl = Form<SSLInfoForm>();
          Assert.Contains("58EBAE4130481D0066B1CB9AECBA91154FD2189C", _host.Get(() => PluginHost.All<TextBox>(ssl).Single().Text));
          Click(ssl, "Connect");
+         Assert.Equal(PluginResource.AddHostWizard_NWzConnectionSettings_InvalidCredential, _host.Box("OK"));
+         Type(wizard, "mTextPassword", "secret");
+         NextUntil<NWzHostSummary>(wizard);
          _host.Until(() => wizard.Controls.Find("mPanelInfo", true).Any(p => p.Controls.Count > 0));
          Assert.Equal("Name:|hv-03.lab.test", _host.Get(() => string.Join("|", wizard.Controls.Find("mPanelInfo", true)[0].Controls.Cast<Control>().Take(2).Select(c => c.Text))));
          Click(wizard, "Next >");
          Click(wizard, "Finish");
          _host.Until(() => Nodes().Any(n => n.Text == "hv-03.lab.test"));
+
+         // The added host's configuration shows its processors (the page divides by its CPU packages).
+         Select("hv-03.lab.test");
+         Control config = Tab<pellaZa.HostConfig.HostConfig>("Configuration");
+         _host.Until(() => PluginHost.All<ConfigSummaryRow>(config).Any(r => r.Visible && r.RowValue == "Xeon E5506"));
       }
 
       [Fact]
-      public void ConvertWizardPreparesTheSourceAndConvertsIt()
+      public void ConnectingAHostTheServerKeepsNoAccountForAsksForItInTheAddHostWizard()
       {
-         ConvertWz wizard = ConvertWebVm();
+         Select("hv-01.lab.test");
+         HostSystemNode host = _host.Get(() => (HostSystemNode)NavTree.InventoryNodeFromNode(_tree.SelectedNode));
+         host.ManagedObject.Disconnect();
+         _host.Until(() => host.ConnectionState == Vmomi.HostSystem.ConnectionState.disconnected);
+
+         _host.Window.BeginInvoke((Action)(() => pellaZa.Common.UiCommands.Host.Connect(host)));
+         Assert.Equal("Incorrect user name or password for hv-01.lab.test", _host.Box("OK"));
+         NWz wizard = Form<NWz>();
+         Assert.Equal(new object[] { "hv-01.lab.test", false },
+                      _host.Get(() => wizard.Controls.Find("mNetworkAddressHost", true).Select(c => new object[] { c.Text, c.Enabled }).Single()));
+         Type(wizard, "mTextUsername", "administrator");
+         Type(wizard, "mTextPassword", "secret");
+         Click(wizard, "Next >");
+         _host.Box("OK"); // the host has no certificate: connect unencrypted
+         Page<NWzHostSummary>(wizard);
+         Click(wizard, "Next >");
+         Click(wizard, "Finish");
+         _host.Until(() => host.ConnectionState == Vmomi.HostSystem.ConnectionState.connected);
+      }
+
+      [Fact]
+      public void ConvertWizardChecksTheAccountPreparesTheSourceAndConvertsItOntoTheChosenDatastore()
+      {
+         Select("web-01");
+         Click(_view, "Convert Virtual Machine");
+         ConvertWz wizard = Form<ConvertWz>();
+         Type(wizard, "tbUser", "administrator");
+         Type(wizard, "tbPassword", "wrong");
+         Click(wizard, "Next >");
+         Assert.Equal("Incorrect user name or password for hv-01.lab.test", _host.Box("OK"));
+         Type(wizard, "tbPassword", "secret");
+         NextUntil<CWzNamePage>(wizard);
          Click(wizard, "Next >");
          Page<CWzTargetHostPage>(wizard);
          Click(wizard, "Next >");
+         // The inaccessible old-lun is not offered; the types are the volumes'.
          ListView datastores = PluginHost.All<ListView>(Page<CWzDatastorePage>(wizard)).Single();
          _host.Until(() => datastores.Items.Count == 2);
+         Assert.Equal(new[] { "[datastore1] VMFS3", "[nfs-iso] NFS" },
+                      _host.Get(() => datastores.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[4].Text).ToArray()));
+         _host.Run(() => datastores.Items[1].Selected = true);
          Click(wizard, "Next >");
          Page<CWzSummaryPage>(wizard);
          Click(wizard, "Finish");
          Vmomi.Folder folder = (Vmomi.Folder)(object)wizard.Model.NameAndLoc.Value.Location;
-         _host.Until(() => folder.GetChildEntity().Cast<Vmomi.ManagedEntity>().Any(vm => vm.GetName() == "web-01"));
+         Vmomi.ManagedEntity converted = null;
+         _host.Until(() => (converted = folder.GetChildEntity().Cast<Vmomi.ManagedEntity>().FirstOrDefault(vm => vm.GetName() == "web-01")) != null);
+         Vmomi.ManagedEntity datastore = (Vmomi.ManagedEntity)_host.Get(() =>
+            ((VirtualInfrastructure.ArrayObject)converted.InvokePropertyGet(new VirtualInfrastructure.PropertyPath(typeof(Vmomi.VirtualMachine), "datastore"))).Cast<object>().Single());
+         Assert.Equal("nfs-iso", _host.Get(datastore.GetName));
+      }
+
+      [Fact]
+      public void ConvertWizardOpensOnARunningVmWhoseGuestReportsNothing()
+      {
+         Select("db-01");
+         VirtualMachineNode vm = _host.Get(() => (VirtualMachineNode)NavTree.InventoryNodeFromNode(_tree.SelectedNode));
+         Click(_view, "Power On");
+         _host.Until(() => vm.PowerState == Vmomi.VirtualMachine.PowerState.poweredOn);
+         Click(_view, "Convert Virtual Machine");
+         ConvertWz wizard = Form<ConvertWz>();
+         Assert.Equal(new object[] { "", true }, _host.Get(() => new object[]
+         {
+            PluginHost.All<TextBox>(wizard).Single(t => t.Name == "tbAddress").Text, PluginHost.All<RadioButton>(wizard).Single(r => r.Name == "rbWindows").Checked
+         }));
+         Click(wizard, "Cancel");
+         _host.Until(() => !wizard.Visible);
       }
 
       [Fact]
@@ -219,7 +305,32 @@ namespace Tests
          _host.Window.BeginInvoke((Action)page.CloseTab);
          _host.Box("OK");
          _host.Until(() => tabs.TabDisabledInRegistry("Getting Started") && !PluginHost.All<ButtonEx>(_view).Any(b => b.Text == "Getting Started" && b.Visible));
+         // Closed for the virtual machines only: the root's page keeps its tab.
+         Select("127.0.0.1");
+         Tab<RootHtmlView>("Getting Started");
          _host.Run(() => tabs.PutTabBack("Getting Started"));
+      }
+
+      [Fact]
+      public void RootAndHostConvertLinksHandTheSessionToTheConverterPlugIn()
+      {
+         System.IO.StringWriter console = new System.IO.StringWriter();
+         System.IO.TextWriter stdout = Console.Out;
+         Console.SetOut(console);
+         try
+         {
+            Select("127.0.0.1");
+            Link(Tab<RootHtmlView>("Getting Started"), "http://exportvm/");
+            Select("hv-02.lab.test");
+            Link(Tab<HostHtmlView>("Getting Started"), "http://exportvm/");
+            string import = "Converter plug-in: import of a machine the user chooses for Administrator on " + _host.Servers.VcUrl +
+                            ", converter server https://127.0.0.1:9089/converter";
+            _host.Until(() => console.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Count(l => l == import) == 2);
+         }
+         finally
+         {
+            Console.SetOut(stdout);
+         }
       }
 
       [Fact]
