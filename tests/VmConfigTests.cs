@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using pellaZa;
 using pellaZa.Common;
 using pellaZa.VMConfig;
@@ -20,21 +21,23 @@ namespace Tests
    /// <summary>The VM configuration screens: the new-VM wizard, the settings editor and its add-hardware wizard.</summary>
    public class VmConfigTests
    {
-      [Fact]
-      public void NewVmWizardCreatesTheVmWithTheDevicesAskedFor()
+      [Theory]
+      [InlineData(2, "VirtualSyntheticCard Internal")]
+      [InlineData(0, null)]
+      public void NewVmWizardCreatesTheVmWithTheDevicesAskedFor(int adapter, string nic)
       {
          using (PluginHost host = new PluginHost())
          {
             NavTree tree = Tree(host);
             HostSystemNode hv1 = Node<HostSystemNode>(host, tree, "hv-01.lab.test");
             NWz wiz = Open<NWz>(host, () => UiCommands.Host.CreateVM(hv1));
-            host.Run(() => Field<TextBox>(Current(host, wiz), "tbName").Text = "app-01");
+            host.Run(() => Field<TextBox>(Current(host, wiz), "tbName").Text = " app-01 ");
             TocWzPage page = Next<NWzMemoryPage>(host, wiz);
             host.Run(() => Field<EvteTo.CustomControls.MemoryControlLight>(page, "memoryControlLight1").ValueMB = 1024);
             page = Next<NWzNetworkPage>(host, wiz);
             host.Run(() =>
             {
-               Field<ComboBox>(page, "cbAdapterType").SelectedIndex = 2;
+               Field<ComboBox>(page, "cbAdapterType").SelectedIndex = adapter;
                Field<ComboBox>(page, "cbNetwork").SelectedIndex = 1;
             });
             Next<NWzDiskTypePage>(host, wiz);
@@ -42,6 +45,7 @@ namespace Tests
             host.Run(() =>
             {
                Field<RadioButton>(page, "rbFixedDisk").Checked = true;
+               Field<TextBox>(page, "tbDiskName").Text = "app-01";
                Field<EvteTo.CustomControls.DiskCapControl>(page, "dsDiskSize").Value = 20L << 30;
             });
             Next<NWzOSInstallationPage>(host, wiz);
@@ -53,7 +57,7 @@ namespace Tests
 
             Vmomi.Vm.ConfigInfo config = Node<VirtualMachineNode>(host, tree, "app-01").ManagedObject.GetConfig();
             Assert.Equal(1024, config.Hardware.MemoryMB);
-            Assert.Equal(new[] { "VirtualSyntheticCard Internal", "VirtualDisk 200:0 " + System.IO.Path.Combine(@"D:\VHDs", "app-01.vhd") + " 20971520", @"VirtualCdrom 201:0 D:\ISO\ws2008r2.iso" },
+            Assert.Equal(new[] { nic, "VirtualDisk 200:0 " + System.IO.Path.Combine(@"D:\VHDs", "app-01.vhd") + " 20971520", @"VirtualCdrom 201:0 D:\ISO\ws2008r2.iso" }.Where(d => d != null),
                          Devices(config));
          }
       }
@@ -131,17 +135,27 @@ namespace Tests
       [Fact]
       public void AddHardwareWizardAddsCdDiskAndNicThatReconfigureSends()
       {
-         using (PluginHost host = new PluginHost())
+         // web-01, powered off here, has no SCSI controller.
+         XElement data = XElement.Load(ManagementServersStub.ManagementServers.DefaultDataFile);
+         data.Descendants("vm").Single(v => (string)v.Attribute("name") == "web-01").SetAttributeValue("powerState", "poweredOff");
+         using (PluginHost host = new PluginHost(data))
          {
             NavTree tree = Tree(host);
-            VirtualMachineNode db = Node<VirtualMachineNode>(host, tree, "db-01");
-            ConfigEditor ce = Open<ConfigEditor>(host, () => UiCommands.VirtualMachine.Edit(db, null));
+            VirtualMachineNode web = Node<VirtualMachineNode>(host, tree, "web-01");
+            ConfigEditor ce = Open<ConfigEditor>(host, () => UiCommands.VirtualMachine.Edit(web, null));
 
             TocWzPage page = AddHardware(host, ce, "Hard Disk");
             host.Run(() => Field<RadioButton>(page, "mRadioButtonNewDisk").Checked = true);
             page = Next<HDDiskCapacityPage>(host, page.ParentForm);
             host.Run(() => Field<EvteTo.CustomControls.DiskCapControl>(page, "mDiskCapControl").Value = 10L << 30);
-            Next<HDAdvancedOptionsPage>(host, page.ParentForm);
+            page = Next<HDAdvancedOptionsPage>(host, page.ParentForm);
+            host.Run(() =>
+            {
+               VirtualDeviceNodesControl nodes = Field<VirtualDeviceNodesControl>(page, "mVirtualDeviceNodes");
+               Field<RadioButton>(nodes, "mRadioButtonUseScsi").Checked = true;
+               ComboBox scsi = Field<ComboBox>(nodes, "mComboBoxScsiNodes");
+               scsi.SelectedItem = scsi.Items.Cast<object>().Single(i => i.ToString() == "SCSI (0:0) ");
+            });
             Finish(host, page.ParentForm);
 
             page = AddHardware(host, ce, "CD/DVD Drive");
@@ -152,14 +166,21 @@ namespace Tests
             Finish(host, page.ParentForm);
 
             page = AddHardware(host, ce, "Network Adapter");
-            host.Run(() => Field<ComboBox>(page, "mComboBoxNamedNetwork").SelectedIndex = 0);
+            host.Run(() => Field<ComboBox>(page, "mComboBoxNamedNetwork").SelectedIndex = 1);
             Finish(host, page.ParentForm);
 
             Ok(host, ce);
-            Vmomi.Vm.ConfigInfo config = db.ManagedObject.GetConfig();
-            Assert.Equal(new[] { @"VirtualDisk 200:1 D:\VHDs\db-01.vhd 10485760", @"VirtualCdrom 201:1 D:\ISO\tools.iso", "VirtualSyntheticCard External" },
-                         Devices(config).Skip(5));
-            host.Until(() => Networks(db) == "Internal,External");
+            Vmomi.Vm.ConfigInfo config = web.ManagedObject.GetConfig();
+            int scsi0 = config.Hardware.Device.OfType<Dev.VirtualSCSIController>().Single(c => c.BusNumber == 0).Key;
+            Assert.Equal(new[] { "VirtualDisk " + scsi0 + @":0 D:\VHDs\web-01.vhd 10485760", @"VirtualCdrom 200:1 D:\ISO\tools.iso", "VirtualSyntheticCard Internal" },
+                         Devices(config).Skip(3));
+            host.Until(() => Networks(web) == "External,Internal");
+
+            // The editor opened again shows the new controller and the disk on it.
+            ce = Open<ConfigEditor>(host, () => UiCommands.VirtualMachine.Edit(web, null));
+            Show(host, ce, "SCSI Controller 0");
+            Assert.Equal("SCSI (0:0) Hard Disk 2", host.Get(() => Field<ComboBox>(Show(host, ce, "Hard Disk 2"), "cmbDeviceNode").Text));
+            host.Run(() => ce.Close());
          }
       }
 

@@ -3,8 +3,9 @@
 // and sizes on every host, with the host's memory as the limit); its config target is its datastores, then
 // the networks, drives and default folders of the data file ("configTarget.*" elements); a virtual machine
 // answers its host's. Creating and reconfiguring a virtual machine applies the spec's device changes to its
-// devices (config.hardware.device): added devices get free keys, units, labels and generated MAC addresses,
-// each controller lists the devices on it, and the VM's networks are those its network adapters are on.
+// devices (config.hardware.device): added devices get free keys, units, labels and generated MAC addresses, a
+// device sent to a SCSI bus without a controller gets a new controller there, each controller lists the
+// devices on it, and the VM's networks are those its network adapters are on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace ManagementServersStub
 {
    public partial class XhmServer
    {
-      private const int PciKey = 100, IdeKey = 200, FirstDeviceKey = 1000;
+      private const int PciKey = 100, IdeKey = 200, FirstDeviceKey = 1000, MaxScsiControllers = 4;
 
       private Vm.ConfigOption ConfigOption(MObj host)
       {
@@ -35,7 +36,7 @@ namespace ManagementServersStub
          option.HardwareOptions.MemoryMB.DefaultValue = 512;
          Dev.VirtualDeviceOptionArray devices = option.HardwareOptions.VirtualDeviceOption;
          devices.Append(DeviceOption<Dev.VirtualPCIControllerOption>(typeof(Dev.VirtualPCIController), null, false));
-         ((Dev.VirtualPCIControllerOption)devices[0]).NumSCSIControllers = Int(0, 4);
+         ((Dev.VirtualPCIControllerOption)devices[0]).NumSCSIControllers = Int(0, MaxScsiControllers);
          devices.Append(DeviceOption<Dev.VirtualIDEControllerOption>(typeof(Dev.VirtualIDEController), typeof(Dev.VirtualPCIController), false));
          devices.Append(DeviceOption<Dev.VirtualSCSIControllerOption>(typeof(Dev.VirtualSCSIController), typeof(Dev.VirtualPCIController), false));
          foreach (Type controller in new[] { typeof(Dev.VirtualIDEController), typeof(Dev.VirtualSCSIController) })
@@ -160,9 +161,10 @@ namespace ManagementServersStub
       /// Applies device changes to the virtual machine's devices (made from the defaults when it has none): an
       /// added device gets a free key when its own is negative or taken (devices of the spec on that key follow
       /// it), a free unit on its controller and a MAC address unless it is manual; an edited device replaces the
-      /// one with its key; a removed one goes. A device gets a label, a connectable one the status ok and a disk
-      /// file the sizes where they are missing. The VM's networks (networkSummary) are those of its network adapters,
-      /// as its host's config target describes them. Counts and names missing from the configuration are taken from
+      /// one with its key; a removed one goes. An added or edited device whose controller key is minus a bus number
+      /// that has no controller gets a new SCSI controller on that bus. A device gets a label, a connectable one
+      /// the status ok and a disk file the sizes where they are missing. The VM's networks (networkSummary) are
+      /// those of its network adapters, as its host's config target describes them. Counts and names missing from the configuration are taken from
       /// the summary; the guest, the files' path and the processor allocation have defaults, and the summary has
       /// its guest part (empty where the guest reports nothing).
       /// </summary>
@@ -171,7 +173,7 @@ namespace ManagementServersStub
          List<Dev.VirtualDevice> list = ((ArrayObject)Stored(vm, "config.hardware.device") ?? new Dev.VirtualDeviceArray()).Cast<Dev.VirtualDevice>().ToList();
          list.InsertRange(0, DefaultDevices().Where(d => !list.Any(x => x.Key == d.Key)));
          Dictionary<int, int> keys = new Dictionary<int, int>();
-         List<Dev.VirtualDevice> added = new List<Dev.VirtualDevice>();
+         List<Dev.VirtualDevice> changed = new List<Dev.VirtualDevice>();
          foreach (Dev.VirtualDeviceSpec spec in changes ?? new Dev.VirtualDeviceSpecArray())
          {
             Dev.VirtualDevice d = (Dev.VirtualDevice)Copy(spec.Device, mo => mo);
@@ -184,7 +186,7 @@ namespace ManagementServersStub
                   d.Key = keys[d.Key];
                }
                list.Add(d);
-               added.Add(d);
+               changed.Add(d);
             }
             else if (spec.Operation_ != null)
             {
@@ -195,6 +197,7 @@ namespace ManagementServersStub
                if (spec.Operation_ == Dev.VirtualDeviceSpec.Operation.edit)
                {
                   list[at] = d;
+                  changed.Add(d);
                }
                else
                {
@@ -202,12 +205,27 @@ namespace ManagementServersStub
                }
             }
          }
-         foreach (Dev.VirtualDevice d in added)
+         foreach (Dev.VirtualDevice d in changed)
          {
             int key;
             if (d.ControllerKey != null && keys.TryGetValue(d.ControllerKey.Value, out key))
             {
                d.ControllerKey = key;
+            }
+            else if (d.ControllerKey <= 0 && !list.Any(x => x.Key == d.ControllerKey))
+            {
+               // Minus a bus number asks for a new SCSI controller on that bus; later devices on it follow.
+               int bus = -d.ControllerKey.Value;
+               if (bus >= MaxScsiControllers)
+               {
+                  throw new MethodFault("The host offers no SCSI bus " + bus);
+               }
+               Dev.VirtualSCSIController scsi = Dev.VirtualSCSIController.NewInstance();
+               scsi.Key = keys[d.ControllerKey.Value] = Math.Max(FirstDeviceKey, list.Max(x => x.Key) + 1);
+               scsi.BusNumber = bus;
+               scsi.ControllerKey = PciKey;
+               list.Add(scsi);
+               d.ControllerKey = scsi.Key;
             }
             if (d.ControllerKey != null && d.UnitNumber == null)
             {

@@ -249,7 +249,8 @@ namespace Vmomi.Vm.Device
    public class VirtualDevice : DynamicData
    {
       public static VirtualDevice NewInstance() { return (VirtualDevice)DataObject.New(typeof(VirtualDevice)); }
-      public int Key { get; set; }
+      /// <summary>A new device holds -1, the placeholder for "no key yet".</summary>
+      public int Key { get; set; } = -1;
       public Description DeviceInfo { get; set; }
       public BackingInfo Backing { get; set; }
       public ConnectInfo Connectable { get; set; }

@@ -93,6 +93,9 @@ namespace pellaZa.Common.WizardModel
 
         public ModelValidationResult ValidateAndSet(T value)
         {
+            // The field keeps the value as its preprocessor makes it, the one that is validated.
+            if (_preprocessor != null)
+                value = _preprocessor(value);
             ModelValidationResult result = Validate(value);
             if (!result)
                 return result;
