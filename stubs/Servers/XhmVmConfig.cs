@@ -164,9 +164,9 @@ namespace ManagementServersStub
       /// one with its key; a removed one goes. An added or edited device whose controller key is minus a bus number
       /// that has no controller gets a new SCSI controller on that bus. A device gets a label, a connectable one
       /// the status ok and a disk file the sizes where they are missing. The VM's networks (networkSummary) are
-      /// those of its network adapters, as its host's config target describes them. Counts and names missing from the configuration are taken from
-      /// the summary; the guest, the files' path and the processor allocation have defaults, and the summary has
-      /// its guest part (empty where the guest reports nothing).
+      /// those of its network adapters, as its host's config target describes them. Counts and names missing from
+      /// the configuration are taken from the summary; the guest, the files' path and the processor allocation
+      /// have defaults, and the summary has its guest part (empty where the guest reports nothing).
       /// </summary>
       private static void ChangeDevices(MObj vm, Dev.VirtualDeviceSpecArray changes)
       {
