@@ -71,6 +71,11 @@ namespace Tests
          Assert.Equal(1, Ids(service.Query(VmQuery, 1, LanguageId.NaiveXQuery)).Length);
          Assert.Contains(ServiceEventType.ServerPinged, _events);
          Assert.NotNull(service.SessionCookie);
+
+         // A later GetMatches goes on where the one before stopped.
+         ResultSet paged = service.Query(VmQuery, 10, LanguageId.OptimizedXQuery);
+         Assert.Equal(new[] { "VirtualMachine:vm-1" }, Ids(paged, 1));
+         Assert.Equal(new[] { "VirtualMachine:vm-2" }, Ids(paged, 1));
       }
 
       [Fact]

@@ -34,13 +34,13 @@ namespace EvteTo.VimServices.Query
       public MatchedResults
          GetMatches(int max)
       {
-         XmlReader xmlReader = null;
+         XmlReader xmlReader = _xmlReader;
 
-         if (_stream != null)
+         if (xmlReader == null && _stream != null)
          {
-            // The reader owns the stream (CloseInput), so a second GetMatches call after the
-            // reader closed it will fail.
-            xmlReader = XmlReader.Create(_stream, READER_SETTING);
+            // The reader owns the stream (CloseInput) and is kept, so a later GetMatches call
+            // continues from where the previous one stopped.
+            _xmlReader = xmlReader = XmlReader.Create(_stream, READER_SETTING);
          }
 
          return MatchesFrom(xmlReader, max, _queryService.Diagnostics.Log);
@@ -179,5 +179,6 @@ namespace EvteTo.VimServices.Query
       String _responseUrl;
       WebResponse _response;
       private Stream _stream;
+      private XmlReader _xmlReader;
    }
 }
