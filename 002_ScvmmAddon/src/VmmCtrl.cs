@@ -197,9 +197,9 @@ namespace ScvmmAddon
                     // the load fails.
                     return Assembly.LoadFile(sVmmConsoleInstallPath + mAssemblyMap[args.Name]);
                 } else {
-                    // Any assembly not in the map makes the handler throw instead of returning
-                    // null, so every failed resolve in the app domain raises here.
-                    throw new Exception(VmmCtrlResource.UnknownAssembly + args.Name);
+                    // Any assembly not in the map is left to other resolvers by returning null,
+                    // so unrelated resolves in the app domain are not affected here.
+                    return null;
                 }
             }
         }
