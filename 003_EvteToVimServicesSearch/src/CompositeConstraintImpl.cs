@@ -76,15 +76,14 @@ namespace EvteTo.VimServices.Search {
                 if (spec.SearchTarget == null)
                     spec.SearchTarget = nestedSearchTarget;
                 else if (spec.SearchTarget != nestedSearchTarget) {
-                    // For Or, the more derived of two related targets is kept. For unrelated
-                    // targets a common type is chosen and the loop stops there, so later children
-                    // no longer affect the target.
+                    // For Or, the more general of two related targets is kept. For unrelated
+                    // targets a common type is chosen, and later children are still taken into
+                    // account.
                     if (conjoiner_ == ConstraintConjoiner.Or) {
-                        if (spec.SearchTarget.IsAssignableFrom(nestedSearchTarget))
+                        if (nestedSearchTarget.IsAssignableFrom(spec.SearchTarget))
                             spec.SearchTarget = nestedSearchTarget;
-                        else if (!nestedSearchTarget.IsAssignableFrom(spec.SearchTarget)) {
+                        else if (!spec.SearchTarget.IsAssignableFrom(nestedSearchTarget)) {
                             spec.SearchTarget = ToSuitableCommonType(nestedSearchTarget, spec.SearchTarget);
-                            break;
                         }
                     } else {
                         // For And, the more general of two related targets is kept, and unrelated
