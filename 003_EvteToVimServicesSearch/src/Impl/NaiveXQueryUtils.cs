@@ -84,10 +84,10 @@ namespace EvteTo.VimServices.Search.Impl {
             if (!clauses.Contains(clauseStr)) {
                clauses.Add(clauseStr);
                ih.Add(clauseStr);
-               // The alias only advances when the clause is new, so a duplicate relation leaves
-               // the chain anchored on the earlier alias.
-               lastDocId = thisAlias;
             }
+            // The alias advances even when the clause is already present, since that clause
+            // already binds this alias.
+            lastDocId = thisAlias;
          }
          {
          var d = constraint.SearchService.StartupService.VIDebug;
@@ -422,7 +422,9 @@ return ih;
          string providerId = null;
          if (constraint is RelationalConstraintInternal) {
             RelationalConstraintInternal rel = (RelationalConstraintInternal)constraint;
-            providerId = TargetProviderIdFor(rel);
+            if (rel.TypeRelationSpec.Count > 0) {
+               providerId = TargetProviderIdFor(rel);
+            }
          }
          foreach (ReturnPropertySpecInternal rps in descriptor.DefaultReturnProperties) {
             PropertyProviderInfo ppi = new PropertyProviderInfo();
