@@ -47,7 +47,7 @@ namespace EvteTo.VimServices.Search.Impl {
 			bool includesGetAncestorsInclusiveFunc = false;
 			if (constraintsXQuery.Contains("local:getAncestorsOfVms(")) {
 				functionDefinitions +=
-					"declare function local:getAncestorsOfVms($doc) { let $vms = $doc[@type=\"VirtualMachine\"] let $parents := ( /doc[@id=$vms/parent], /doc[@id=$vms/resourcePool] ) return if ($parents) then ($parents, local:getAncestors($parents)) else () };\n";
+					"declare function local:getAncestorsOfVms($doc) { let $vms := $doc[@type=\"VirtualMachine\"] let $parents := ( /doc[@id=$vms/parent], /doc[@id=$vms/resourcePool] ) return if ($parents) then ($parents, local:getAncestors($parents)) else () };\n";
 				includesGetAncestorsOfVmsFunc = true;
 			}
 			if (constraintsXQuery.Contains("local:getAncestorsInclusive(")) {
