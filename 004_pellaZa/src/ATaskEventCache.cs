@@ -234,6 +234,7 @@ namespace pellaZa{
 
                 if (newTask != null) {
                     mTaskCache.Add(task.Key, newTask);
+                    newTasks.Add(newTask);
                 } else {
                     mPendingTasksCache.Add(task.Key, task);
                 }
@@ -321,8 +322,10 @@ namespace pellaZa{
                     mTaskCache.Remove(task.Key);
                     if (DeepEquals(oldTask.info, task))
                         added.Add(oldTask);
-                    else
+                    else {
+                        oldTask.info = task;
                         assigned.Add(oldTask);
+                    }
                 }
                 else {
                     var newEntry = TryResolveTask(task);
