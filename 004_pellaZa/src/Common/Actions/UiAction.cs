@@ -188,10 +188,10 @@ namespace pellaZa.Common.Actions
                     if (list != null)
                     {
                         // With both handlers set, one passing target goes to the single handler
-                        // with null aux data; two or more go to the multi handler.
+                        // with the context's aux data; two or more go to the multi handler.
                         if ((list.Count == 1) && (this._single != null))
                         {
-                            this._single(list[0], null);
+                            this._single(list[0], ctx.AuxData);
                         }
                         else
                         {
