@@ -119,16 +119,26 @@ namespace pellaZa.Common.Controls
             {
                try
                {
-                  // Exceptions thrown while building the result or inside the callback are only
-                  // traced, so the caller is not called back in that case.
+                  // Exceptions thrown while building the result are passed to the callback as an
+                  // error; exceptions thrown inside the callback are only traced.
                   if (mi.Error != null)
                   {
                      callback(AsyncCallbackData.Error<List<DatastoreInfoObj>>(mi.Error));
                   }
                   else
                   {
-                     Vmomi.Core.PropertyCollector.ObjectContentArray result = (Vmomi.Core.PropertyCollector.ObjectContentArray)mi.ReturnValue;
-                     callback(AsyncCallbackData.Result(PCResult2DSInfo(result), hostSystem));
+                     List<DatastoreInfoObj> dsInfo;
+                     try
+                     {
+                        Vmomi.Core.PropertyCollector.ObjectContentArray result = (Vmomi.Core.PropertyCollector.ObjectContentArray)mi.ReturnValue;
+                        dsInfo = PCResult2DSInfo(result);
+                     }
+                     catch (Exception ex)
+                     {
+                        callback(AsyncCallbackData.Error<List<DatastoreInfoObj>>(ex));
+                        return;
+                     }
+                     callback(AsyncCallbackData.Result(dsInfo, hostSystem));
                   }
                }
                catch (Exception e)
@@ -215,10 +225,10 @@ namespace pellaZa.Common.Controls
          // only the mount info and the volume stays null.
          foreach (DatastoreInfoObj milo in dsInfoList)
          {
-            if (milo.FSInfo != null)
+            if (milo.FSInfo != null && fsInfos != null)
             {
-               // fsInfos stays null when the result has no storage system entry, and iterating it
-               // would then throw.
+               // fsInfos stays null when the result has no storage system entry, and matching is
+               // then skipped.
                foreach (Vmomi.Host.FileSystemMountInfo fsi in fsInfos)
                {
                   if (fsi.MountInfo != null && fsi.MountInfo.Path == milo.FSInfo.MountInfo.Path)
