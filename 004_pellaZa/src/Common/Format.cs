@@ -99,11 +99,12 @@ namespace pellaZa.Common
             if (!showLabel && unitsBase != null && unitsBase.Length > 0)
             {
                 int i = s.LastIndexOf(unitsBase);
-                // Removes unitsBase along with the two characters before it, assumed to be the
-                // separator and scale letter, so "12 MB" becomes "12".
-                if (i != -1 && i > 2)
+                // Removes unitsBase along with the separator and, when present, the scale letter
+                // before it, so "12 MB" becomes "12" and "500 B" becomes "500".
+                if (i != -1 && i > 1)
                 {
-                    s = s.Remove(i - 2, s.Length - i + 2);
+                    int start = "KMGT".IndexOf(s[i - 1]) != -1 ? i - 2 : i - 1;
+                    s = s.Remove(start, s.Length - start);
                 }
             }
             return s;
