@@ -93,12 +93,12 @@ namespace pellaZa.Common.WizardModel
 
         public ModelValidationResult ValidateAndSet(T value)
         {
-            // The field keeps the value as its preprocessor makes it, the one that is validated.
-            if (_preprocessor != null)
-                value = _preprocessor(value);
             ModelValidationResult result = Validate(value);
             if (!result)
                 return result;
+
+            if (_preprocessor != null)
+                value = _preprocessor(value);
 
             // Change fires only when the stored value actually differs, using the default equality
             // for T.
