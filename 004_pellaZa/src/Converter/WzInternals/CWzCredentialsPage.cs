@@ -346,6 +346,8 @@ namespace pellaZa.Converter.WzInternals {
                // cached thumbprint is committed.
                //
                Model.SourceSSLThumbprint.Set(_confirmedThumbprint);
+
+               SetupUnprepareOnCancel();
             }
 
             e.EndValidateData(PageValidationResult.Success);
@@ -504,7 +506,7 @@ namespace pellaZa.Converter.WzInternals {
       ///
       private void SetupUnprepareOnCancel() {
          // The handler is attached only after the first successful prepare, so cancelling before
-         // then triggers no cleanup. Each successful first pass adds another handler, and each one
+         // then triggers no cleanup. Each successful prepare adds another handler, and each one
          // issues its own cleanup call.
          Wizard.Cancelled += delegate(object sender, System.EventArgs e) {
             ConversionManager cMgr = Model.SourceVM.Owner.Service.ExtensionSC.ConversionManager;
