@@ -217,6 +217,9 @@ namespace pellaZa
                     //Do not display chain if theres just one event which is being currenlty displayed
                     if (events.Count == 1 && _activeEvent != null && _activeEvent.Key == events[0].Key)
                     {
+                        _loading = false;
+                        EnableDetailButtons();
+                        UpdateTabs();
                         return;
                     }
 
@@ -394,9 +397,9 @@ namespace pellaZa
 
         public static void FormatLabelDescription(Vmomi.Event.Event e, string text, Label label, VmomiSupport.Service service)
         {
-            // Placeholders are braces around letters, digits, '.' and '@', e.g. "{vm.name}". A
+            // Placeholders are braces around letters, digits, '.', ':' and '@', e.g. "{vm.name}". A
             // brace pair holding anything else stays in the text unchanged.
-            Regex regex = new Regex("{[0-9a-zA-Z.@]+}");
+            Regex regex = new Regex("{[0-9a-zA-Z.:@]+}");
             MatchCollection matches = regex.Matches(text);
             foreach (Match match in matches)
             {
@@ -416,8 +419,8 @@ namespace pellaZa
                 {
                     label2 = replace.Substring(pos + 1);
                     // For "{vm:@entity}", pos is 3, so label2 becomes "entity" and replace becomes
-                    // "vm"; the character just before '@' is dropped along with it.
-                    replace = replace.Substring(0, pos - 1);//Also remove the ':'
+                    // "vm"; a ':' just before '@' is dropped along with it.
+                    replace = replace.Substring(0, replace[pos - 1] == ':' ? pos - 1 : pos);//Also remove the ':'
                 }
 
 
