@@ -324,13 +324,15 @@ namespace pellaZa {
 			string[] array = tag.Split('\n');
 
 			// The target name is the last field for two- and four-field tags. Any other count
-			// reads field 4, so a tag with one or three fields throws here.
+			// reads field 4 when present, and a tag with one or three fields gives no name.
 			if (array.Length == 2) {
 				return array[1];
 			} else if (array.Length == 4) {
 				return array[3];
-			} else {
+			} else if (array.Length > 4) {
 				return array[4];
+			} else {
+				return null;
 			}
 		}
 		private void OnItemSelectionChangedEx(ItemSelectionChangedEventArgs e)
@@ -398,6 +400,9 @@ namespace pellaZa {
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && mCache != null) {
+				mCache.EventUpdateListener -= new TaskEventCacheChangedHandler(OnEventUpdate);
+			}
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}
