@@ -341,6 +341,15 @@ namespace pellaZa.GettingStarted
                 this.components.Dispose();
             }
 
+            if (disposing && this.mSelectedVmNode != null && this.Visible)
+            {
+                this.mSelectedVmNode.UnsubscribePropertyListener(VirtualMachine.PropertyPath.Runtime.PowerState, this.OnVmNodeStatusUpdated);
+
+                this.mSelectedVmNode.NodeRemovalListeners -= this.OnVmNodeRemoved;
+                this.mSelectedVmNode.ParentNode.UnsubscribePropertyListener(HostSystem.PropertyPath.Runtime.ConnectionState, this.OnHostNodeStatusUpdated);
+                this.mSelectedVmNode.Owner.Service.ConnectionStatusChangedListener -= this.OnRootNodeStatusUpdated;
+            }
+
             base.Dispose(disposing);
         }
 
