@@ -100,6 +100,11 @@ namespace pellaZa.HostConfig.EthernetVSwitches
             // The poller setup reads mNetworkSystem, so it has to be assigned first.
             InitializeNetworkInfoPoller();
             InitializeVmNetworkInfo();
+            if (Visible)
+            {
+                mListeningData = false;
+                RegisterDataListeners();
+            }
 
             // Rediscover host Vms to be able to catch Vm migration event
             mSelectedHostNode.SubscribePropertyListener(Xhm.HostSystem.PropertyPath.Vm, OnVMDataUpdate);
@@ -107,9 +112,13 @@ namespace pellaZa.HostConfig.EthernetVSwitches
 
         private void ClearVmNetworkInfo()
         { 
-            mVMs.Clear();
-            mVMsByNetwork.Clear(); 
-            mVirtualMachinesInfo.Clear();
+            lock (mLock)
+            {
+                mVMs.Clear();
+                mVMsByNetwork.Clear(); 
+                mVirtualMachinesInfo.Clear();
+                mNetworkInfo = null;
+            }
         }
 
         private void InitializeVmNetworkInfo()
@@ -325,9 +334,9 @@ namespace pellaZa.HostConfig.EthernetVSwitches
 
             if (needRefresh && Visible)
             {
-                // Invoke blocks this callback, still holding mLock, until the redraw has finished
-                // on the UI thread.
-                Invoke(new MethodInvoker(() =>
+                // The redraw is queued on the UI thread, so this callback does not wait on it
+                // while holding mLock.
+                BeginInvoke(new MethodInvoker(() =>
                                              {
                                                  RefreshData();
                                              }));
@@ -377,6 +386,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
 
         private void OnVirtualMachineAdded(VirtualMachineNode vmNode)
         {
+            if (mVMs.Contains(vmNode)) return;
             AddVmNetworkInfo(vmNode);
             // When hidden, no subscriptions are made; RegisterDataListeners adds them later for
             // every machine in mVMs.
@@ -603,6 +613,8 @@ namespace pellaZa.HostConfig.EthernetVSwitches
                 PropertyPoller_PCImpl poller = mPollers[node];
                 poller.Destroy();
                 mPollers.Remove(node);
+                if (mPoller == poller)
+                    mPoller = null;
             }
         }
     }
