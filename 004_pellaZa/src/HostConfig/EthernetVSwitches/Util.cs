@@ -168,7 +168,7 @@ namespace pellaZa.HostConfig.EthernetVSwitches
                     stringList.AddRange(GetIPv4NetworkHints(pnicDevice, nHints));
                 stringList.AddRange(GetNamedNetworkHints(pnicDevice, nHints));
             }
-            return null;
+            return string.Join(", ", stringList.ToArray());
         }
 
         public static List<string> GetIPv4NetworkHints(string pnicDevice, PhysicalNic.NetworkHintArray nHints)
