@@ -70,7 +70,11 @@ namespace pellaZa.HostConfig {
                      // Updates arrive off the UI thread, so the row is changed through BeginInvoke
                      // on the control's thread.
                      this.BeginInvoke( new MethodInvoker( () => {
-                        mRowTotalMemory.RowValue = pellaZa.Common.Format.Storage( newSummary.Hardware.MemorySize, 2, "", "m", "B", 1024 );
+                        if (newSummary != null && newSummary.Hardware != null) {
+                           mRowTotalMemory.RowValue = pellaZa.Common.Format.Storage( newSummary.Hardware.MemorySize, 2, "", "m", "B", 1024 );
+                        } else {
+                           mRowTotalMemory.RowValue = string.Empty;
+                        }
                      } ) );
                   }
                }
