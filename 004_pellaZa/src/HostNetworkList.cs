@@ -83,6 +83,8 @@ namespace pellaZa
                     else
                     {
                         mPoller = null;
+                        mNetworkInfo = null;
+                        mNetworkList.ClearPageData();
                     }
                 }
   
