@@ -152,7 +152,7 @@ namespace pellaZa {
 		/// stops any further handling of the key.
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData) {
-			if (IsXvpInventoryViewActive() && msg.Msg == Win32.WM_KEYDOWN && InventoryContextMenus.ExecuteByShortcut(mNavView.SelectedInventoryNode, keyData))
+			if (mNavView != null && IsXvpInventoryViewActive() && msg.Msg == Win32.WM_KEYDOWN && InventoryContextMenus.ExecuteByShortcut(mNavView.SelectedInventoryNode, keyData))
 				return true;
 
 			return base.ProcessCmdKey(ref msg, keyData);
