@@ -142,6 +142,7 @@ namespace pellaZa.PropViews
             // entry.
             if (mHostItems != null)
             {
+                this.UnregisterHostsListeners();
                 mHostItems.Clear();
             }
 
@@ -350,7 +351,7 @@ namespace pellaZa.PropViews
                 // arithmetic. For example, 4 cores at 2000 MHz with 2000 MHz in use gives 2000*100
                 // / (4*2000) = 25. The zero checks above keep the divisor nonzero.
                 int? tmpCpu = (summary.QuickStats_.OverallCpuUsage * 100) / (summary.Hardware.NumCpuCores * summary.Hardware.CpuMhz);                
-                this.mHostListViewEx.AddMeterSubItem(item, "", HostListView.CPUUSAGE_COLUMN_INDEX, tmpCpu.Value);
+                this.mHostListViewEx.AddMeterSubItem(item, "", HostListView.CPUUSAGE_COLUMN_INDEX, tmpCpu.HasValue ? tmpCpu.Value : -1);
             }
             else
             {
@@ -424,7 +425,7 @@ namespace pellaZa.PropViews
                 int tmp = (summary.QuickStats_.OverallCpuUsage != 0 &&
                     summary.Hardware.NumCpuCores != 0 &&
                     summary.Hardware.CpuMhz != 0) ?
-                        ((summary.QuickStats_.OverallCpuUsage * 100) / (summary.Hardware.NumCpuCores * summary.Hardware.CpuMhz)).Value : 0;
+                        ((summary.QuickStats_.OverallCpuUsage * 100) / (summary.Hardware.NumCpuCores * summary.Hardware.CpuMhz)).GetValueOrDefault() : 0;
                 // Invalidate is called only when the level actually changes, to avoid needless
                 // repaints.
                 if (meterObject.Level != tmp)
