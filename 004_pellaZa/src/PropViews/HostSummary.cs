@@ -194,7 +194,7 @@ namespace pellaZa.PropViews
             mLabelState.Text = Common.Helper.FormatHostConnectionState(mHostNode.ConnectionState);
          }
 			mLabelResourcesCpu.Text = String.Format(PluginResource.HostSummary_XGHz, processorCores, cores.ToString());
-			int num = newSummary.QuickStats_.OverallCpuUsage != null ? (int)newSummary.QuickStats_.OverallCpuUsage : 0;
+			int num = newSummary.QuickStats_ != null && newSummary.QuickStats_.OverallCpuUsage != null ? (int)newSummary.QuickStats_.OverallCpuUsage : 0;
 			mLabelCpuUtilization.Text = String.Format(PluginResource.Common_Util_ParamsMHz, num);
          if (newSummary.Hardware != null) {
             // Capacity in MHz is per-core speed times cores, e.g. 2400 × 8 = 19200. This matches
@@ -207,14 +207,14 @@ namespace pellaZa.PropViews
          if (newSummary.Hardware != null) {
 					mLabelResourcesMemory.Text = Format.Storage(newSummary.Hardware.MemorySize, 2, null, "m", "B", 1024);
          }
-			num = newSummary.QuickStats_.OverallMemoryUsage != null ? (int)newSummary.QuickStats_.OverallMemoryUsage : 0;
+			num = newSummary.QuickStats_ != null && newSummary.QuickStats_.OverallMemoryUsage != null ? (int)newSummary.QuickStats_.OverallMemoryUsage : 0;
 			mLabelMemUtilization.Text = Format.Storage(num, 2, "m", "m", "B", 1024);
          if (newSummary.Hardware != null) {
             // MemorySize is in bytes and the meter works in MB, like OverallMemoryUsage, e.g.
             // 17179869184 / 1048576 = 16384.
             mMemMeter.Maximum = newSummary.Hardware.MemorySize / (1024 * 1024);
          }
-         if (newSummary.QuickStats_.OverallMemoryUsage != null) {
+         if (newSummary.QuickStats_ != null && newSummary.QuickStats_.OverallMemoryUsage != null) {
             mMemMeter.Value = (int) newSummary.QuickStats_.OverallMemoryUsage;
          }
          // The command list is built once, on the first summary that arrives.
