@@ -60,11 +60,12 @@ namespace pellaZa.PropViews
                       this.OnHostStatusChanged);
             }
 
+            bool hostChanged = associatedHost != newHost;
             mNode = newNode;
             associatedHost = newHost;
 
-            // Subscribes the new host even when it is the same host as before.
-            if(this.Visible)
+            // Subscribes the new host only when it differs from the previous one.
+            if(this.Visible && hostChanged)
             {
                associatedHost
                   .SubscribePropertyListener(
@@ -264,6 +265,7 @@ namespace pellaZa.PropViews
       /// </summary>
       protected override void OnVisibleChanged(EventArgs e)
       {
+         base.OnVisibleChanged(e);
          if(this.mNode != null)
          {
             if(this.Visible)
