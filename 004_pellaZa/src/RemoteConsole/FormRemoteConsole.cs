@@ -141,6 +141,8 @@ namespace pellaZa.RemoteConsole
             mFrmFullScreen.Close();
          }
          remoteConsoleControl.Exit();
+         associatedHost.NodeRemovalListeners -= OnHostRemoved;
+         associatedHost.UnsubscribePropertyListener(MetaTypes.Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState, OnHostDisconnected);
       }
 
       private void OnHostDisconnected(XhmObjectUpdateArray updates)
