@@ -226,11 +226,15 @@ namespace pellaZa.RemoteConsole
 
       protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
       {
-         // PerformClick does nothing while Connect is disabled; the key still goes to the base
-         // handler.
+         // PerformClick does nothing while Connect is disabled, and then the key still goes to
+         // the base handler.
          if (msg.Msg == WM_KEYDOWN && keyData == Keys.Enter)
          {
             btnConnect.PerformClick();
+            if (btnConnect.Enabled)
+            {
+               return true;
+            }
          }
          
          return base.ProcessCmdKey(ref msg, keyData);
