@@ -93,7 +93,7 @@ namespace pellaZa.RemoteConsole
 				// The security options below can only be set through this non-scriptable interface
 				// of the underlying control.
 				IMsRdpClientNonScriptable3 secInfo = (IMsRdpClientNonScriptable3)axMsRdpClient2a.GetOcx();
-				axMsRdpClient2a.AdvancedSettings6.AuthenticationLevel = 0;
+				axMsRdpClient2a.AdvancedSettings6.AuthenticationLevel = 2;
 				secInfo.EnableCredSspSupport = true;
 				secInfo.NegotiateSecurityLayer = false;
 				axMsRdpClient2a.AdvancedSettings7.RDPPort = 2179;
