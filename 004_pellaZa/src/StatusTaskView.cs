@@ -597,6 +597,10 @@ namespace pellaZa
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && this.mCache != null)
+			{
+				this.mCache.TaskUpdateListener -= new TaskEventCacheChangedHandler(this.OnTaskUpdate);
+			}
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
