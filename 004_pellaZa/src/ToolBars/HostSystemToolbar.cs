@@ -178,6 +178,12 @@ namespace pellaZa.ToolBars
       #region Standard dispose and InitializeComponent()
       protected override void Dispose(bool disposing)
       {
+         if (disposing && mSelectedHostNode != null)
+         {
+            mSelectedHostNode.UnsubscribePropertyListener(VmomiSupport.MetaTypes.Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState, OnHostNodeStatusUpdated);
+            mSelectedHostNode.Owner.Service.ConnectionStatusChangedListener -= new NotifyHandler<ServiceDetails>(OnRootNodeStatusUpdated);
+            mSelectedHostNode = null;
+         }
          if (disposing && (components != null))
             components.Dispose();
          base.Dispose (disposing);
