@@ -112,6 +112,7 @@ namespace pellaZa.ToolBars
             // When a recycled toolbar is returned, its previous selection is replaced below
             // through its Selected property.
             VimToolBar vbToolbar = CreateOrRecycleToolbarFor(newInventoryNode);
+            if (vbToolbar == null) return;
             m_CurrToolbar = vbToolbar;
 
             // The node is assigned before the control is shown, so the buttons already reflect its
@@ -137,6 +138,7 @@ namespace pellaZa.ToolBars
             // Find if we have one which is reusable
             // First determine the type of toolabr to obtain
             Type ToolBarType = GetToolbarType(Provider.ManagedObject);
+            if (ToolBarType == null) return null;
 
             // Next iterate through the list to find out an equivalent resource
             // and reuse it
@@ -154,7 +156,7 @@ namespace pellaZa.ToolBars
             VimToolBar vbToolbar = null;
 
             // Every toolbar type must have a public parameterless constructor. GetToolbarType
-            // returns null for inventory types it does not map, so those types fail here.
+            // returns null for inventory types it does not map, and those return null above.
             ConstructorInfo CreateToolbarConstructor = ToolBarType.GetConstructor(Type.EmptyTypes);
 
             vbToolbar = CreateToolbarConstructor.Invoke(null) as VimToolBar;
