@@ -176,9 +176,10 @@ namespace pellaZa.ToolBars
                 }
                 else
                 {
-                    // When the VM is not powered on, export keeps whatever state it had before,
-                    // because this branch does not set it.
+                    // When the VM is not powered on, shutdown and suspend are disabled while
+                    // power on and export are enabled.
                     mButtonShutDown.State = ButtonState.Disabled;
+                    mButtonExportVM.State = ButtonState.Enabled;
                     mButtonSuspend.State = ButtonState.Disabled;
                     mButtonPowerOn.State = ButtonState.Enabled;
                     // Disable open console if it is not enabled for this VM
@@ -349,6 +350,12 @@ namespace pellaZa.ToolBars
         {
             if (disposing && (components != null))
                 components.Dispose();
+            if (disposing && mSelectedVmNode != null)
+            {
+                mSelectedVmNode.UnsubscribePropertyListener(VmomiSupport.MetaTypes.Dorsalix.VirtualMachine.PropertyPath.Runtime.PowerState, OnVmNodeStatusUpdated);
+                mSelectedVmNode.ParentNode.UnsubscribePropertyListener(VmomiSupport.MetaTypes.Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState, OnVmNodeStatusUpdated);
+                mSelectedVmNode.Owner.Service.ConnectionStatusChangedListener -= new NotifyHandler<ServiceDetails>(OnRootNodeStatusUpdated);
+            }
             base.Dispose (disposing);
         }
 
