@@ -363,8 +363,10 @@ namespace pellaZa.VMConfig
                   return true;
                }
                else if (mData[bus].mUnits[unit] == dev) {
-                  // The device already sits here, so it is re-bound to the real controller.
-                  dev.ControllerKey = mData[bus].mController.ControllerKey;
+                  // The device already sits here, so it is re-bound to the real controller, or to
+                  // minus the bus number while that controller does not exist yet.
+                  dev.ControllerKey = mData[bus].mController == null ?
+                     -bus : mData[bus].mController.Key;
                   dev.UnitNumber = unit;
                   mData[bus].mUnits[unit] = dev;
                   return true;
