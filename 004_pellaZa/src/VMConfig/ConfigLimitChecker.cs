@@ -192,7 +192,7 @@ namespace pellaZa.VMConfig
             object[] parms = new object[0];
             object o = t.InvokeMember(
                             "NewInstance",
-                            System.Reflection.BindingFlags.CreateInstance |
+                            System.Reflection.BindingFlags.InvokeMethod |
                             System.Reflection.BindingFlags.Static |
                             System.Reflection.BindingFlags.DeclaredOnly |
                             System.Reflection.BindingFlags.Instance |
@@ -648,16 +648,18 @@ namespace pellaZa.VMConfig
             if (typeof (Dorsalix.VirtualEmulatedCardOption).IsAssignableFrom (deviceOptionType)
                 || typeof (Dorsalix.VirtualSyntheticCardOption).IsAssignableFrom (deviceOptionType))
             {
+                bool nicOk;
                 if (!IsSytheticCardAddAllowed ())
                 {
-                    ok = IsEmulatedCardAddAllowed ();
+                    nicOk = IsEmulatedCardAddAllowed ();
                 }
                 else
                 {
-                    ok = true;
+                    nicOk = true;
                 }
-                if (!ok)
+                if (!nicOk)
                 {
+                    ok = false;
                     reason += string.Format (PluginResource.CfgEdit_ConfigLimitChecker_ReasonMaxNumNic,
                         MaximumSyntheticEthernetCards, MaximumEmulatedEthernetCards);
                 }
