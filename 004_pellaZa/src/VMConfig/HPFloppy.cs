@@ -202,6 +202,11 @@ namespace pellaZa.VMConfig
          {
             Dorsalix.VfdFloppyBackingInfo.ImageBackingInfo backing =
                (mDevice.Backing as Dorsalix.VfdFloppyBackingInfo.ImageBackingInfo);
+            if (backing == null)
+            {
+               backing = new Dorsalix.VfdFloppyBackingInfo.ImageBackingInfo();
+               mDevice.Backing = backing;
+            }
 
             string newPath = txtPathExisting.Text.Trim();
             // Compares the trimmed path, so padding alone never counts as a change.
@@ -253,7 +258,7 @@ namespace pellaZa.VMConfig
             backing.FileName = newPath;
             mCE.UpdateSummary(mToken);
          }
-         else if (radNone.Checked)
+         else if (radNone.Checked && mDevice.Backing != null)
          {
             Dorsalix.VfdFloppyBackingInfo.ImageBackingInfo backing =
                (Dorsalix.VfdFloppyBackingInfo.ImageBackingInfo)(mDevice.Backing);
