@@ -50,15 +50,15 @@ namespace pellaZa.VMConfig
          mManualMACStart = sOUI.Substring( 0, 2 ) + ":" + sOUI.Substring( 2, 2 ) + ":" + sOUI.Substring( 4, 2 ) + ":";
 
          mNic = device as VmomiInterface.Vm.Device.VirtualEthernetCard;
-         // Any backing that is not emulated is cast as synthetic. A backing of another type gives
-         // null from the cast, and reading DeviceName from it then throws.
+         // Emulated and synthetic backings are read here. A backing of another type leaves the
+         // original device name and instance id unset.
          if ( mNic.Backing is Dorsalix.VirtualEmulatedCard.NetworkBackingInfo ) // emulated device backing
          {
             Dorsalix.VirtualEmulatedCard.NetworkBackingInfo backing = mNic.Backing as Dorsalix.VirtualEmulatedCard.NetworkBackingInfo;
             mOrigBackingDeviceName = backing.DeviceName;
             mOrigBackingInstanceId = backing.InstanceId;
          }
-         else
+         else if ( mNic.Backing is Dorsalix.VirtualSyntheticCard.NetworkBackingInfo ) // synthetic device backing
          {
             Dorsalix.VirtualSyntheticCard.NetworkBackingInfo backing = mNic.Backing as Dorsalix.VirtualSyntheticCard.NetworkBackingInfo;
             mOrigBackingDeviceName = backing.DeviceName;
