@@ -690,7 +690,7 @@ namespace pellaZa.VMConfig
             mCE.OutSpec.CpuAllocation.Limit = MaxBarUpperBound;
             return;
          }
-         if (mBarMax.Value < MaxBarLowerBound)
+         if (limit < MaxBarLowerBound)
          {
             Dialogs.ShowError(PluginResource.CfgEdit_HPCPU_BadInputPercent,
                               PluginResource.CfgEdit_HPCPU_SetCPULimit);
