@@ -113,7 +113,7 @@ namespace pellaZa.VMConfig
          
          // A group can cancel the switch here. In that case the current page thread and builder
          // are kept unchanged.
-         bool ok = group.OnBeforeActivate(); // transition effect.
+         bool ok = group != null && group.OnBeforeActivate(); // transition effect.
          if (!ok) // error--abort
          {
             return;
