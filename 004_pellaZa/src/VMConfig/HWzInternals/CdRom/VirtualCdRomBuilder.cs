@@ -31,7 +31,7 @@ namespace pellaZa.VMConfig.HWzInternals.CdRom {
          // The default backing index selects the starting choice; any backing that is not an ISO
          // backing maps to the disk drive option. The BackingOption setter falls back to None when
          // that choice is disabled.
-         if (null != mVirtualCdromOption.DefaultBackingOptionIndex) {
+         if (null != mVirtualCdromOption && null != mVirtualCdromOption.DefaultBackingOptionIndex) {
             VirtualDeviceOption.BackingOption backingOption =
                mVirtualCdromOption.BackingOption_[mVirtualCdromOption.DefaultBackingOptionIndex.Value];
 
