@@ -827,7 +827,7 @@ namespace pellaZa.VMConfig.HWzInternals.HardDisk
 							this.VirtualContext.LookupDatastoreInfo( name ); 
 						// Datastores reported in read-only mode are left out, so new disks are
 						// only offered writable targets.
-						if ( !IsReadOnlyDatastore( datastoreInfo ) )
+						if ( datastoreInfo == null || !IsReadOnlyDatastore( datastoreInfo ) )
 						{
 							this.mDatastoreSummaryArray.Append( summary );
 						}
