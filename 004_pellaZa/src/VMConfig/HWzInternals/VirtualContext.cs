@@ -449,14 +449,14 @@ namespace pellaZa.VMConfig.HWzInternals
       }
 
       /// <summary>
-      /// Takes the Mode of the last datastore in the config target and makes sure it ends with a
-      /// backslash. This needs at least one datastore.
+      /// Takes the Mode of the last datastore in the config target and, when it is set, makes sure
+      /// it ends with a backslash. This needs at least one datastore.
       /// </summary>
       private string SetDefaultDatastore()
       {
          // LAST datastore will be our answer!
          string mode = (mConfigTarget.Datastore.GetElement(mConfigTarget.Datastore.Count - 1) as Vmomi.Vm.DatastoreInfo).Mode;
-         if (!mode.EndsWith("\\")) {
+         if (mode != null && !mode.EndsWith("\\")) {
             mode += "\\";
          }
 
