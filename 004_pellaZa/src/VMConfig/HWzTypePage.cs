@@ -51,8 +51,9 @@ namespace pellaZa.VMConfig
         public override void OnActivate()
         {
             base.OnActivate();
-            // Keeps an earlier selection usable when the user comes back to this page.
-            mWizard.NextEnabled = mListViewDeviceTypes.SelectedItems.Count != 0;
+            // Keeps an earlier selection usable when the user comes back to this page, if its type is allowed.
+            mWizard.NextEnabled = mListViewDeviceTypes.SelectedItems.Count != 0
+                && mCE.LimitChecker.IsDeviceAllowed(((DevicePageGroup)mListViewDeviceTypes.SelectedItems[0].Tag).DeviceOptionType);
         }
 
         public override void AddSummaryItems(ListView list)
