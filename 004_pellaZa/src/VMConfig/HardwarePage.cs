@@ -249,7 +249,7 @@ namespace pellaZa.VMConfig
             }
             else if (HotEditable)
             {
-                disableControls = false;
+                disableControls = (mStatus != DeviceStatus.OK);
             }
             else if ((mCE.VMPowerState != VirtualMachine.PowerState.poweredOff))
             {
