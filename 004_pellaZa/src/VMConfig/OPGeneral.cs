@@ -106,9 +106,9 @@ namespace pellaZa.VMConfig
                     return false;
                 }
 
-                // The spec name is only set when the trimmed text differs from the original, so an
-                // untouched name leaves OutSpec.Name as it was.
-                if (tmpName != mCE.OrigConfig.Name)
+                // The spec name is set when the trimmed text differs from the original or a name is
+                // already held in the spec, so an untouched name leaves an unset OutSpec.Name unset.
+                if (tmpName != mCE.OrigConfig.Name || mCE.OutSpec.Name != null)
                 {
                     mCE.OutSpec.Name = tmpName;
                 }
