@@ -183,6 +183,11 @@ namespace pellaZa
             PropertyPoller_PCImpl poller = mPollers[vmNode];
             poller.Destroy();
             mPollers.Remove(vmNode);
+            if (vmNode == mSelectedVmNode)
+            {
+               mPoller = null;
+               mSelectedVmNode = null;
+            }
          }
       }
    }
