@@ -260,7 +260,7 @@ namespace Dorsalix{
       }
       
       [System.Serializable]
-      [VmodlVersion("vim.version.version1")]
+      [VmodlVersion("xhm.version.version1")]
       public class NetworkBackingInfo : Vmomi.Vm.Device.VirtualEthernetCard.NetworkBackingInfo {
          
          /// <summary>
