@@ -294,7 +294,14 @@ namespace torveTia
                 // Nodes deregistered while queued are skipped, but their item is still removed.
                 if (ContainsNode(current.Node))
                 {
-                    current.Node.FinishProcessing(current.Result);
+                    try
+                    {
+                        current.Node.FinishProcessing(current.Result);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Log.Trace("Error while executing InventoryData.QueueProcessing()", ex);
+                    }
                 }
 
                 // Removes by reference equality; QueueItem does not override Equals, so this is
