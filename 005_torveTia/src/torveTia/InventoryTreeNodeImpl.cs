@@ -112,9 +112,14 @@ namespace torveTia
                 if (updateObj.Kind_ == Vmomi.Core.PropertyCollector.ObjectUpdate.Kind.leave
                     && updateObj.Node == this)
                 {
+                    DetachFromParent();
+
                     if (mNodeRemovalHandler != null)
                     {
-                        mPropertyListenerMap.Clear();
+                        lock (mPropertyListenerMap)
+                        {
+                            mPropertyListenerMap.Clear();
+                        }
 
                         mNodeRemovalHandler(this);
                     }
@@ -127,11 +132,25 @@ namespace torveTia
         /// </summary>
         private void OnParentRemoved(Object sender)
         {
-            mPropertyListenerMap.Clear();
+            DetachFromParent();
+
+            lock (mPropertyListenerMap)
+            {
+                mPropertyListenerMap.Clear();
+            }
 
             if (mNodeRemovalHandler != null)
             {
                 mNodeRemovalHandler(this);
+            }
+        }
+
+        private void DetachFromParent()
+        {
+            if (mParentNode != null)
+            {
+                mParentNode.ChildrenMembershipChangedListeners -= new InternalMoMembershipUpdatesHandler(OnParentNodeChanged);
+                mParentNode.NodeRemovalListeners -= new NotifyChange(OnParentRemoved);
             }
         }
 
@@ -148,9 +167,16 @@ namespace torveTia
         /// </summary>
         public virtual void RefreshData()
         {
+            Vmomi.Core.PropertyCollector.FilterSpec filterSpec = FilterSpec;
+
+            if (filterSpec == null)
+            {
+                return;
+            }
+
             Vmomi.Core.PropertyCollector.FilterSpecArray specArr = new Vmomi.Core.PropertyCollector.FilterSpecArray();
 
-            specArr.Append(FilterSpec);
+            specArr.Append(filterSpec);
 
             // The credential header is set before every call so the request is authenticated.
             mOwner.Service.SetCredentialHeader();
@@ -184,27 +210,33 @@ namespace torveTia
         /// </summary>
         public virtual void SubscribePropertyListener(PropertyPath path, XhmUpdatesHandler handler)
         {
-            if (mPropertyListenerMap.ContainsKey(path.Value))
+            lock (mPropertyListenerMap)
             {
-                mPropertyListenerMap[path.Value].AddListener(handler);
-            }
-            else
-            {
-                NotificationInfo notificationInfo = new NotificationInfo(path, handler);
-                mPropertyListenerMap.Add(path.Value, notificationInfo);
+                if (mPropertyListenerMap.ContainsKey(path.Value))
+                {
+                    mPropertyListenerMap[path.Value].AddListener(handler);
+                }
+                else
+                {
+                    NotificationInfo notificationInfo = new NotificationInfo(path, handler);
+                    mPropertyListenerMap.Add(path.Value, notificationInfo);
+                }
             }
         }
 
         public virtual void UnsubscribePropertyListener(PropertyPath path, XhmUpdatesHandler handler)
         {
-            if (mPropertyListenerMap.ContainsKey(path.Value))
+            lock (mPropertyListenerMap)
             {
-                mPropertyListenerMap[path.Value].RemoveListener(handler);
-                // The entry is dropped once its last listener is gone, so CreatePropSet stops
-                // requesting that path.
-                if (!mPropertyListenerMap[path.Value].HasListener())
+                if (mPropertyListenerMap.ContainsKey(path.Value))
                 {
-                    mPropertyListenerMap.Remove(path.Value);
+                    mPropertyListenerMap[path.Value].RemoveListener(handler);
+                    // The entry is dropped once its last listener is gone, so CreatePropSet stops
+                    // requesting that path.
+                    if (!mPropertyListenerMap[path.Value].HasListener())
+                    {
+                        mPropertyListenerMap.Remove(path.Value);
+                    }
                 }
             }
         }
@@ -374,9 +406,12 @@ namespace torveTia
         {
             PropertySpecArray propSet = new PropertySpecArray();
 
-            foreach (NotificationInfo info in mPropertyListenerMap.Values)
+            lock (mPropertyListenerMap)
             {
-                propSet.Append(info.ToPropertySpec());
+                foreach (NotificationInfo info in mPropertyListenerMap.Values)
+                {
+                    propSet.Append(info.ToPropertySpec());
+                }
             }
 
             return propSet;
