@@ -105,8 +105,9 @@ namespace torveTia
             if (ud != null)
             {
                 // A child entry recorded silently under its parent becomes a top-level
-                // notification once the node itself is deleted; its kind is left unchanged.
+                // notification once the node itself is deleted; its kind becomes Leave.
                 ud.DoNotNotify = false;
+                ud.Kind_ = ObjectUpdate.Kind.leave;
             }
             else
             {
