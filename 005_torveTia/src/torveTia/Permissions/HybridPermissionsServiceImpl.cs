@@ -244,9 +244,11 @@ namespace torveTia.Permissions
 				// iterate through all known entities
 				// if the entity references a changed cached priv check then we need to raise event
 				foreach (ManagedEntity entity in _listeners.Keys) {
-					// Indexer assumes every entity with a listener is in _infos; a listener added
-					// for an entity that never entered would throw here.
-					EntityInfo info = _infos[entity];
+					// A listener may be added for an entity that never entered; such entities are
+					// skipped here.
+					EntityInfo info;
+					if (!_infos.TryGetValue(entity, out info))
+						continue;
 					if (keysToFire.Contains(info.Privs.AssociatedKey)) { 
 						entitiesToFire.Add(entity);
 					}
@@ -574,7 +576,7 @@ namespace torveTia.Permissions
 				// in this case, we know that there are no roles on the current entity at all, so return immediately
 				EntityInfo info;
 				if(!_infos.TryGetValue(entity, out info))
-					return true;
+					return false;
 
 				return info.Privs.IsPrivilegeGranted(this, id);
 			} else {
@@ -587,7 +589,7 @@ namespace torveTia.Permissions
 						// the cache was being built and there was no info associated with the entity - it's because no privilege 
 						// changes are available in cache to be checked. Since we're calling off an incomplete cache create/populate,
 						// we know that there are no roles on the current entity at all.
-						return true;
+						return false;
 					}
 				} else {
 					// initiate a call to the service
