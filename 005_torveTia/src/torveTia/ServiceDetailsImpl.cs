@@ -49,7 +49,7 @@ namespace torveTia
         private Dorsalix.Folder _hostFolder;
         private Dorsalix.Folder _vmFolder;
 
-        private readonly ActivationManager _activationManager;
+        private ActivationManager _activationManager;
 
         private int? _featureLevel;
 
@@ -264,8 +264,9 @@ namespace torveTia
 
             _initError = null;
 
-            // The service, objects, inventory and timeouts are created only on the first call. A
-            // later Connect reuses them and only retries verification, negotiation and login.
+            // The service, objects, inventory and timeouts are created on the first call and after
+            // Disconnect. Otherwise a later Connect reuses them and only retries verification,
+            // negotiation and login.
             if (_extensionService == null)
             {
                 ClientSpec clientSpec = ServiceManager.NewClientSpec();
@@ -421,12 +422,14 @@ namespace torveTia
         public void Disconnect()
         {
             _activationManager.Dispose();
+            _activationManager = new ActivationManager(this);
 
             if (_extensionService != null)
             {
-                // The extension service field is kept after disposal, so a later Connect skips
-                // setup and uses the disposed service.
+                // The extension service field is cleared after disposal, so a later Connect sets
+                // up a new service.
                 _extensionService.Dispose();
+                _extensionService = null;
             }
 
             _isConnected = false;
