@@ -160,9 +160,9 @@ namespace torveTia
 
       private XhmObjectUpdateArray DiffAndUpdateVMNetworkSummary(Vmomi.Network.SummaryArray newNetworkSummary)
       {
-         // A null cache takes the first array as is; a later null array would throw in the loops
-         // below.
-         if (mNetwork == null)
+         // A null cache takes the first array as is; a later null array replaces the cache and is
+         // reported as a change.
+         if (mNetwork == null || newNetworkSummary == null)
          {
             mNetwork = newNetworkSummary;
             return CreateUpdateInfoForNewAttri(XhmMeta.VirtualMachine.PropertyPath.NetworkSummary, newNetworkSummary);
