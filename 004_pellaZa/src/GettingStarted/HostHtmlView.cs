@@ -212,6 +212,13 @@ namespace pellaZa.GettingStarted
             {
                 components.Dispose();
             }
+            if (disposing && null != mSelectedHostNode && Visible)
+            {
+                mSelectedHostNode.UnsubscribePropertyListener(Dorsalix.HostSystem.PropertyPath.Runtime.ConnectionState,
+                      OnHostNodeStatusUpdated);
+                mSelectedHostNode.NodeRemovalListeners -= OnHostNodeRemoved;
+                mSelectedHostNode.Owner.Service.ConnectionStatusChangedListener -= OnRootNodeStatusUpdated;
+            }
             base.Dispose(disposing);
         }
 
