@@ -146,6 +146,10 @@ namespace pellaZa.GettingStarted
             {
                 components.Dispose();
             }
+            if (disposing && null != mSelectedRootNode && Visible)
+            {
+                mSelectedRootNode.Owner.Service.ConnectionStatusChangedListener -= OnRootNodeStatusUpdated;
+            }
             base.Dispose(disposing);
         }
 
