@@ -136,6 +136,8 @@ namespace pellaZa.ToolBars
         {
             if (disposing && (components != null))
                 components.Dispose();
+            if (disposing && mSelectedRootNode != null)
+                mSelectedRootNode.Owner.Service.ConnectionStatusChangedListener -= new NotifyHandler<ServiceDetails>(OnRootNodeStatusUpdated);
             base.Dispose (disposing);
         }
 
