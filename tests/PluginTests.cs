@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-   /// <summary>The plug-in (004) loaded into the host as the host client loads it.</summary>
+   /// <summary>The plug-in (pellaZa) loaded into the host as the host client loads it.</summary>
    public class PluginTests
    {
       [Fact]

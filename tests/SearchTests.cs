@@ -27,7 +27,7 @@ namespace Tests
       public override Vmomi.ServiceInstanceContent ServiceInstanceContent { get { return _content; } }
    }
 
-   /// <summary>The search library (003) through its public calls, against the query-service stand-in.</summary>
+   /// <summary>The search library (EvteToVimServicesSearch) through its public calls, against the query-service stand-in.</summary>
    public class SearchTests : IDisposable
    {
       private class Tickets : SimpleDataSource<string>

@@ -60,7 +60,7 @@ namespace Tests
       public void Dispose() { _queue.CompleteAdding(); }
    }
 
-   /// <summary>The service layer (005) against the two management-server stand-ins, driven as the plug-in (004) drives it.</summary>
+   /// <summary>The service layer (torveTia) against the two management-server stand-ins, driven as the plug-in (pellaZa) drives it.</summary>
    public class ServiceLayerTests : IDisposable
    {
       private readonly UiThread _ui = new UiThread();

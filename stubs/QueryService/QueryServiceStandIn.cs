@@ -1,4 +1,4 @@
-// Stand-in for the query web service that the query library (001) talks to: a loopback HTTP
+// Stand-in for the query web service that the query library (EvteToVimServicesQuery) talks to: a loopback HTTP
 // listener on 127.0.0.1. An XQuery is evaluated by Debian's BaseX (`basex`), one call per query: a
 // main-memory database holds each item as one document whose element is `doc` (the item's
 // attributes and child elements), and the query runs on it after a prolog that declares the

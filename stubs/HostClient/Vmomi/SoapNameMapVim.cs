@@ -1,5 +1,5 @@
 // Stand-in for the host API's SOAP name map (Vmomi): the wire names of the host API's types and of the operations
-// the stand-ins call, in the form of 005's VISoap/Support name maps.
+// the stand-ins call, in the form of torveTia's VISoap/Support name maps.
 using System;
 using System.Reflection;
 using VirtualInfrastructure.Soap.Interfaces;

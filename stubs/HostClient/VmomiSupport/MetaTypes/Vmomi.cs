@@ -1,5 +1,5 @@
 // Stand-in for the host client's session layer (VmomiSupport.MetaTypes.Vmomi): property paths and method names
-// of the host API's types, in the style of 005's VmomiSupport/MetaTypes/Dorsalix files.
+// of the host API's types, in the style of torveTia's VmomiSupport/MetaTypes/Dorsalix files.
 // StringArray, ManagedEntityArray: paths to arrays (ManagedEntityArray is indexed by entity).
 namespace VmomiSupport.MetaTypes.Vmomi
 {
