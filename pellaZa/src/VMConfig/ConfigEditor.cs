@@ -1393,7 +1393,7 @@ namespace pellaZa.VMConfig
             // must exist before it is selected.
             mListOptions.Items[(int)OptionsList.General].Selected = true;
 
-            // PR:185391, disable items since one cannot make changes when in these states
+            // Disable items since one cannot make changes when in these states
             if ((mVMPowerState == Vmomi.VirtualMachine.PowerState.suspended) ||
                 (mVMPowerState == Vmomi.VirtualMachine.PowerState.poweredOn))
             {

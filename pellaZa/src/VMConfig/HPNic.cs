@@ -290,7 +290,7 @@ namespace pellaZa.VMConfig
                }
             }
 
-            // Check the connectible status and set the combobox to failed if need be (bug 516100)
+            // Check the connectible status and set the combobox to failed if need be
 
             if ( mNic.Connectable.Status_ != null && mNic.Connectable.Status_ != VirtualInfrastructure.Utils.TypeOps.ServerGivenEnumName( VmomiInterface.Vm.Device.VirtualDevice.ConnectInfo.Status._ok ) )
             {
