@@ -128,13 +128,10 @@ namespace pellaZa.PropViews
             // Layout is suspended around the removals so the tab strip is redrawn only once.
             SuspendLayout();
 
-            string a = PluginResource.RootPropView_AddTabs_GettingStarted;
-            RemoveTab(a);
+            RemoveTab(PluginResource.RootPropView_AddTabs_GettingStarted);
             RemoveTab(PluginResource.RootPropView_AddTabs_VmList);
-            a = PluginResource.RootPropView_AddTabs_HostList;
-            RemoveTab(a);
-            a = PluginResource.RootPropView_AddTabs_TasksEvents;
-            RemoveTab(a);
+            RemoveTab(PluginResource.RootPropView_AddTabs_HostList);
+            RemoveTab(PluginResource.RootPropView_AddTabs_TasksEvents);
             RemoveTab(PluginResource.RootPropView_AddTabs_Permissions);
 
             ResumeLayout();
