@@ -317,32 +317,32 @@ namespace pellaZa.Common
                 if (j != -1)
                 {
                     // The whole placeholder, braces included, is what gets replaced.
-                    string compile_time = text.Substring(i, j - i + 1);
+                    string placeholder = text.Substring(i, j - i + 1);
                     // Isolate the token
-                    string token_time = text.Substring(i + 1, j - i - 1);
+                    string token = text.Substring(i + 1, j - i - 1);
                     string lookup = "";
 
-                    if (token_time.Trim().Length != 0)
+                    if (token.Trim().Length != 0)
                     {
                         // Check to see if we have extra specifiers
-                        if (token_time.IndexOf("@") > 0)
+                        if (token.IndexOf("@") > 0)
                         {
                             // A@B => A is the token B is the name for enum lookups
-                            lookup = token_time.Substring(token_time.IndexOf("@") + 1);
+                            lookup = token.Substring(token.IndexOf("@") + 1);
                             // Also drops the character just before "@", so "vm.name @enum.X"
                             // yields the token "vm.name".
-                            token_time = token_time.Substring(0, token_time.IndexOf("@") - 1);
+                            token = token.Substring(0, token.IndexOf("@") - 1);
                         }
                         string name = "";
                         string path = "";
 
-                        GetEventArgs(e, token_time, ref name, ref path, lookup, service);
+                        GetEventArgs(e, token, ref name, ref path, lookup, service);
                         if (name.Length > 0)
                         {
                             name = VpxClientCommon.Util.Helper.UnescapeSpecialCharacters(name);
                         }
                         // Substitute the value 
-                        text = text.Replace(compile_time, name);
+                        text = text.Replace(placeholder, name);
                         // Moves i to the end of the inserted value; with an empty value i moves
                         // back one, and the next search starts at the same spot.
                         i += (name.Length - 1);

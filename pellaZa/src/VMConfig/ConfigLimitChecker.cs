@@ -485,7 +485,7 @@ namespace pellaZa.VMConfig
 
             // Cache one nice ControllerType for each enumerated controller type.
 
-            Vmomi.Vm.Device.VirtualDeviceOption hashowIDE = null;
+            Vmomi.Vm.Device.VirtualDeviceOption hasIDE = null;
             Vmomi.Vm.Device.VirtualDeviceOption hasSCSI = null;
             Vmomi.Vm.Device.VirtualDeviceOption hasnoController = null;
             bool sawPNPDevice = false;
@@ -514,9 +514,9 @@ namespace pellaZa.VMConfig
                     }
                     else if (vdo.ControllerType == typeof (Vmomi.Vm.Device.VirtualIDEController))
                     {
-                        if (hashowIDE == null)
+                        if (hasIDE == null)
                         {
-                            hashowIDE = vdo;
+                            hasIDE = vdo;
                             addDeviceType = vdo.Type;
                         }
                     }
@@ -534,7 +534,7 @@ namespace pellaZa.VMConfig
             // At this point we have our opt (which is a generic device option of some sort,
             // cached controller options (whichever ones were supported).
 
-            if ((hashowIDE == null) && (hasSCSI == null) && (hasnoController == null))
+            if ((hasIDE == null) && (hasSCSI == null) && (hasnoController == null))
             {
                 if (sawPNPDevice)
                 {
@@ -665,7 +665,7 @@ namespace pellaZa.VMConfig
                 }
             }
             // Now, if the device we want to add is IDE constrained, and it's full, complain.
-            if ((hashowIDE != null) && (hasSCSI != null))
+            if ((hasIDE != null) && (hasSCSI != null))
             {
                 if ((usedIDEDevices >= IDEDevices) && (usedSCSIDevices >= SCSIDevices))
                 {
@@ -674,7 +674,7 @@ namespace pellaZa.VMConfig
                     reason += Environment.NewLine;
                 }
             }
-            else if (hashowIDE != null)
+            else if (hasIDE != null)
             {
                 if (usedIDEDevices >= IDEDevices)
                 {
