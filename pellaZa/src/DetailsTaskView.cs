@@ -217,9 +217,6 @@ namespace pellaZa
                     //Do not display chain if theres just one event which is being currenlty displayed
                     if (events.Count == 1 && _activeEvent != null && _activeEvent.Key == events[0].Key)
                     {
-                        _loading = false;
-                        EnableDetailButtons();
-                        UpdateTabs();
                         return;
                     }
 
@@ -261,14 +258,15 @@ namespace pellaZa
             finally
             {
                 _pnlRelatedEvents.ResumeLayout();
+
+                // Clearing _loading only after the list is built lets UpdateTabs switch panel
+                // visibility on the final contents. It runs on every path, the early return for a
+                // lone event included.
+                _loading = false;
+
+                EnableDetailButtons();
+                UpdateTabs();
             }
-
-            // Clearing _loading only after the list is built lets UpdateTabs switch panel
-            // visibility on the final contents.
-            _loading = false;
-
-            EnableDetailButtons();
-            UpdateTabs();
         }
 
         private bool ShowEvent(TableLayoutPanel panel, List<Control> controls, int row, Vmomi.Event.Event e, bool force)
