@@ -34,16 +34,14 @@ namespace EvteTo.VimServices.Query
       public MatchedResults
          GetMatches(int max)
       {
-         XmlReader xmlReader = _xmlReader;
-
-         if (xmlReader == null && _stream != null)
+         if (_xmlReader == null && _stream != null)
          {
             // The reader owns the stream (CloseInput) and is kept, so a later GetMatches call
             // continues from where the previous one stopped.
-            _xmlReader = xmlReader = XmlReader.Create(_stream, READER_SETTING);
+            _xmlReader = XmlReader.Create(_stream, READER_SETTING);
          }
 
-         return MatchesFrom(xmlReader, max, _queryService.Diagnostics.Log);
+         return MatchesFrom(_xmlReader, max, _queryService.Diagnostics.Log);
       }
 
       private static MatchedResults MatchesFrom(XmlReader reader,
