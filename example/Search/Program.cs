@@ -1,7 +1,7 @@
 // Example of the search library (EvteToVimServicesQuery and EvteToVimServicesSearch): starts the
-// query-service stand-in on 127.0.0.1 with the
-// items of items.xml, opens a search service on it, runs a keyword search over the virtual
-// machines' names and prints the query sent and the result pages.
+// query-service stand-in on 127.0.0.1 with the items of items.xml, opens a search service on it,
+// runs a keyword search over the virtual machines' names and prints the query sent and the result
+// pages.
 // Usage: SearchExample [keywords]   (default: web)
 using System;
 using System.IO;

@@ -1,5 +1,5 @@
-// Stand-in for the query web service that the query library (EvteToVimServicesQuery) talks to: a loopback HTTP
-// listener on 127.0.0.1. An XQuery is evaluated by Debian's BaseX (`basex`), one call per query: a
+// Stand-in for the query web service that the query library (EvteToVimServicesQuery) talks to: a
+// loopback HTTP listener on 127.0.0.1. An XQuery is evaluated by Debian's BaseX (`basex`), one call per query: a
 // main-memory database holds each item as one document whose element is `doc` (the item's
 // attributes and child elements), and the query runs on it after a prolog that declares the
 // server's full-text function xhive:fts(node, 'pattern') and its distinct-nodes. The `item` elements it returns are the
