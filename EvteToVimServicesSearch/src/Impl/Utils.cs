@@ -32,9 +32,9 @@ namespace EvteTo.VimServices.Search.Impl {
             SelfRelationDescriptor.Id = "[self]";
         }
         internal static string EscapeVimEntityNameSpecialChars(string text) {
+            text = text.Replace("%", "%25");
             text = text.Replace("/", "%2f");
             text = text.Replace("\\", "%5c");
-            text = text.Replace("%", "%25");
             return text;
         }
 
