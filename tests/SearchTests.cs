@@ -169,6 +169,10 @@ namespace Tests
 
          Assert.Contains("let $targetSet := /doc[@type=\"VirtualMachine\" and xhive:fts(name, '*web*')]", Sent);
          Assert.Equal(new[] { "VirtualMachine:vm-1*", "VirtualMachine:vm-3*", "VirtualMachine:vm-4*" }, Matches(received));
+
+         // The server keeps a slash in a name as %2f, so the keyword is escaped the same way, once.
+         _server.Items.Add(Vm("vm-5", "app%2f01", "poweredOn", "host-1", "vc-1"));
+         Assert.Equal(new[] { "VirtualMachine:vm-5*" }, Matches(Search(_factory.NewConstraint(typeof(Vmomi.VirtualMachine), "app/01"), null).RetrievePage(0)));
       }
 
       [Theory]
@@ -200,8 +204,13 @@ namespace Tests
             restarted.ValidTickets.Add("ticket-1");
             restarted.Items.AddRange(_server.Items);
             Assert.Equal(2, Matches(Search(web, null).RetrievePage(0)).Length);
+            Assert.Equal(ServiceEventType.ConnectionRestored, reported);
+
+            // Moving to another query service disposes the pinger; the old service's replies no longer reach it.
+            EvteTo.VimServices.QueryService old = (EvteTo.VimServices.QueryService)_search.GetType().GetProperty("QueryService").GetValue(_search);
+            _search.RedirectTo(new HostService("vc-1"), new LoginSpec { WebServicesUrl = restarted.Url, AuthenticationTicketSource = new Tickets() });
+            Assert.True(old.PingServer());
          }
-         Assert.Equal(ServiceEventType.ConnectionRestored, reported);
       }
    }
 }

@@ -26,8 +26,7 @@ namespace EvteTo.VimServices.Search {
       /// <summary>See class description.</summary>
       internal QueryServicePinger(QueryService querySvc) {
          this._queryService = querySvc;
-         // The subscription is never removed, even in Dispose, so the service keeps a reference to
-         // this pinger.
+         // Dispose removes the subscription, so the service keeps no reference to a disposed pinger.
          _queryService.EventListeners += OnQueryServiceEvent;
       }
 
@@ -57,9 +56,9 @@ namespace EvteTo.VimServices.Search {
 
       //Event handling
       void OnQueryServiceEvent(ServiceEventArgs args) {
-         if (args.EventType == ServiceEventType.ServerPinged) {
-            // Any response proves the session is alive, so the countdown starts over; while
-            // disabled this is a no-op only if the timer was never created.
+         if (args.EventType == ServiceEventType.ServerPinged && _enabled) {
+            // Any response proves the session is alive, so the countdown starts over; a disabled
+            // pinger stays stopped.
             RestartTimer();
          }
       }
@@ -87,6 +86,7 @@ namespace EvteTo.VimServices.Search {
       }
 
       public void Dispose() {
+         _queryService.EventListeners -= OnQueryServiceEvent;
          if (_timer != null) {
             _timer.Dispose();
          }
