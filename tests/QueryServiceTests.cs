@@ -87,6 +87,10 @@ namespace Tests
 
          Assert.Equal(new[] { "VirtualMachine:vm-2" }, ids);
          Assert.Contains("GET /Query/Query/VirtualMachine?name=vm-2-name&max=5", _server.Requests);
+
+         // Each lookup releases its connection, so more lookups than the connection limit all answer.
+         for (int i = 0; i < 3; i++)
+            Assert.Contains("vm-2", service.ResourceByQueryString("VirtualMachine?name=vm-2-name"));
       }
 
       [Fact]

@@ -132,8 +132,10 @@ namespace EvteTo.VimServices.Query
          if (result.Response != null)
          {
             Stream buffer = result.Response.GetResponseStream();
-            StreamReader rsp = new StreamReader(buffer);
-            return rsp.ReadToEnd();
+            using (StreamReader rsp = new StreamReader(buffer))
+            {
+               return rsp.ReadToEnd();
+            }
          }
          else
          {
