@@ -85,13 +85,14 @@ namespace Tests
       private static XElement Data() { return XElement.Load(ManagementServers.DefaultDataFile); }
 
       /// <summary>Starts the servers, logs the host in, then starts the service layer as torveTiaPlugin.Load does.</summary>
-      private ServiceDetails Connect(XElement data = null, Action<VcService> beforeInit = null, bool announced = true)
+      private ServiceDetails Connect(XElement data = null, Action<VcService> beforeInit = null, bool announced = true, params ServerInfo[] others)
       {
          _servers = ManagementServers.Start(data ?? Data());
          VcService host = _servers.LogIn();
          if (beforeInit != null) beforeInit(host);
          VIApp app = new VIApp();
          app.AddServers(true, new ServerInfo(_servers.VcUrl));
+         app.AddServers(true, others);
          _ui.Run(() =>
          {
             _manager.Init(app, null);
@@ -340,7 +341,8 @@ namespace Tests
       public void RefusedLoginIsRetriedShortlyAndConnectsOnceTheSessionIsKnown()
       {
          VcService host = null;
-         Connect(beforeInit: h => _servers.Vc.EndSession((host = h).CurrentSession.Key), announced: false);
+         // A server the host client has no session for waits longer between retries; the refused login is still retried shortly.
+         Connect(beforeInit: h => _servers.Vc.EndSession((host = h).CurrentSession.Key), announced: false, others: new ServerInfo("https://127.0.0.1:9/sdk"));
          Until(() => _servers.Xhm.Calls().Contains("XhmSessionManager.XhmLoginByVCSession"));
          Assert.Empty(_ui.Get(() => _manager.GetAllServices()));
 

@@ -103,8 +103,8 @@ namespace torveTia
 
       private void RetryPendingConnectsAndScheduleTimer()
       {
-         // Pass() notes the latest future retry time it sees, and TimeToNext() turns that into the
-         // delay before the next timer tick.
+         // Pass() notes the earliest future retry time it sees, and TimeToNext() turns that into
+         // the delay before the next timer tick.
          var mark = TimingMark.Create();
          foreach (var srv in _servers)
          {
