@@ -50,7 +50,7 @@ namespace torveTia
         {
             if (_pc != null)
             {
-                ((ManagedObject)_pc).Service.EventListeners -= OnServiceEvent;
+                _filterSpecArray[0].ObjectSet[0].Obj.Service.EventListeners -= OnServiceEvent;
             }
 
             base.Destroy();
@@ -62,8 +62,8 @@ namespace torveTia
             {
                 return;
             }
-            // Only one fetch runs at a time. The timer stays off until the completion handler or
-            // FirePollEvent turns it back on.
+            // Only one fetch runs at a time. The timer stays off until the completion handler,
+            // FirePollEvent or a failed start turns it back on.
             _timer.Enabled = false;
             try
             {
@@ -72,6 +72,7 @@ namespace torveTia
             catch (Exception ex)
             {
                 Logger.Log.Trace(ex);
+                _timer.Enabled = _enabled;
             }
         }
 
@@ -133,8 +134,8 @@ namespace torveTia
             case ServiceEventType.RequestRetrying:
             case ServiceEventType.ConnectionLost:
                 // Remembers whether polling was on so it can be restored. A second failure event
-                // while already disabled records false and polling stays off after recovery.
-                _wasEnabledBeforeDisconnected = Enabled;
+                // while already disabled keeps what the first one recorded.
+                _wasEnabledBeforeDisconnected |= Enabled;
                 Enabled = false;
                 break;
             case ServiceEventType.RequestCompleted:
