@@ -192,7 +192,7 @@ namespace pellaZa.VMConfig.HWzInternals
         {
             if (this.VirtualContext != null)
             {
-                return null;
+                return this.VirtualContext.GetDeviceInfos(type);
             }
             else
             {
