@@ -196,8 +196,12 @@ namespace pellaZa.PropViews
                             mi = (System.Windows.Forms.MethodInvoker)delegate
                             {
                                 // This runs on the UI thread and reads the node's name when it
-                                // runs, so it shows the latest name, not the one from the update.
-                                HeaderText = mSelectVmNode.Name;
+                                // runs, so it shows the latest name, not the one from the update;
+                                // a selection cleared meanwhile leaves the header alone.
+                                if (mSelectVmNode != null)
+                                {
+                                    HeaderText = mSelectVmNode.Name;
+                                }
                             };
                         }
                         // Updates arrive outside the UI thread, so the header is set through
