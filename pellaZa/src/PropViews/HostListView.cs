@@ -259,14 +259,19 @@ namespace pellaZa.PropViews
 
         private void OnHostSummaryUpdated(HostSystemNode hostNode, Vmomi.Host.Summary summary)
         {
-            // Updates for hosts without a row are dropped.
-            if (hostNode == null || !this.mHostItems.ContainsKey(hostNode))
+            if (hostNode == null)
             {
                 return;
             }
 
             lock (this.mLock)
             {
+                // Updates for hosts without a row are dropped. The check is made under the lock,
+                // so a removal cannot take the row between the check and the read below.
+                if (!this.mHostItems.ContainsKey(hostNode))
+                {
+                    return;
+                }
                 MethodInvoker invoker = null;
                 // Updates that arrive while listening is off still update the row, but the host's
                 // Summary listener is dropped here.
